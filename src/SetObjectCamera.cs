@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class SetObjectCamera : MonoBehaviour {
+	
+	// Use this for initialization
+	void Awake () 
+	{
+		// Model 3 gets a smaller, offset viewport.
+		if(GlobalData.Instance().DeviceModel == 3)
+		{
+			camera.rect = new Rect(0.22f, 0.31f, 0.65f ,0.46f);
+		}
+
+	}
+	
+	void Start () 
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		
+	}
+}
