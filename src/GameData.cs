@@ -38,6 +38,7 @@ public class GameData : MonoBehaviour {
 	private float fishRecover;
 	private int fishLevel;
 	public int mapIndex = 0;
+	public enum _FishLevel { Blue = 0, Bronze, Silver, Gold, Purple, Red, Rainbow }
 	private int exp;
 	
 	private float playerPower;

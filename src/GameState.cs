@@ -49,7 +49,8 @@ public class GameState : MonoBehaviour {
 		state_Result,
 		state_SystemMenu,
 		state_PopuMsg,
-		state_Pause
+		state_Pause,
+		state_Home
 	}
 	
 	_State curState;
@@ -393,8 +394,8 @@ public class GameState : MonoBehaviour {
 			this.audio.volume = GlobalData.Instance().option.soundVolume;
 			this.audio.Play();
 			
-			if(GlobalData.Instance().DeviceModel==(int)_DeviceModel.DevIPhone || 
-				GlobalData.Instance().DeviceModel==(int)_DeviceModel.DevIPad ){
+			if(GlobalData.Instance().DeviceModel==(int)GlobalData.DeviceModelEnum.iPHONE4 || 
+				GlobalData.Instance().DeviceModel==(int)GlobalData.DeviceModelEnum.iPAD ){
 				if(GlobalData.Instance().option.vibration){
 					iPhoneUtils.Vibrate();
 				}
@@ -723,8 +724,8 @@ public class GameState : MonoBehaviour {
 						gameData.PowerFishMode = true;
 						particleControl2.Show();
 
-						if(GlobalData.Instance().DeviceModel==(int)_DeviceModel.DevIPhone || 
-							GlobalData.Instance().DeviceModel==(int)_DeviceModel.DevIPad ){
+						if(GlobalData.Instance().DeviceModel==(int)GlobalData.DeviceModelEnum.iPHONE4 || 
+							GlobalData.Instance().DeviceModel==(int)GlobalData.DeviceModelEnum.iPAD ){
 							if(GlobalData.Instance().option.vibration){
 								iPhoneUtils.Vibrate();
 							}
@@ -799,8 +800,8 @@ public class GameState : MonoBehaviour {
 				}else{
 					maxTensionCnt = 0.125f;
 					
-					if(GlobalData.Instance().DeviceModel==(int)_DeviceModel.DevIPhone || 
-						GlobalData.Instance().DeviceModel==(int)_DeviceModel.DevIPad ){
+					if(GlobalData.Instance().DeviceModel==(int)GlobalData.DeviceModelEnum.iPHONE4 || 
+						GlobalData.Instance().DeviceModel==(int)GlobalData.DeviceModelEnum.iPAD ){
 						if(GlobalData.Instance().option.vibration){
 							iPhoneUtils.Vibrate();
 						}

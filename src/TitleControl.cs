@@ -135,7 +135,7 @@ public class TitleControl : MonoBehaviour {
 				{
 					UIFrameProcess uiProcess = (UIFrameProcess)FindObjectOfType(typeof(UIFrameProcess));
 					
-					UIFrameWager frameWagerOption = uiProcess.frameStatOption;
+					UI_FrameStatOption frameWagerOption = uiProcess.frameStatOption;
 					
 					
 					// While the reel is being edited, back closes its popup or ends editing before

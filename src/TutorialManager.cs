@@ -13,6 +13,7 @@ public class TutorialManager : MonoBehaviour
 	public Material[] tutorialMat;
 	public GameObject popupPrefab;
 	public bool[] tutorialLevel = new bool[11];
+	public class ePageType { public const int eTP_MapSelect = 0, eTP_ContryManager = 1, eTP_Notice = 2; }
 	
 	
 	Sprite[] messageBox;

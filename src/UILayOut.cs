@@ -47,7 +47,7 @@ public class UILayOut : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		if(GlobalData.Instance().DeviceModel == (int)DEVICE_MODEL.DEVICE_MODEL_IPHONE_5)
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPHONE5)
 		{		
 			xRatio = 1.125f;
 		}
@@ -55,7 +55,7 @@ public class UILayOut : MonoBehaviour
 
 		float halfScreeHeight = GlobalData.Instance().HalfCamerHeight;
 		
-		if(GlobalData.Instance().DeviceModel == (int)DEVICE_MODEL.DEVICE_MODEL_IPHONE_5)
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPHONE5)
 		{		
 			// On the iPhone 5 the layout uses a fixed half height of 480 in place of the camera
 			// value; Update applies the same rule, so the two always agree.
@@ -74,7 +74,7 @@ public class UILayOut : MonoBehaviour
 		// with the bar.
 		titlePos.y = titleBar.clientTransform.position.y + 13;
 		
-		if(GlobalData.Instance().DeviceModel == (int)DEVICE_MODEL.DEVICE_MODEL_IPHONE_5)
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPHONE5)
 		{		
 			titlePos.x -= 50;
 		}
@@ -136,7 +136,7 @@ public class UILayOut : MonoBehaviour
 	{
 		float halfScreeHeight = GlobalData.Instance().HalfCamerHeight;
 		
-		if(GlobalData.Instance().DeviceModel == (int)DEVICE_MODEL.DEVICE_MODEL_IPHONE_5)
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPHONE5)
 		{		
 			halfScreeHeight = 960.0f/2.0f;
 		}

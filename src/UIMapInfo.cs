@@ -68,7 +68,7 @@ public class UIMapInfo : MonoBehaviour
 		
 		// The sprite material is chosen by language, so every UV rectangle used below must exist
 		// in both kor_mat and en_mat.
-		if(GlobalData.Instance().Language == (int)GlobalData.Language.KOR)
+		if(GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.KOREA)
 		{
 			spMan.material = kor_mat;
 		}else{
@@ -77,7 +77,7 @@ public class UIMapInfo : MonoBehaviour
 		
 		spMan.transform.position = new Vector3(0.0f, 0.0f, 5.0f);
 		
-		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModeState.MODEL_IPAD)
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPAD)
 		{
 			xRatio = 1.25f;
 		}
@@ -130,7 +130,7 @@ public class UIMapInfo : MonoBehaviour
 		float xscale = xRatio;
 		// iPad gets 1.25 * 1.2 = 1.5 times the base offset, so the band sits at x = 135. Update
 		// repeats this calculation and must stay in step with it.
-		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModeState.MODEL_IPAD)
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPAD)
 		{
 			xscale *= 1.2f;
 		}
@@ -201,7 +201,7 @@ public class UIMapInfo : MonoBehaviour
 				
 				pos = mapInfoBand02.clientTransform.position;
 				float xscale = xRatio;
-				if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModeState.MODEL_IPAD)
+				if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPAD)
 				{
 					xscale *= 1.2f;
 				}

@@ -8,6 +8,7 @@ using UnityEngine;
 public class UIMenuButton : MonoBehaviour
 {
     public RF_SpriteManager spriteMan;
+    public enum _ButtonState { BTN_INVENTORY = 0 }
 
     Sprite[] buttonBack;
     Sprite[] buttonText;

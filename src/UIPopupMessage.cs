@@ -38,6 +38,10 @@ public class UIPopupMessage : MonoBehaviour
     public const int btnSellNo = 3;
     public const int btnYes = 4;
     public const int btnAccept = 5;
+    public class eType { public const int eTP_OKPopup = 2; }
+    public class eBTType { public const int eBT_OK = btnYes; public const int eBT_Close = btnAccept; }
+    public enum _PopupButtonState { BS_YES_NO = 2 }
+    public enum _ButtonState { BTN_YES_NO = btnYesNo, BTN_OK = btnYes }
 
     bool bQuantity;
     /// <summary>

@@ -1,0 +1,156 @@
+// Level 0, the first scene the engine starts: the kept roots (global data, save files, texts,
+// tutorial, player, catalogues, ads, billing, game center) and the menu frames' process. GlobalData
+// boots and loads level 1.
+using System.IO;
+using UnityEngine;
+
+public static partial class Levels
+{
+	// Layers the cameras render: 8 the menus, 9 the frame's objects, 11 the popups.
+	public const int UI = 8, Objects = 9, Popup = 11;
+
+	static void Level0()
+	{
+		GameObject popup = PopupPrefab();
+		Engine.RegisterPrefab("UI_PopupManager", popup);
+
+		GameObject root = Obj("GlobalData");
+		GlobalData global = root.AddComponent<GlobalData>();
+		global.fileIO = root.AddComponent<FileIO>();
+		global.textSetup = root.AddComponent<TextSetup>();
+		global.textSetup.textList = Texts();
+		global.textSetup.textListKR = new TextAsset[0];
+		root.AddComponent<AudioSource>();
+		root.AddComponent<AddMobManager>();
+		root.AddComponent<BillingManager>();
+		root.AddComponent<GameCenter>();
+
+		Catalogues(global, root.transform);
+
+		GameObject tutorialRoot = Obj("Tutorial", root.transform);
+		TutorialManager tutorial = Add<TutorialManager>("TutorialManager", tutorialRoot.transform, 0, 0, 0, UI);
+		tutorial.spriteMan = Sprites("TutorialSprites", tutorial.transform, UI);
+		tutorial.spriteDevice = Sprites("TutorialDevice", tutorial.transform, UI);
+		tutorial.tutorialMat = Mats("Tutorial", 2);
+		tutorial.popupPrefab = popup;
+		global.tutorial = tutorial;
+
+		Player player = Add<Player>("Player", root.transform);
+		player.rodObjects = global.rodObject;
+		player.lineObjects = global.lineObject;
+		player.lureObjects = global.lureObject;
+		player.fishObjects = global.fishObject;
+		player.itemObjects = global.itemObject;
+		player.questObjects = global.questObject;
+
+		FrameProcess(global, popup);
+	}
+
+	/// <summary>UIFrameProcess and the frames it shows over the title, the map and the fishing spot.</summary>
+	static void FrameProcess(GlobalData global, GameObject popup)
+	{
+		GameObject go = Obj("UIFrameProcess");
+		go.AddComponent<AudioSource>();
+		UIFrameProcess frames = go.AddComponent<UIFrameProcess>();
+		Transform t = go.transform;
+		frames.rodObject = global.rodObject;
+		frames.lineObject = global.lineObject;
+		frames.itemObject = global.itemObject;
+		frames.popupPrefab = popup;
+		frames.soundEffect = Clips("FrameSound", 8);
+		frames.mainCamera = Cam("FrameCamera", t, 1 << UI).gameObject;
+		frames.upCamera = Cam("FrameUpCamera", t, 1 << UI).gameObject;
+		frames.objectCamera = Cam("FrameObjectCamera", t, 1 << Objects).gameObject;
+		frames.frameRoot = Obj("FrameRoot", t, 0, 0, 0, UI);
+		frames.objRoot = Obj("ObjectRoot", t, 0, -60, 0, Objects).transform;
+		frames.rodPos = Slots("RodPos", t);
+		frames.linePos = Slots("LinePos", t);
+		frames.lurePos = Slots("LurePos", t);
+		frames.itemPos = Slots("ItemPos", t);
+
+		GameObject back = Obj("BackPlane", t, 0, 0, 10, UI);
+		back.AddComponent<Renderer>();
+		frames.backPlane = back.AddComponent<BackPlaneControl>();
+		frames.itemName = Add<ItemNameManager>("ItemName", t, 0, 0, 0, UI);
+
+		UIFrameObject frame = Add<UIFrameObject>("FrameObject", t, 0, 0, 0, UI);
+		frame.spriteMan = Sprites("FrameSprites", frame.transform, UI);
+		frame.spriteManICon = Sprites("FrameIcons", frame.transform, UI);
+		frame.spriteManDigit = Sprites("FrameDigits", frame.transform, UI);
+		frame.frameRoot = Obj("FrameObjectRoot", frame.transform, 0, 0, 0, UI);
+		frame.disable = Obj("Disable", frame.transform, 0, 0, 0, UI);
+		frame.disable.AddComponent<Renderer>();
+		frame.reduce = Obj("Reduce", frame.transform, 0, 0, 0, UI);
+		frame.reduce.AddComponent<Renderer>();
+		frame.spInfoText01 = Text("InfoText01", frame.transform, 0, -240, UI);
+		frame.spInfoText02 = Text("InfoText02", frame.transform, 0, -280, UI);
+		frame.spInfoText = Text("InfoText", frame.transform, 0, -200, UI);
+		frame.spCoins = Text("Coins", frame.transform, -150, 380, UI);
+		frame.spBucks = Text("Bucks", frame.transform, 150, 380, UI);
+		frames.frameObject = frame;
+
+		UI_FrameStatOption stat = Add<UI_FrameStatOption>("FrameStatOption", t, 0, 0, 0, UI);
+		stat.spriteMan = Sprites("StatSprites", stat.transform, UI);
+		stat.levelIconMan = Sprites("LevelIcons", stat.transform, UI);
+		stat.guiSkin = new GUISkin();
+		stat.uiReel = Obj("UIReel", stat.transform, 0, 0, 0, UI);
+		stat.popupPrefab = popup;
+		stat.spPlayerName = Text("PlayerName", stat.transform, 0, 185, UI);
+		stat.spCoins = Text("Coins", stat.transform, 0, 100, UI);
+		stat.spBucks = Text("Bucks", stat.transform, 0, 60, UI);
+		stat.spStrength = Text("Strength", stat.transform, 0, 0, UI);
+		stat.spDuration = Text("Duration", stat.transform, 0, -40, UI);
+		stat.spTension = Text("Tension", stat.transform, 0, -80, UI);
+		stat.spDistance = Text("Distance", stat.transform, 0, -120, UI);
+		stat.spExpPoint = Text("ExpPoint", stat.transform, 0, 140, UI);
+		frames.frameStatOption = stat;
+
+		frames.frameSalesFish = Add<UISalesManager>("SalesManager", t, 0, 0, 0, UI);
+
+		UIBucksShop shop = Add<UIBucksShop>("BucksShop", t, 0, 0, 0, UI);
+		shop.spMan = Sprites("BucksSprites", shop.transform, UI);
+		shop.popupPrefab = popup;
+		frames.bucksShop = shop;
+	}
+
+	/// <summary>The carousel's three slots: centre, next (right) and previous (left).</summary>
+	static Transform[] Slots(string name, Transform parent)
+	{
+		return new Transform[] {
+			Obj(name + "0", parent, 0, -60, 0, Objects).transform,
+			Obj(name + "1", parent, 400, -60, 0, Objects).transform,
+			Obj(name + "2", parent, -400, -60, 0, Objects).transform };
+	}
+
+	/// <summary>The "UI_PopupManager" prefab: a root whose first child holds the UIPopupMessage.</summary>
+	static GameObject PopupPrefab()
+	{
+		return Engine.MakePrefab(delegate
+		{
+			GameObject root = Obj("UI_PopupManager");
+			UIPopupMessage msg = Add<UIPopupMessage>("PopupMessage", root.transform, 0, 0, 0, Popup);
+			Transform t = msg.transform;
+			msg.spriteMan = Sprites("PopupSprites", t, Popup);
+			msg.popupCam = Cam("PopupCamera", t, 1 << Popup).gameObject;
+			msg.popupBack = Obj("PopupBack", t, 0, 0, 5, Popup);
+			msg.popupBack.AddComponent<Renderer>();
+			msg.objectPos = new Transform[] { Obj("ObjectPos0", t, 0, 60, -5, Popup).transform, Obj("ObjectPos1", t, 0, 60, -5, Popup).transform, Obj("ObjectPos2", t, 0, 60, -5, Popup).transform };
+			msg.levelMark = Obj("LevelMark", t, 0, 40, -5, Popup);
+			msg.levelMark.AddComponent<Renderer>();
+			msg.spMessage = Text("Message", t, 0, 0, Popup);
+			msg.spMessage00 = Text("Message00", t, 0, -60, Popup);
+			return root;
+		});
+	}
+
+	/// <summary>TextSetup's messages: src/Resources/Text/NN.txt, one a message index.</summary>
+	static TextAsset[] Texts()
+	{
+		string[] files = Directory.GetFiles(DataPath("Text"), "*.txt");
+		System.Array.Sort(files);
+		TextAsset[] list = new TextAsset[files.Length];
+		for (int i = 0; i < files.Length; i++)
+			list[i] = new TextAsset(Path.GetFileNameWithoutExtension(files[i]), File.ReadAllText(files[i]).TrimEnd('\n', '\r'));
+		return list;
+	}
+}

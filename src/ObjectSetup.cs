@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// A catalogue of prefabs (rods, lines, lures, items, fish or quests), indexed by id. GetObject()
+/// makes the selected entry and keeps it as the current object until DeleteObject.
+/// </summary>
+public class ObjectSetup : MonoBehaviour {
+
+	public GameObject[] objects = new GameObject[0];
+
+	int selectedIndex = 0;
+	GameObject curObject;
+
+	public int SelectedIndex
+	{
+		get { return selectedIndex; }
+		set { selectedIndex = value; }
+	}
+
+	public int ObjectCount
+	{
+		get { return objects.Length; }
+	}
+
+	/// <summary>
+	/// A new copy of the selected entry, kept as the current object.
+	/// </summary>
+	public GameObject GetObject()
+	{
+		curObject = GetObject(selectedIndex);
+		return curObject;
+	}
+
+	/// <summary>
+	/// A new copy of entry index, or null past the catalogue; the caller owns it.
+	/// </summary>
+	public GameObject GetObject(int index)
+	{
+		if(index < 0 || index >= objects.Length || objects[index] == null)
+			return null;
+
+		return Instantiate(objects[index]) as GameObject;
+	}
+
+	public void DeleteObject()
+	{
+		if(curObject != null)
+		{
+			Destroy(curObject);
+			curObject = null;
+		}
+	}
+}

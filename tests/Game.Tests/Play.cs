@@ -1,0 +1,42 @@
+// Drives the game through the host, as a player would: commands in, screen out.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Play : IDisposable
+{
+	public readonly string DataPath;
+	public readonly StringWriter Output = new StringWriter();
+	public readonly GameHost Host;
+
+	/// <summary>A new game (or the save in dataPath) booted to the title.</summary>
+	public Play(string dataPath = null, int seed = 0)
+	{
+		DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "fishing-test-" + Guid.NewGuid().ToString("N"));
+		Host = new GameHost(DataPath, Output, 640, 960, seed);
+		Host.Boot();
+		Host.Frames(30);
+	}
+
+	/// <summary>Runs the commands, one a line.</summary>
+	public Play Do(params string[] commands)
+	{
+		foreach (string c in commands) Host.Do(c);
+		return this;
+	}
+
+	public string Screen() { return Host.Screen(); }
+
+	public static T Find<T>() where T : Component
+	{
+		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+	}
+
+	/// <summary>Tears the run down and boots again on the same save, as a restart would.</summary>
+	public Play Restart() { return new Play(DataPath); }
+
+	public void Dispose() { }
+}
