@@ -61,7 +61,7 @@ public static partial class Levels
 	}
 
 	/// <summary>The model parts a catalogue entry's scripts reach for: fish and rods have their
-	/// animation, fish a body for the line to hold.</summary>
+	/// animation, fish a body for the line to hold, rods the bone chain the line's edge hangs from.</summary>
 	static void Parts(string kind, GameObject go)
 	{
 		if (kind == "fish")
@@ -69,6 +69,12 @@ public static partial class Levels
 			go.AddComponent<Rigidbody>().useGravity = false;
 			go.AddComponent<Animation>();
 			Obj("Body", go.transform).AddComponent<Renderer>();
+		}
+		else if (kind == "rods")
+		{
+			go.AddComponent<Animation>().clip = new AnimationClip();
+			Transform bone = go.transform;
+			for (int i = 1; i <= 10; i++) bone = Obj("Bone" + i.ToString("00"), bone, 0, 0.3f).transform;
 		}
 	}
 }

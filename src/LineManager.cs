@@ -1,19 +1,22 @@
 using UnityEngine;
 
 /// <summary>
-/// Colours the fishing line after the line in use, one material per line id.
+/// The fishing line in use: coloured by its material, one per line id, and handed to GameData so
+/// the fight knows the line's strength (MaxTension) and how far it reaches (MaxDistance).
 /// </summary>
 public class LineManager : MonoBehaviour {
 
 	public Material[] lineMaterials = new Material[0];
 
-	int lineType = 0;
+	void Start()
+	{
+		SetLineType(Player.Instance().GetSelectLineID());
+	}
 
 	public void SetLineType(int id)
 	{
-		lineType = id;
+		renderer.material = lineMaterials[id];
 
-		if(id >= 0 && id < lineMaterials.Length && renderer != null)
-			renderer.material = lineMaterials[id];
+		GameData.Instance().SetLineData(Player.Instance().GetSelectLineData());
 	}
 }
