@@ -53,7 +53,7 @@ public class GameHost
 		t.fingerId = 0;
 		t.phase = phase;
 		t.position = pos;
-		t.deltaPosition = pos - fingerPos;
+		t.deltaPosition = phase == TouchPhase.Began ? Vector2.zero : pos - fingerPos;
 		t.deltaTime = Time.deltaTime;
 		if (phase == TouchPhase.Began)
 		{
