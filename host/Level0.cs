@@ -105,7 +105,15 @@ public static partial class Levels
 		stat.spExpPoint = Text("ExpPoint", stat.transform, 0, 140, UI);
 		frames.frameStatOption = stat;
 
-		frames.frameSalesFish = Add<UISalesManager>("SalesManager", t, 0, 0, 0, UI);
+		// Kept inactive (and off screen, right) until the harbor's fish sales opens it.
+		GameObject salesObj = Obj("SalesManager", t, 750, 0, 0, UI, false);
+		salesObj.tag = "TouchObject";
+		UISalesManager sales = salesObj.AddComponent<UISalesManager>();
+		sales.spriteMan = Sprites("SalesSprites", salesObj.transform, UI);
+		sales.spFishCount = Text("SalesFishCount", salesObj.transform, 0, 120, UI);
+		sales.spPrice = Text("SalesPrice", salesObj.transform, 0, 40, UI);
+		sales.spCoins = Text("SalesCoins", salesObj.transform, 0, -40, UI);
+		frames.frameSalesFish = sales;
 
 		UIBucksShop shop = Add<UIBucksShop>("BucksShop", t, 0, 0, 0, UI);
 		shop.spMan = Sprites("BucksSprites", shop.transform, UI);

@@ -1,13 +1,28 @@
 using UnityEngine;
 
 /// <summary>
-/// The fish sales screen of the harbor; it slides in from the right and back out.
+/// The fish sales screen of the harbor; it slides in from the right and back out. It shows how many
+/// unlocked fish the net holds and what they fetch, and its button sells them all: each for its
+/// size times its price ratio in coins. Locked fish are kept.
 /// </summary>
 public class UISalesManager : MonoBehaviour {
+
+	public RF_SpriteManager spriteMan;
+	public SpriteText spFishCount;
+	public SpriteText spPrice;
+	public SpriteText spCoins;
+
+	Sprite sellButton;
 
 	bool bMoveIn = false;
 	bool bMoveOut = false;
 	float velocity;
+
+	int fishCount;
+	int price;
+
+	int fingerId;
+	bool bTouched = false;
 
 	public bool IsMoveInEnd
 	{
@@ -17,6 +32,15 @@ public class UISalesManager : MonoBehaviour {
 	public bool IsMoveOutEnd
 	{
 		get { return !bMoveOut; }
+	}
+
+	void Awake()
+	{
+		GameObject go = new GameObject("SellButton");
+		go.transform.parent = transform;
+		go.transform.localPosition = new Vector3(0f, -200f, 0f);
+		go.layer = 8;
+		sellButton = spriteMan.AddSprite(go, 232f, 120f, 260, 360, 232, 120, false);
 	}
 
 	void Update()
@@ -47,6 +71,8 @@ public class UISalesManager : MonoBehaviour {
 		velocity = 0;
 		bMoveOut = false;
 		bMoveIn = true;
+
+		SetSalesInfo();
 	}
 
 	/// <summary>
@@ -60,5 +86,54 @@ public class UISalesManager : MonoBehaviour {
 		velocity = 0;
 		bMoveOut = true;
 		return true;
+	}
+
+	void SetSalesInfo()
+	{
+		price = 0;
+		fishCount = Player.Instance().GetUnlockFishCount(ref price);
+
+		spFishCount.Text = "Fish : " + fishCount;
+		spPrice.Text = "Price : " + price;
+		spCoins.Text = "Coins : " + Player.Instance().Coins;
+	}
+
+	void SellFish()
+	{
+		if(fishCount == 0)
+			return;
+
+		Player.Instance().RemoveUnlockFish();
+		Player.Instance().Coins += price;
+		GlobalData.Instance().fileIO.DataSave();
+
+		SetSalesInfo();
+	}
+
+	void TouchBegin(Touch touch)
+	{
+		if(bTouched || bMoveIn || bMoveOut)
+			return;
+
+		fingerId = touch.fingerId;
+		bTouched = true;
+	}
+
+	void TouchEnded(Touch touch)
+	{
+		if(!bTouched || fingerId != touch.fingerId)
+			return;
+
+		bTouched = false;
+
+		Vector3 touchPos = touch.position;
+		TouchManager.TouchPoint(ref touchPos.x, ref touchPos.y, true);
+
+		Vector3 btnPos = sellButton.clientTransform.position;
+		if(touchPos.x > btnPos.x - 116f && touchPos.x < btnPos.x + 116f &&
+			touchPos.y > btnPos.y - 60f && touchPos.y < btnPos.y + 60f)
+		{
+			SellFish();
+		}
 	}
 }

@@ -1,0 +1,166 @@
+using UnityEngine;
+using Xunit;
+
+public class FishNetTests
+{
+	// Fish put in the net as the result screen does.
+	static Play Caught(params float[] idSize)
+	{
+		Play play = new Play();
+		for (int i = 0; i < idSize.Length; i += 2)
+		{
+			Player.Instance().AddFish((int)idSize[i], idSize[i + 1], 0);
+			Player.Instance().SetMaxFishSize((int)idSize[i], idSize[i + 1]);
+		}
+		return play;
+	}
+
+	// Until the map select lands: opened and closed the way MapSelectManager does.
+	static Play Open(Play play, int gui)
+	{
+		Object.Destroy(Play.Find<TitleControl>().gameObject);
+		GlobalData.Instance().GuiStatus = gui;
+		GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
+		if (gui == GUIStatusDefine.eGUIFishTank) Application.LoadLevelAdditive(11);
+		else UIFrameProcess.Instance().FrameStart();
+		return play.Do("frames 40");
+	}
+
+	static void CloseNet(Play play)
+	{
+		Object.Destroy(Play.Find<FishNetManager>().gameObject);
+		GlobalData.Instance().fileIO.DataSave();
+		play.Do("frames 2");
+	}
+
+	// The size as the digit sprites show it: whole digits, then the two decimals.
+	static string Size()
+	{
+		string whole = "", dec = "";
+		foreach (Sprite s in Play.Find<UIDigitObject>().spriteMan.Sprites)
+		{
+			int d = Mathf.RoundToInt(s.lowerLeftUV.x * 1024 / 72);
+			if (s.client.name == "UIFontNum0" || s.client.name == "UIFontNum1") { if (d < 10) whole = d + whole; }
+			else if (s.clientTransform.localScale.x < 1) dec += d;
+		}
+		return whole + "." + dec;
+	}
+
+	[Fact]
+	public void NetShowsEachKeptFishAndTheEdgesBrowseWrapping()
+	{
+		Play play = Open(Caught(0, 2.5f, 1, 13.25f), GUIStatusDefine.eGUIFishTank);
+		string screen = play.Screen();
+		Assert.Contains("text \"1/2\"", screen);
+		Assert.Contains("text \"Perch\"", screen);
+		Assert.Contains("Grade : E\\n\\nBest : 2.50 LBS", screen);
+		Assert.DoesNotContain("LockMark", screen);
+		Assert.Equal("2.50", Size());
+		play.Do("tap 600 480", "frames 40");
+		Assert.Contains("text \"2/2\"", play.Screen());
+		Assert.Contains("text \"Bluegill\"", play.Screen());
+		Assert.Equal("13.25", Size());
+		play.Do("tap 600 480", "frames 40");
+		Assert.Contains("text \"1/2\"", play.Screen());
+		play.Do("tap 40 480", "frames 40");
+		Assert.Contains("text \"2/2\"", play.Screen());
+	}
+
+	[Fact]
+	public void ACentreTapLocksTheFishAndTheLockIsKeptAfterSaveAndLoad()
+	{
+		Play play = Open(Caught(0, 2.5f, 1, 3.25f), GUIStatusDefine.eGUIFishTank);
+		play.Do("tap 320 480", "frames 2");
+		Assert.Contains("image LockMark", play.Screen());
+		CloseNet(play);
+		play = Open(play.Restart(), GUIStatusDefine.eGUIFishTank);
+		Assert.True(Player.Instance().GetAllFishData()[0].Lock);
+		Assert.False(Player.Instance().GetAllFishData()[1].Lock);
+		Assert.Contains("image LockMark", play.Screen());
+		play.Do("tap 320 480", "frames 2");
+		Assert.DoesNotContain("LockMark", play.Screen());
+		Assert.False(Player.Instance().GetAllFishData()[0].Lock);
+	}
+
+	[Fact]
+	public void AlbumListsAll56SpeciesTheUncaughtAsUnknownAndBackReturnsToTheTitle()
+	{
+		Play play = new Play();
+		GlobalData.Instance().fishAlbum[1] = true;
+		play.Do("frames 10", "tap 320 90", "frames 5");
+		string screen = play.Screen();
+		Assert.Contains("text \"1/56\"", screen);
+		Assert.Contains("text \"UNKNOWN\"", screen);
+		Assert.Contains("text \"Unknown fish\"", screen);
+		play.Do("tap 600 480", "frames 40");
+		Assert.Contains("text \"2/56\"", play.Screen());
+		Assert.Contains("text \"Bluegill\"", play.Screen());
+		Assert.Contains("Grade : E", play.Screen());
+		play.Do("tap 40 480", "frames 40", "tap 40 480", "frames 40", "tap 320 480", "frames 2");
+		Assert.Contains("text \"56/56\"", play.Screen());
+		Assert.DoesNotContain("LockMark", play.Screen());
+		play.Do("tap 591 915", "frames 40");
+		Assert.Contains("sprite MenuStart", play.Screen());
+		Assert.DoesNotContain("FishNetFrame", play.Screen());
+	}
+
+	[Fact]
+	public void SalesSellEveryUnlockedFishForSizeTimesPriceRatioKeepTheLockedAndSave()
+	{
+		Play play = Caught(0, 2.5f, 8, 4.5f, 0, 1.5f);
+		Player.Instance().SetLockFish(0);
+		play = Open(play, GUIStatusDefine.eGUIHarbor);
+		string screen = play.Screen();
+		Assert.Contains("text \"Fish : 2\"", screen);
+		Assert.Contains("text \"Price : 7\"", screen);
+		Assert.Contains("text \"Coins : 50\"", screen);
+		play.Do("tap 320 280", "frames 2");
+		Assert.Contains("text \"Fish : 0\"", play.Screen());
+		Assert.Contains("text \"Coins : 57\"", play.Screen());
+		play.Restart();
+		Assert.Equal(57, Player.Instance().Coins);
+		Assert.Equal(1, Player.Instance().GetTotalFishCount());
+		Assert.Equal(2.5f, Player.Instance().GetAllFishData()[0].Size);
+	}
+
+	[Fact]
+	public void AnEmptyNetReadsNoughtAndIgnoresTaps()
+	{
+		Play play = Open(new Play(), GUIStatusDefine.eGUIFishTank);
+		play.Do("tap 600 480", "frames 40", "tap 40 480", "frames 40", "tap 320 480", "frames 2");
+		string screen = play.Screen();
+		Assert.Contains("text \"0/0\"", screen);
+		Assert.DoesNotContain("LockMark", screen);
+		Assert.DoesNotContain("image Body", screen);
+	}
+
+	[Fact]
+	public void ASingleFishBrowsesOntoItselfBothWays()
+	{
+		Play play = Open(Caught(1, 3.25f), GUIStatusDefine.eGUIFishTank);
+		play.Do("tap 40 480", "frames 40", "tap 600 480", "frames 40");
+		string screen = play.Screen();
+		Assert.Contains("text \"1/1\"", screen);
+		Assert.Contains("text \"Bluegill\"", screen);
+		Assert.Contains("image Body", screen);
+	}
+
+	[Fact]
+	public void SalesRefuseToCloseWhileSlidingInAndSellNothingWhenAllAreLocked()
+	{
+		Play play = Caught(0, 2.5f);
+		Player.Instance().SetLockFish(0);
+		Object.Destroy(Play.Find<TitleControl>().gameObject);
+		GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIHarbor;
+		UIFrameProcess.Instance().FrameStart();
+		play.Do("frames 2");
+		Assert.False(UIFrameProcess.Instance().HideUIFrame());
+		play.Do("frames 40", "tap 320 280", "frames 2");
+		Assert.Contains("text \"Fish : 0\"", play.Screen());
+		Assert.Equal(50, Player.Instance().Coins);
+		Assert.Equal(1, Player.Instance().GetTotalFishCount());
+		Assert.True(UIFrameProcess.Instance().HideUIFrame());
+		play.Do("frames 40");
+		Assert.DoesNotContain("Fish :", play.Screen());
+	}
+}
