@@ -69,7 +69,7 @@ public class FileIO : MonoBehaviour
 		CryptoStream cryptStream = new CryptoStream(mStream, encryptor, CryptoStreamMode.Read);
 		
 		byte[] tmp = new byte[size];
-		cryptStream.Read(tmp, 0, size);
+		cryptStream.ReadExactly(tmp, 0, size);
 		
 		cryptStream.Close();
 		mStream.Close();
@@ -91,7 +91,7 @@ public class FileIO : MonoBehaviour
 		CryptoStream cryptStream = new CryptoStream(mStream, decryptor, CryptoStreamMode.Read);
 		
 		byte[] tmp = new byte[size];
-		cryptStream.Read(tmp, 0, size);
+		cryptStream.ReadExactly(tmp, 0, size);
 		
 		cryptStream.Close();
 		mStream.Close();
@@ -324,7 +324,8 @@ public class FileIO : MonoBehaviour
 		}
 
 
-		// save
+		// save (whole cipher blocks, so the last bytes decrypt too)
+		index = (index + 7) / 8 * 8;
 		byte[] saveData = EncryptFile(data, index, sSecretKey);
 
 		FileStream saveFile = new FileStream(fileName, FileMode.Create);

@@ -25,7 +25,8 @@ public class GlobalData : MonoBehaviour {
 		KOREA
 	}
 
-	// Catalogue ids of each spot's showcase fish.
+	// Catalogue ids of each spot's showcase fish, its first: spot 1 has fish 0-9, 2 10-18, 3 19-30,
+	// 4 31-38, 5 39-49 (the batches Player.CheckPlayerLevel opens quests for); 50-55 came later.
 	public enum FishEnum
 	{
 		PERCH = 0,

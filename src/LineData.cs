@@ -2,6 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// One fishing line: catalogue values plus the owned copy's length left, class and upgrade level.
+/// A catalogue copy starts new (full length). The S class and each upgrade level raise the
+/// tension, so a line made again from the catalogue gets it back from SClass and SetUpgradeLevel.
 /// </summary>
 public class LineData : MonoBehaviour {
 
@@ -24,16 +26,23 @@ public class LineData : MonoBehaviour {
 		set{curLength = value;}
 	}
 
+	// Coin repairs may lower it; a bucks repair (SetMaxLength) restores it.
 	public float CurMaxLength
 	{
 		get{return curMaxLength;}
 		set{curMaxLength = value;}
 	}
 
+	// An S class line (a lottery prize) holds 20% more tension.
 	public bool SClass
 	{
 		get{return bSClass;}
-		set{bSClass = value;}
+		set
+		{
+			if(value && !bSClass)
+				tension = Mathf.Round(tension * 12.0f) / 10.0f;
+			bSClass = value;
+		}
 	}
 
 	public int UpgradeLevel
@@ -41,14 +50,28 @@ public class LineData : MonoBehaviour {
 		get{return upgradeLevel;}
 	}
 
-	public void SetUpgradeLevel(int level)
+	void Awake()
 	{
-		upgradeLevel = level;
+		curLength = length;
+		curMaxLength = length;
 	}
 
+	/// <summary>
+	/// Raises the upgrade level to level, a step of tension each.
+	/// </summary>
+	public void SetUpgradeLevel(int level)
+	{
+		while(upgradeLevel < level)
+			Upgrade();
+	}
+
+	/// <summary>
+	/// One level more: 5% more tension, to a tenth.
+	/// </summary>
 	public void Upgrade()
 	{
 		upgradeLevel++;
+		tension = Mathf.Round(tension * 10.5f) / 10.0f;
 	}
 
 	/// <summary>
@@ -61,7 +84,7 @@ public class LineData : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// An owned copy that starts new, kept across scene loads.
+	/// An owned copy of this line, kept across scene loads.
 	/// </summary>
 	public GameObject NewCopyData()
 	{
@@ -75,8 +98,8 @@ public class LineData : MonoBehaviour {
 		data.length = length;
 		data.coins = coins;
 		data.bucks = bucks;
-		data.curLength = length;
-		data.curMaxLength = length;
+		data.curLength = curLength;
+		data.curMaxLength = curMaxLength;
 		data.bSClass = bSClass;
 		data.upgradeLevel = upgradeLevel;
 

@@ -2,13 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// A catalogue of prefabs (rods, lines, lures, items, fish or quests), indexed by id. GetObject()
-/// makes the selected entry and keeps it as the current object until DeleteObject.
+/// gives the selected entry, made once and kept as the current object until DeleteObject.
 /// </summary>
 public class ObjectSetup : MonoBehaviour {
 
 	public GameObject[] objects = new GameObject[0];
 
 	int selectedIndex = 0;
+	int curIndex = -1;
 	GameObject curObject;
 
 	public int SelectedIndex
@@ -23,11 +24,17 @@ public class ObjectSetup : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A new copy of the selected entry, kept as the current object.
+	/// The selected entry: the current object, or a new copy when there is none or it was made for
+	/// another selection (that one is deleted).
 	/// </summary>
 	public GameObject GetObject()
 	{
-		curObject = GetObject(selectedIndex);
+		if(curObject == null || curIndex != selectedIndex)
+		{
+			DeleteObject();
+			curObject = GetObject(selectedIndex);
+			curIndex = selectedIndex;
+		}
 		return curObject;
 	}
 
@@ -45,9 +52,8 @@ public class ObjectSetup : MonoBehaviour {
 	public void DeleteObject()
 	{
 		if(curObject != null)
-		{
 			Destroy(curObject);
-			curObject = null;
-		}
+
+		curObject = null;
 	}
 }

@@ -1,7 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// One rod: catalogue values plus the owned copy's wear, class and upgrade level.
+/// One rod: catalogue values plus the owned copy's wear, class and upgrade level. A catalogue copy
+/// starts new (full durability). The S class and each upgrade level raise the power, so a rod
+/// made again from the catalogue gets its power back from SClass and SetUpgradeLevel.
 /// </summary>
 public class RodData : MonoBehaviour {
 
@@ -25,16 +27,23 @@ public class RodData : MonoBehaviour {
 		set{curDuration = value;}
 	}
 
+	// Coin repairs may lower it; a bucks repair (SetMaxDuration) restores it.
 	public float CurMaxDuration
 	{
 		get{return curMaxDuration;}
 		set{curMaxDuration = value;}
 	}
 
+	// An S class rod (a lottery prize) has 20% more power.
 	public bool SClass
 	{
 		get{return bSClass;}
-		set{bSClass = value;}
+		set
+		{
+			if(value && !bSClass)
+				power = Mathf.Round(power * 12.0f) / 10.0f;
+			bSClass = value;
+		}
 	}
 
 	public int UpgradeLevel
@@ -42,14 +51,28 @@ public class RodData : MonoBehaviour {
 		get{return upgradeLevel;}
 	}
 
-	public void SetUpgradeLevel(int level)
+	void Awake()
 	{
-		upgradeLevel = level;
+		curDuration = duration;
+		curMaxDuration = duration;
 	}
 
+	/// <summary>
+	/// Raises the upgrade level to level, a step of power each.
+	/// </summary>
+	public void SetUpgradeLevel(int level)
+	{
+		while(upgradeLevel < level)
+			Upgrade();
+	}
+
+	/// <summary>
+	/// One level more: 5% more power, to a tenth.
+	/// </summary>
 	public void Upgrade()
 	{
 		upgradeLevel++;
+		power = Mathf.Round(power * 10.5f) / 10.0f;
 	}
 
 	/// <summary>
@@ -62,7 +85,7 @@ public class RodData : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// An owned copy that starts new, kept across scene loads.
+	/// An owned copy of this rod, kept across scene loads.
 	/// </summary>
 	public GameObject NewCopyData()
 	{
@@ -77,8 +100,8 @@ public class RodData : MonoBehaviour {
 		data.duration = duration;
 		data.coins = coins;
 		data.bucks = bucks;
-		data.curDuration = duration;
-		data.curMaxDuration = duration;
+		data.curDuration = curDuration;
+		data.curMaxDuration = curMaxDuration;
 		data.bSClass = bSClass;
 		data.upgradeLevel = upgradeLevel;
 
