@@ -15,22 +15,14 @@ public class FishNetTests
 		return play;
 	}
 
-	// Until the map select lands: opened and closed the way MapSelectManager does.
-	static Play Open(Play play, int gui)
-	{
-		Object.Destroy(Play.Find<TitleControl>().gameObject);
-		GlobalData.Instance().GuiStatus = gui;
-		GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-		if (gui == GUIStatusDefine.eGUIFishTank) Application.LoadLevelAdditive(11);
-		else UIFrameProcess.Instance().FrameStart();
-		return play.Do("frames 40");
-	}
+	// Map select (host/Level2.cs): the menu button and the harbor open their panels, whose rows lie
+	// at y 730, 580, 430, 280; the net is the menu's last row, the sales the harbor's first.
+	const string Net = "550 80|320 280", Sales = "90 280|320 730";
 
-	static void CloseNet(Play play)
+	static Play Open(Play play, string panel)
 	{
-		Object.Destroy(Play.Find<FishNetManager>().gameObject);
-		GlobalData.Instance().fileIO.DataSave();
-		play.Do("frames 2");
+		string[] tap = panel.Split('|');
+		return play.Do("frames 10", "tap 320 450", "frames 40", "tap " + tap[0], "frames 40", "tap " + tap[1], "frames 60");
 	}
 
 	// The size as the digit sprites show it: whole digits, then the two decimals.
@@ -49,7 +41,7 @@ public class FishNetTests
 	[Fact]
 	public void NetShowsEachKeptFishAndTheEdgesBrowseWrapping()
 	{
-		Play play = Open(Caught(0, 2.5f, 1, 13.25f), GUIStatusDefine.eGUIFishTank);
+		Play play = Open(Caught(0, 2.5f, 1, 13.25f), Net);
 		string screen = play.Screen();
 		Assert.Contains("text \"1/2\"", screen);
 		Assert.Contains("text \"Perch\"", screen);
@@ -69,11 +61,13 @@ public class FishNetTests
 	[Fact]
 	public void ACentreTapLocksTheFishAndTheLockIsKeptAfterSaveAndLoad()
 	{
-		Play play = Open(Caught(0, 2.5f, 1, 3.25f), GUIStatusDefine.eGUIFishTank);
+		Play play = Open(Caught(0, 2.5f, 1, 3.25f), Net);
 		play.Do("tap 320 480", "frames 2");
 		Assert.Contains("image LockMark", play.Screen());
-		CloseNet(play);
-		play = Open(play.Restart(), GUIStatusDefine.eGUIFishTank);
+		play.Do("key Escape", "frames 40");
+		Assert.Contains("image Title_Menu", play.Screen());
+		Assert.DoesNotContain("FishNetFrame", play.Screen());
+		play = Open(play.Restart(), Net);
 		Assert.True(Player.Instance().GetAllFishData()[0].Lock);
 		Assert.False(Player.Instance().GetAllFishData()[1].Lock);
 		Assert.Contains("image LockMark", play.Screen());
@@ -109,7 +103,7 @@ public class FishNetTests
 	{
 		Play play = Caught(0, 2.5f, 8, 4.5f, 0, 1.5f);
 		Player.Instance().SetLockFish(0);
-		play = Open(play, GUIStatusDefine.eGUIHarbor);
+		play = Open(play, Sales);
 		string screen = play.Screen();
 		Assert.Contains("text \"Fish : 2\"", screen);
 		Assert.Contains("text \"Price : 7\"", screen);
@@ -126,7 +120,7 @@ public class FishNetTests
 	[Fact]
 	public void AnEmptyNetReadsNoughtAndIgnoresTaps()
 	{
-		Play play = Open(new Play(), GUIStatusDefine.eGUIFishTank);
+		Play play = Open(new Play(), Net);
 		play.Do("tap 600 480", "frames 40", "tap 40 480", "frames 40", "tap 320 480", "frames 2");
 		string screen = play.Screen();
 		Assert.Contains("text \"0/0\"", screen);
@@ -137,7 +131,7 @@ public class FishNetTests
 	[Fact]
 	public void ASingleFishBrowsesOntoItselfBothWays()
 	{
-		Play play = Open(Caught(1, 3.25f), GUIStatusDefine.eGUIFishTank);
+		Play play = Open(Caught(1, 3.25f), Net);
 		play.Do("tap 40 480", "frames 40", "tap 600 480", "frames 40");
 		string screen = play.Screen();
 		Assert.Contains("text \"1/1\"", screen);
@@ -146,21 +140,18 @@ public class FishNetTests
 	}
 
 	[Fact]
-	public void SalesRefuseToCloseWhileSlidingInAndSellNothingWhenAllAreLocked()
+	public void SalesStayWhileSlidingInSellNothingWhenAllAreLockedAndBackReturnsToTheHarbor()
 	{
 		Play play = Caught(0, 2.5f);
 		Player.Instance().SetLockFish(0);
-		Object.Destroy(Play.Find<TitleControl>().gameObject);
-		GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIHarbor;
-		UIFrameProcess.Instance().FrameStart();
-		play.Do("frames 2");
+		play.Do("frames 10", "tap 320 450", "frames 40", "tap 90 280", "frames 40", "tap 320 730", "frames 2");
 		Assert.False(UIFrameProcess.Instance().HideUIFrame());
-		play.Do("frames 40", "tap 320 280", "frames 2");
+		play.Do("key Escape", "frames 40", "tap 320 280", "frames 2");
 		Assert.Contains("text \"Fish : 0\"", play.Screen());
 		Assert.Equal(50, Player.Instance().Coins);
 		Assert.Equal(1, Player.Instance().GetTotalFishCount());
-		Assert.True(UIFrameProcess.Instance().HideUIFrame());
-		play.Do("frames 40");
+		play.Do("key Escape", "frames 40");
 		Assert.DoesNotContain("Fish :", play.Screen());
+		Assert.Contains("image Title_Harbor", play.Screen());
 	}
 }

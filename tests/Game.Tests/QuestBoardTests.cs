@@ -5,14 +5,10 @@ public class QuestBoardTests
 {
 	const string ScrollUp = "down 320 300|move 320 350|move 320 400|up 320 400|frames 20";
 
-	// Until the map select lands: opened the way MapSelectManager does.
+	// Map select (host/Level2.cs): the harbor's second row opens the board.
 	static Play Open(Play play)
 	{
-		Object.Destroy(Play.Find<TitleControl>().gameObject);
-		GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIQuest;
-		GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-		Application.LoadLevelAdditiveAsync(12);
-		return play.Do("frames 60");
+		return play.Do("frames 10", "tap 320 450", "frames 40", "tap 90 280", "frames 40", "tap 320 580", "frames 60");
 	}
 
 	static Play Do(Play play, string commands) { return play.Do(commands.Split('|')); }
@@ -95,21 +91,19 @@ public class QuestBoardTests
 	}
 
 	[Fact]
-	public void SceneCloseWaitsForTheSlideAndTheDetailsThenTheBoardsSlideOutAndGo()
+	public void BackWaitsForTheSlideAndTheDetailsThenClosesTheBoardToTheHarbor()
 	{
-		Play play = new Play();
-		Object.Destroy(Play.Find<TitleControl>().gameObject);
-		Application.LoadLevelAdditive(12);
-		play.Do("frames 3");
+		Play play = new Play().Do("frames 10", "tap 320 450", "frames 40", "tap 90 280", "frames 40", "tap 320 580", "frames 3");
 		QuestSceneManager scene = Play.Find<QuestSceneManager>();
-		Assert.False(scene.SceneClose());
-		play.Do("frames 60", "tap 320 730", "frames 2");
-		Assert.False(scene.SceneClose());
-		Do(play, ScrollUp + "|tap 491 66|frames 2");
-		Assert.True(scene.SceneClose());
-		play.Do("frames 60");
+		play.Do("key Escape", "frames 60", "tap 320 730", "frames 20", "key Escape", "frames 20");
+		Assert.True(scene != null);
+		Assert.Contains("PopupBack", play.Screen());
+		Do(play, ScrollUp + "|tap 491 66|frames 2|key Escape|frames 60");
 		Assert.True(scene == null);
-		Assert.DoesNotContain("QuestBoard", play.Screen());
+		string screen = play.Screen();
+		Assert.DoesNotContain("QuestBoard", screen);
+		Assert.Contains("image Title_Harbor", screen);
+		Assert.Contains("sprite button1", screen);
 	}
 
 	[Fact]
