@@ -5,14 +5,12 @@ using Xunit;
 
 public class FishingTests
 {
-	/// <summary>A new game at the first spot, loaded as the map's launch does.</summary>
-	public static Play Fishing(int seed = 1)
+	/// <summary>A new game launched from the map at the first spot.</summary>
+	public static Play Fishing(int seed = 1) { return ToSpot(new Play(seed: seed)); }
+
+	public static Play ToSpot(Play play)
 	{
-		Play play = new Play(seed: seed);
-		GlobalData.Instance().GameStatus = GameStatusDefine.eGameBoat;
-		Application.LoadLevel(4);
-		Application.LoadLevelAdditive(3);
-		return play.Do("frames 5");
+		return play.Do("frames 10", "tap 320 450", "frames 40", "tap 170 700", "frames 40", "tap 320 480", "frames 60");
 	}
 
 	/// <summary>Winds the reel (centre 320,288) n quarter turns clockwise, one a frame.</summary>
@@ -85,10 +83,7 @@ public class FishingTests
 
 		play = new Play(seed: 1);
 		Player.Instance().GetSelectLineData().CurLength = 60;
-		GlobalData.Instance().GameStatus = GameStatusDefine.eGameBoat;
-		Application.LoadLevel(4);
-		Application.LoadLevelAdditive(3);
-		play.Do("frames 5", "tilt 0 0 -1", "frames 1");
+		ToSpot(play).Do("tilt 0 0 -1", "frames 1");
 		Assert.Equal(60, GameData.Instance().Distance);
 	}
 
