@@ -50,6 +50,7 @@ public static partial class Levels
 	static void FrameProcess(GlobalData global, GameObject popup)
 	{
 		GameObject go = Obj("UIFrameProcess");
+		go.tag = "TouchObject";
 		go.AddComponent<AudioSource>();
 		UIFrameProcess frames = go.AddComponent<UIFrameProcess>();
 		Transform t = go.transform;
@@ -90,10 +91,11 @@ public static partial class Levels
 		frames.frameObject = frame;
 
 		UI_FrameStatOption stat = Add<UI_FrameStatOption>("FrameStatOption", t, 0, 0, 0, UI);
+		stat.gameObject.tag = "TouchObject";
 		stat.spriteMan = Sprites("StatSprites", stat.transform, UI);
 		stat.levelIconMan = Sprites("LevelIcons", stat.transform, UI);
 		stat.guiSkin = new GUISkin();
-		stat.uiReel = Obj("UIReel", stat.transform, 0, 0, 0, UI);
+		stat.uiReel = Image("UIReel", stat.transform, 0, 0);
 		stat.popupPrefab = popup;
 		stat.spPlayerName = Text("PlayerName", stat.transform, 0, 185, UI);
 		stat.spCoins = Text("Coins", stat.transform, 0, 100, UI);
