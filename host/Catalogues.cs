@@ -60,8 +60,8 @@ public static partial class Levels
 		return Convert.ChangeType(cell, type, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The model parts a catalogue entry's scripts reach for: fish and rods have their
-	/// animation, fish a body for the line to hold.</summary>
+	/// <summary>The model parts a catalogue entry's scripts reach for: fish have their animation and
+	/// a body for the line to hold; rods, lines, lures and items a model, lures a rigidbody.</summary>
 	static void Parts(string kind, GameObject go)
 	{
 		if (kind == "fish")
@@ -69,6 +69,12 @@ public static partial class Levels
 			go.AddComponent<Rigidbody>().useGravity = false;
 			go.AddComponent<Animation>();
 			Obj("Body", go.transform).AddComponent<Renderer>();
+		}
+		else if (kind != "quests")
+		{
+			// The model the menu frames turn (a blank placeholder); a lure's body falls.
+			go.AddComponent<Renderer>();
+			if (kind == "lures") go.AddComponent<Rigidbody>();
 		}
 	}
 }

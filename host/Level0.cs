@@ -6,8 +6,9 @@ using UnityEngine;
 
 public static partial class Levels
 {
-	// Layers the cameras render: 8 the menus, 9 the frame's objects, 11 the popups.
-	public const int UI = 8, Objects = 9, Popup = 11;
+	// Layers the cameras render: 8 the menus, 9 the frame's objects, 11 the popups, 12 the frame's
+	// marks over its objects (price, rank, equipped).
+	public const int UI = 8, Objects = 9, Popup = 11, Marks = 12;
 
 	static void Level0()
 	{
@@ -60,7 +61,7 @@ public static partial class Levels
 		frames.popupPrefab = popup;
 		frames.soundEffect = Clips("FrameSound", 8);
 		frames.mainCamera = Cam("FrameCamera", t, 1 << UI).gameObject;
-		frames.upCamera = Cam("FrameUpCamera", t, 1 << UI).gameObject;
+		frames.upCamera = Cam("FrameUpCamera", t, 1 << Marks).gameObject;
 		frames.objectCamera = Cam("FrameObjectCamera", t, 1 << Objects).gameObject;
 		frames.frameRoot = Obj("FrameRoot", t, 0, 0, 0, UI);
 		frames.objRoot = Obj("ObjectRoot", t, 0, -60, 0, Objects).transform;
@@ -72,7 +73,12 @@ public static partial class Levels
 		GameObject back = Obj("BackPlane", t, 0, 0, 10, UI);
 		back.AddComponent<Renderer>();
 		frames.backPlane = back.AddComponent<BackPlaneControl>();
-		frames.itemName = Add<ItemNameManager>("ItemName", t, 0, 0, 0, UI);
+		ItemNameManager names = Add<ItemNameManager>("ItemName", t, 32, 295, 0, UI);
+		names.rodName = NameLabels<RodData>(global.rodObject, names.transform);
+		names.lineName = NameLabels<LineData>(global.lineObject, names.transform);
+		names.lureName = NameLabels<LureData>(global.lureObject, names.transform);
+		names.itemName = NameLabels<ItemData>(global.itemObject, names.transform, "Fish Tank Lv2", "Fish Tank Lv3", "Fish Tank Lv4", "Fish Tank Lv5", "All-Spot Ticket");
+		frames.itemName = names;
 
 		UIFrameObject frame = Add<UIFrameObject>("FrameObject", t, 0, 0, 0, UI);
 		frame.spriteMan = Sprites("FrameSprites", frame.transform, UI);
@@ -113,6 +119,28 @@ public static partial class Levels
 		shop.spMan = Sprites("BucksSprites", shop.transform, UI);
 		shop.popupPrefab = popup;
 		frames.bucksShop = shop;
+	}
+
+	/// <summary>The equipment's name labels (art, so blank images named for what they show), one a
+	/// catalogue id, then the extra ones.</summary>
+	static GameObject[] NameLabels<T>(ObjectSetup catalogue, Transform parent, params string[] extra) where T : Component
+	{
+		GameObject[] labels = new GameObject[catalogue.ObjectCount + extra.Length];
+		for (int i = 0; i < labels.Length; i++)
+		{
+			string name = i < catalogue.ObjectCount ? CatalogueName(catalogue.objects[i].GetComponent<T>()) : extra[i - catalogue.ObjectCount];
+			labels[i] = Image(name, parent, 0, 0);
+			labels[i].SetActive(false);
+		}
+		return labels;
+	}
+
+	static string CatalogueName(Component data)
+	{
+		if (data is RodData) return ((RodData)data).rodname;
+		if (data is LineData) return ((LineData)data).linename;
+		if (data is LureData) return ((LureData)data).lurename;
+		return ((ItemData)data).itemname;
 	}
 
 	/// <summary>The carousel's three slots: centre, next (right) and previous (left).</summary>

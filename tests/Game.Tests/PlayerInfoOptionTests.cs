@@ -4,14 +4,18 @@ using Xunit;
 
 public class PlayerInfoOptionTests
 {
-	/// <summary>A frame opened as the map's menu panel opens it.</summary>
+	/// <summary>A frame opened over the title as the fishing screen's menu opens it (the title's own
+	/// buttons put away), shown once it has slid in.</summary>
 	public static Play Open(int gui, Play play = null)
 	{
 		play = play ?? new Play();
+		Play.Find<TitleControl>().gameObject.tag = "Untagged";
+		Play.Find<UITitleSprite>().HideMenu();
+		GlobalData.Instance().GameStatus = GameStatusDefine.eGameBoat;
 		GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 		GlobalData.Instance().GuiStatus = gui;
 		UIFrameProcess.Instance().FrameStart();
-		return play.Do("frames 40");
+		return play.Do("frames 60");
 	}
 
 	static Play Options() { return new Play().Do("frames 40", "tap 320 330", "frames 40"); }
