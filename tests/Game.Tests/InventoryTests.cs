@@ -59,9 +59,7 @@ public class InventoryTests
 		play.Do("tap 90 400", "frames 10", Next, "frames 30", Centre, "frames 2");
 		Assert.Equal(1, Player.Instance().SelectLure);
 		Assert.Equal("Lure 4", Player.Instance().GetSelectLureData().lurename);
-		Assert.True(UIFrameProcess.Instance().HideUIFrame());
-		GlobalData.Instance().fileIO.DataSave();
-		play.Restart();
+		play.Do("tap 591 915", "frames 60").Restart();
 		Assert.Equal("Willow Rod", Player.Instance().GetSelectRodData().rodname);
 		Assert.Equal(1, Player.Instance().SelectLure);
 	}
@@ -83,9 +81,17 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void ThePheromoneIsUsedOnceAtATime()
+	public void ThePheromoneIsForTheFishingScreenWhereItIsUsedOnceAtATime()
 	{
 		Play play = Inventory().Do("tap 90 225", "frames 10", Next, "frames 30", Centre, "frames 2");
+		Assert.Contains(Message(35), play.Screen());
+		play.Do("tap 450 80", "frames 2", "tap 591 915", "frames 60");
+		// The fishing screen's menu opens the inventory over its spot (UIMainMapLayOut).
+		GlobalData.Instance().GameStatus = 3;
+		GlobalData.Instance().GameStatus = 2;
+		GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIInfo;
+		UIFrameProcess.Instance().FrameStart();
+		play.Do("frames 60", "tap 90 225", "frames 10", Next, "frames 30", Centre, "frames 2");
 		Assert.Contains(Message(36), play.Screen());
 		play.Do(Yes, "frames 2");
 		Assert.True(GameData.Instance().UsePeromon);
@@ -113,7 +119,10 @@ public class InventoryTests
 			Assert.Contains("text \"Lv " + level + " -> Lv " + (level + 1) + "\"", play.Screen());
 			play.Do(Yes, "frames 2");
 		}
-		Assert.Equal(5, Player.Instance().GetRodData(0).UpgradeLevel);
+		RodData rod = Player.Instance().GetRodData(0);
+		Assert.Equal(5, rod.UpgradeLevel);
+		Assert.True(rod.power > 12);
+		Assert.Contains("text \"" + rod.power + "\"", play.Screen());
 		Assert.Equal(96 - 5 - 7 - 9 - 11 - 13, Player.Instance().Bucks);
 		Assert.DoesNotContain("sprite UpgradeIcon", play.Screen());
 		play.Restart();

@@ -4,18 +4,15 @@ using Xunit;
 
 public class PlayerInfoOptionTests
 {
-	/// <summary>A frame opened over the title as the fishing screen's menu opens it (the title's own
-	/// buttons put away), shown once it has slid in.</summary>
+	/// <summary>A frame opened from the map: the menu panel (550,80) or the store panel (550,280),
+	/// then its row; shown once it has slid in.</summary>
 	public static Play Open(int gui, Play play = null)
 	{
-		play = play ?? new Play();
-		Play.Find<TitleControl>().gameObject.tag = "Untagged";
-		Play.Find<UITitleSprite>().HideMenu();
-		GlobalData.Instance().GameStatus = GameStatusDefine.eGameBoat;
-		GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-		GlobalData.Instance().GuiStatus = gui;
-		UIFrameProcess.Instance().FrameStart();
-		return play.Do("frames 60");
+		bool menu = gui == GUIStatusDefine.eGUIMain || gui == GUIStatusDefine.eGUIOption || gui == GUIStatusDefine.eGUIInfo;
+		int row = gui == GUIStatusDefine.eGUIMain ? 730 : gui == GUIStatusDefine.eGUIInfo || gui == GUIStatusDefine.eGUITrade ? 580
+			: gui == GUIStatusDefine.eGUIOption || gui == GUIStatusDefine.eGUIHarborOption ? 430 : 280;
+		return (play ?? new Play()).Do("frames 10", "tap 320 450", "frames 40", menu ? "tap 550 80" : "tap 550 280", "frames 45",
+			"tap 320 " + row, "frames 60");
 	}
 
 	static Play Options() { return new Play().Do("frames 40", "tap 320 330", "frames 40"); }
@@ -43,13 +40,15 @@ public class PlayerInfoOptionTests
 	{
 		Play play = Open(GUIStatusDefine.eGUIMain).Do("tap 380 645", "frames 2");
 		Assert.Contains("field \"NONAME\"", play.Screen());
-		Assert.False(UIFrameProcess.Instance().HideUIFrame());
-		play.Do("type Bob the angler ok", "frames 2");
+		play.Do("tap 591 915", "frames 30", "type Bob the angler ok", "frames 2");
 		Assert.Equal("NONAMEBob the a", Player.Instance().CallName);
 		string screen = play.Screen();
 		Assert.Contains("text \"NONAMEBob the a\"", screen);
 		Assert.DoesNotContain("field", screen);
-		Assert.True(UIFrameProcess.Instance().HideUIFrame());
+		play.Do("tap 591 915", "frames 60");
+		Assert.Contains("image Title_Menu", play.Screen());
+		play.Restart();
+		Assert.Equal("NONAMEBob the a", Player.Instance().CallName);
 	}
 
 	[Fact]
@@ -66,7 +65,7 @@ public class PlayerInfoOptionTests
 	[Fact]
 	public void ReelButtonShowsTheReelWhichADragMovesAndADoubleTapResets()
 	{
-		Play play = Options().Do("tap 384 403", "frames 2");
+		Play play = Open(GUIStatusDefine.eGUIOption).Do("tap 384 403", "frames 2");
 		string screen = play.Screen();
 		Assert.Contains("image UIReel at 320,288", screen);
 		Assert.Contains(GlobalData.Instance().textSetup.GetString(15), screen);
@@ -77,11 +76,12 @@ public class PlayerInfoOptionTests
 		Assert.Equal(-380f, GlobalData.Instance().option.reelPosY);
 		play.Do("frames 20", "tap 300 300", "tap 300 300", "frames 2");
 		Assert.Contains("image UIReel at 320,288", play.Screen());
-		Assert.True(UIFrameProcess.Instance().frameStatOption.IsModifyReel);
-		Assert.False(UIFrameProcess.Instance().HideUIFrame());
+		play.Do("frames 20", "tap 591 915", "frames 30");
 		string back = play.Screen();
 		Assert.DoesNotContain("UIReel", back);
 		Assert.Contains("sprite MusicGauge", back);
+		play.Do("tap 591 915", "frames 60");
+		Assert.Contains("image Title_Menu", play.Screen());
 	}
 
 	[Fact]
