@@ -59,7 +59,7 @@ public static partial class Levels
 		frames.lineObject = global.lineObject;
 		frames.itemObject = global.itemObject;
 		frames.popupPrefab = popup;
-		frames.soundEffect = Clips("FrameSound", 8);
+		frames.soundEffect = Clips("FrameSound", 9);
 		frames.mainCamera = Cam("FrameCamera", t, 1 << UI).gameObject;
 		frames.upCamera = Cam("FrameUpCamera", t, 1 << Marks).gameObject;
 		frames.objectCamera = Cam("FrameObjectCamera", t, 1 << Objects).gameObject;
