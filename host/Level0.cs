@@ -108,6 +108,7 @@ public static partial class Levels
 		frames.frameSalesFish = Add<UISalesManager>("SalesManager", t, 0, 0, 0, UI);
 
 		UIBucksShop shop = Add<UIBucksShop>("BucksShop", t, 0, 0, 0, UI);
+		shop.tag = "TouchObject";
 		shop.spMan = Sprites("BucksSprites", shop.transform, UI);
 		shop.popupPrefab = popup;
 		frames.bucksShop = shop;
