@@ -9,15 +9,10 @@ public class BucksShopTests
 
 	static string Msg(int i) { return GlobalData.Instance().textSetup.GetString(i); }
 
-	/// <summary>A new game with the shop open, as the map select's store panel opens it.</summary>
+	/// <summary>A new game on the map with the store panel's first row, the bucks shop, open.</summary>
 	static Play OpenShop()
 	{
-		Play play = new Play();
-		((TitleControl)Object.FindObjectOfType(typeof(TitleControl))).gameObject.SetActive(false);
-		GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIStore;
-		GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-		UIFrameProcess.Instance().FrameStart();
-		return play.Do("frames 40");
+		return new Play().Do("frames 10", "tap 320 450", "frames 40", "tap 550 280", "frames 45", "tap 320 730", "frames 60");
 	}
 
 	[Fact]
@@ -73,12 +68,12 @@ public class BucksShopTests
 	[Fact]
 	public void TheShopWontCloseWhileAQuestionIsOpen()
 	{
-		Play play = OpenShop().Do(Packs[1], "frames 2");
-		Assert.False(UIFrameProcess.Instance().HideUIFrame());
-		play.Do(No, "frames 2");
-		Assert.True(UIFrameProcess.Instance().HideUIFrame());
-		play.Do("frames 40");
-		Assert.DoesNotContain("MenuButton0", play.Screen());
+		Play play = OpenShop().Do(Packs[1], "frames 2", "key Escape", "frames 60");
+		Assert.Contains("image Title_BucksShop", play.Screen());
+		play.Do(No, "frames 2", "key Escape", "frames 60");
+		string screen = play.Screen();
+		Assert.DoesNotContain("MenuButton0", screen);
+		Assert.Contains("image Title_FishingStore", screen);
 		Assert.False(UIFrameProcess.Instance().bucksShop.gameObject.activeSelf);
 	}
 }
