@@ -50,6 +50,7 @@ public static partial class Levels
 	static void FrameProcess(GlobalData global, GameObject popup)
 	{
 		GameObject go = Obj("UIFrameProcess");
+		go.tag = "TouchObject";
 		go.AddComponent<AudioSource>();
 		UIFrameProcess frames = go.AddComponent<UIFrameProcess>();
 		Transform t = go.transform;

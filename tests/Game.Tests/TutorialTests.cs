@@ -6,64 +6,64 @@ public class TutorialTests
 {
 	static TutorialManager Tutorial { get { return GlobalData.Instance().tutorial; } }
 
+	const string ToMap = "tap 320 450";
+
 	[Fact]
-	public void AHintSlidesInOnceAndHidesWhenTheCallerHidesIt()
+	public void MapHintsShowOnceStaySeenAcrossRestartsAndHideWhenAPanelOpens()
 	{
-		Play play = new Play();
-		Tutorial.ViewTutorial(TutorialManager.ePageType.eTP_MapSelect);
-		play.Do("frames 40");
+		Play play = new Play().Do(ToMap, "frames 40");
 		Assert.Contains("sprite MessageBox00 at 271,677", play.Screen());
-		Tutorial.HideTutorial();
-		play.Do("frames 1");
+		play.Do("tap 550 80", "frames 45");
 		Assert.DoesNotContain("MessageBox", play.Screen());
-		Assert.True(Tutorial.IsEnded(TutorialManager.ePageType.eTP_MapSelect));
-		Tutorial.ViewTutorial(TutorialManager.ePageType.eTP_MapSelect);
-		play.Do("frames 1");
+		play = play.Restart().Do(ToMap, "frames 40");
+		string screen = play.Screen();
+		Assert.DoesNotContain("MessageBox00", screen);
+		Assert.Contains("sprite MessageBox01 at 365,641", screen);
+		Assert.Contains("sprite MessageBox02 at 441,227", screen);
+		play = play.Restart().Do(ToMap, "frames 40");
 		Assert.DoesNotContain("MessageBox", play.Screen());
 	}
 
 	[Fact]
-	public void CastHintAnimatesTheDeviceAndPullHintSpinsTheReelMark()
+	public void CastHintAnimatesTheDevicePullHintSpinsTheReelMarkAndNeitherShowsTwice()
 	{
 		Play play = new Play();
 		Tutorial.ViewTutorial(TutorialData.eTutorialID.TUTORIAL_ID_CAST);
 		Tutorial.ViewTutorial(TutorialData.eTutorialID.TUTORIAL_ID_PULLLURE);
 		Sprite device = Find("Device"), spin = Find("Spin");
 		Vector2 frame = device.lowerLeftUV;
-		play.Do("frames 6");
+		play.Do("frames 40");
 		Assert.NotEqual(frame, device.lowerLeftUV);
 		Assert.NotEqual(0, spin.clientTransform.eulerAngles.z);
-		Assert.Contains("sprite Spin at 320,288", play.Screen());
-		Tutorial.HideTutorial();
-		play.Do("frames 1");
 		string screen = play.Screen();
+		Assert.Contains("sprite MessageBox08 at 318,437", screen);
+		Assert.Contains("sprite MessageBox09 at 318,552", screen);
+		Assert.Contains("sprite Spin at 320,288", screen);
+		Tutorial.HideTutorial();
+		Tutorial.ViewTutorial(TutorialData.eTutorialID.TUTORIAL_ID_CAST);
+		play.Do("frames 1");
+		screen = play.Screen();
 		Assert.DoesNotContain("Device", screen);
 		Assert.DoesNotContain("Spin", screen);
 		Assert.DoesNotContain("MessageBox", screen);
 	}
 
 	[Fact]
-	public void EquipmentHelpShowsAtMostThreeTimesCountedAcrossRestarts()
+	public void EquipmentShopHelpShowsAtMostThreeTimesCountedAcrossRestarts()
 	{
-		Play play = new Play();
+		string shop = "tap 320 580", close = "tap 450 80", back = "key Escape";
+		Play play = new Play().Do(ToMap, "frames 40", "tap 550 280", "frames 45", shop, "frames 60");
 		string help = GlobalData.Instance().textSetup.GetString(45).Replace("\n", "\\n");
-		Assert.True(Tutorial.ShowEquipHelp());
-		play.Do("frames 1");
 		Assert.Contains(help, play.Screen());
-		Assert.False(Tutorial.CheckButton(new Vector3(190, 80, 0)));
-		Assert.True(Tutorial.CheckButton(new Vector3(450, 80, 0)));
-		Tutorial.CloseEquipHelp();
-		play.Do("frames 1");
+		play.Do(back, "frames 60");
+		Assert.Contains(help, play.Screen());
+		play.Do(close, "frames 5");
 		Assert.DoesNotContain("popup", play.Screen());
-		Assert.True(Tutorial.ShowEquipHelp());
-		Tutorial.CloseEquipHelp();
-		GlobalData.Instance().fileIO.DataSave();
-		play = play.Restart();
-		Assert.True(Tutorial.ShowEquipHelp());
-		Tutorial.CloseEquipHelp();
-		Assert.False(Tutorial.ShowEquipHelp());
-		play.Do("frames 1");
-		Assert.DoesNotContain(help, play.Screen());
+		play.Do(back, "frames 60", shop, "frames 60", close, "frames 5", back, "frames 60");
+		play = play.Restart().Do(ToMap, "frames 40", "tap 550 280", "frames 45", shop, "frames 60");
+		Assert.Contains(help, play.Screen());
+		play.Do(close, "frames 5", back, "frames 60", shop, "frames 60");
+		Assert.DoesNotContain("popup", play.Screen());
 	}
 
 	static Sprite Find(string name)
