@@ -124,6 +124,7 @@ public static partial class Levels
 		frames.frameSalesFish = sales;
 
 		UIBucksShop shop = Add<UIBucksShop>("BucksShop", t, 0, 0, 0, UI);
+		shop.tag = "TouchObject";
 		shop.spMan = Sprites("BucksSprites", shop.transform, UI);
 		shop.popupPrefab = popup;
 		frames.bucksShop = shop;
