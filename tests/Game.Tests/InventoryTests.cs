@@ -69,6 +69,9 @@ public class InventoryTests
 	{
 		Play play = Inventory(50).Do(Next, "frames 30", Next, "frames 30", Centre, "frames 2");
 		Assert.Contains(Message(44), play.Screen());
+		play.Do("tap 591 915", "frames 30");
+		Assert.Contains(Message(44), play.Screen());
+		Assert.Contains("image Title_Inventory", play.Screen());
 		play.Do(Yes, "frames 60");
 		Assert.Equal(2, Player.Instance().GetRodData(2).rank);
 		Assert.Equal(8, Player.Instance().Bucks);
