@@ -218,4 +218,29 @@ public class LooseComponentTests
 		Assert.Contains("sprite button0 at 320,730", play.Screen());
 		Assert.Contains("sprite button3 at 320,280", play.Screen());
 	}
+
+	[Fact]
+	public void MenuBacksTapHidesTheFrameOverTheMapAndFromFishingLoadsTheMap()
+	{
+		Play play = new Play().Do("tap 320 450", "frames 40", "tap 550 280", "frames 45", "tap 320 580", "frames 60", "tap 450 80", "frames 5");
+		Assert.DoesNotContain("image Map", play.Screen());
+		Action<GameObject> setUp = delegate (GameObject go)
+		{
+			Button(go, 40, 850);
+			go.GetComponent<MenuBack>().mainObject = UIFrameProcess.Instance();
+		};
+		Make("MenuBack", setUp, typeof(GUITexture), typeof(MenuBack));
+		play.Do("tap 40 850", "frames 60");
+		string screen = play.Screen();
+		Assert.DoesNotContain("FrameBack", screen);
+		Assert.Contains("image Map", screen);
+		Assert.Equal(GameStatusDefine.eGameIdlle, GlobalData.Instance().GameStatus);
+		MapSelectManager map = Play.Find<MapSelectManager>();
+		System.IO.File.Delete(System.IO.Path.Combine(play.DataPath, "data"));
+		GlobalData.Instance().GameStatus = GameStatusDefine.eGameBoat;
+		play.Do("tap 40 850", "frames 40");
+		Assert.NotSame(map, Play.Find<MapSelectManager>());
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(play.DataPath, "data")));
+	}
 }
