@@ -60,8 +60,9 @@ public static partial class Levels
 		return Convert.ChangeType(cell, type, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The model parts a catalogue entry's scripts reach for: fish and rods have their
-	/// animation, fish a body for the line to hold.</summary>
+	/// <summary>The model parts a catalogue entry's scripts reach for: fish have their animation and
+	/// a body for the line to hold; rods, lines, lures and items a model, rods their animation and the
+	/// bone chain the line's edge hangs from, lures a rigidbody.</summary>
 	static void Parts(string kind, GameObject go)
 	{
 		if (kind == "fish")
@@ -69,6 +70,18 @@ public static partial class Levels
 			go.AddComponent<Rigidbody>().useGravity = false;
 			go.AddComponent<Animation>();
 			Obj("Body", go.transform).AddComponent<Renderer>();
+		}
+		else if (kind != "quests")
+		{
+			// The model the menu frames turn (a blank placeholder); a lure's body falls.
+			go.AddComponent<Renderer>();
+			if (kind == "lures") go.AddComponent<Rigidbody>();
+			if (kind == "rods")
+			{
+				go.AddComponent<Animation>().clip = new AnimationClip();
+				Transform bone = go.transform;
+				for (int i = 1; i <= 10; i++) bone = Obj("Bone" + i.ToString("00"), bone, 0, 0.3f).transform;
+			}
 		}
 	}
 }
