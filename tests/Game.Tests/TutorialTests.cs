@@ -25,27 +25,40 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void CastHintAnimatesTheDevicePullHintSpinsTheReelMarkAndNeitherShowsTwice()
+	public void FishingHintsFollowTheCastPullFightLakeAndMenuOnceEach()
 	{
-		Play play = new Play();
-		Tutorial.ViewTutorial(TutorialData.eTutorialID.TUTORIAL_ID_CAST);
-		Tutorial.ViewTutorial(TutorialData.eTutorialID.TUTORIAL_ID_PULLLURE);
+		Play play = FishingTests.Fishing();
+		Player.Instance().GetSelectLineData().tension = 3;
+		Play.Find<LineManager>().SetLineType(0);
 		Sprite device = Find("Device"), spin = Find("Spin");
 		Vector2 frame = device.lowerLeftUV;
 		play.Do("frames 40");
 		Assert.NotEqual(frame, device.lowerLeftUV);
+		Assert.Equal(new[] { "MessageBox08 at 319,437", "Device" }, Hints(play));
+		play.Do("tilt 0 0 -1", "frames 100");
+		Assert.Equal(new[] { "MessageBox09 at 259,552", "Spin at 320,288" }, Hints(play));
 		Assert.NotEqual(0, spin.clientTransform.eulerAngles.z);
-		string screen = play.Screen();
-		Assert.Contains("sprite MessageBox08 at 318,437", screen);
-		Assert.Contains("sprite MessageBox09 at 318,552", screen);
-		Assert.Contains("sprite Spin at 320,288", screen);
-		Tutorial.HideTutorial();
-		Tutorial.ViewTutorial(TutorialData.eTutorialID.TUTORIAL_ID_CAST);
-		play.Do("frames 1");
-		screen = play.Screen();
-		Assert.DoesNotContain("Device", screen);
-		Assert.DoesNotContain("Spin", screen);
-		Assert.DoesNotContain("MessageBox", screen);
+		FishingTests.Hooked(play).Do("frames 30");
+		Assert.Equal(new[] { "MessageBox10 at 313,552" }, Hints(play));
+		play.Do("tilt 0 -1 0");
+		for (int i = 0; i < 10 && FishingTests.State == GameState._State.state_Battle; i++) play.Do(FishingTests.Wind(4));
+		Assert.Empty(Hints(play));
+		play.Do("frames 70", "tap 450 80", "frames 40");
+		Assert.Equal(new[] { "MessageBox07 at 204,840" }, Hints(play));
+		play.Do("tap 550 80", "frames 40");
+		Assert.Equal(new[] { "MessageBox04 at 316,671" }, Hints(play));
+		play.Do("key Escape", "frames 40", "tilt 0 0 -1", "frames 100");
+		Assert.Equal(GameState._State.state_Lure, FishingTests.State);
+		Assert.Empty(Hints(play));
+	}
+
+	static string[] Hints(Play play)
+	{
+		System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+		foreach (string line in play.Screen().Split('\n'))
+			if (line.StartsWith("sprite MessageBox") || line.StartsWith("sprite Device") || line.StartsWith("sprite Spin"))
+				list.Add(line.Substring(7).StartsWith("Device") ? "Device" : line.Substring(7));
+		return list.ToArray();
 	}
 
 	[Fact]
