@@ -35,33 +35,30 @@ public class LooseComponentTests
 	[Fact]
 	public void TestInfoTimesTheFightAndTheRodWear()
 	{
-		Play play = new Play();
-		GameState state = Make("GameState", delegate { }, typeof(GameState)).GetComponent<GameState>();
-		state.gameObject.SetActive(false);
-		FishData fish = Levels.Obj("Fish").AddComponent<FishData>();
-		fish.fishname = "Perch";
-		fish.level = 2;
-		GameData.Instance().SetFishData(fish);
-		TestInfo info = null;
+		Play play = FishingTests.Fishing();
+		GUIText time = null, wear = null;
 		Make("TestInfo", delegate (GameObject go)
 		{
-			info = go.GetComponent<TestInfo>();
-			info.gameState = state;
+			TestInfo info = go.GetComponent<TestInfo>();
+			info.gameState = Play.Find<GameState>();
 			info.testFishname = Label("Name", 0.5f, 0.9f);
-			info.testCatchtime = Label("Time", 0.5f, 0.8f);
-			info.testDuration = Label("Wear", 0.5f, 0.7f);
+			info.testCatchtime = time = Label("Time", 0.5f, 0.8f);
+			info.testDuration = wear = Label("Wear", 0.5f, 0.7f);
 		}, typeof(TestInfo));
-		typeof(GameState).GetField("curState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(state, GameState._State.state_Battle);
-		play.Do("frames 5");
+		FishingTests.Hooked(play);
+		float start = Player.Instance().GetSelectRodData().CurDuration;
+		play.Do("frames 2");
 		Player.Instance().GetSelectRodData().CurDuration -= 3;
-		play.Do("frames 60");
+		play.Do("frames 64");
 		string screen = play.Screen();
-		Assert.Contains("label \"Perch grade:2\"", screen);
+		Assert.Contains("label \"" + GameData.Instance().fishData.fishname + " grade:" + GameData.Instance().fishData.level + "\"", screen);
 		Assert.Contains("label \"0:0:2\"", screen);
-		Assert.Contains("label \"reduce duration 3\"", screen);
-		state.GetType().GetField("curState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(state, GameState._State.state_Catch);
+		Assert.Equal("reduce duration " + (start - Player.Instance().GetSelectRodData().CurDuration), wear.text);
+		play.Do("tilt 0 0 -1");
+		for (int i = 0; i < 60 && FishingTests.State == GameState._State.state_Battle; i++) play.Do(FishingTests.Wind(4));
+		string caught = time.text;
 		play.Do("frames 40");
-		Assert.Contains("label \"0:0:2\"", play.Screen());
+		Assert.Equal(caught, time.text);
 	}
 
 	[Fact]
