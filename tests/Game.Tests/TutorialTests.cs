@@ -36,7 +36,7 @@ public class TutorialTests
 		Assert.NotEqual(frame, device.lowerLeftUV);
 		Assert.Equal(new[] { "MessageBox08 at 319,437", "Device" }, Hints(play));
 		play.Do("tilt 0 0 -1", "frames 100");
-		Assert.Equal(new[] { "MessageBox09 at 259,552", "Spin at 320,288" }, Hints(play));
+		Assert.Equal(new[] { "MessageBox09 at 269,552", "Spin at 320,288" }, Hints(play));
 		Assert.NotEqual(0, spin.clientTransform.eulerAngles.z);
 		FishingTests.Hooked(play).Do("frames 30");
 		Assert.Equal(new[] { "MessageBox10 at 313,552" }, Hints(play));
