@@ -228,7 +228,8 @@ namespace UnityEngine
 		public GUIStyle textField = new GUIStyle();
 	}
 
-	/// <summary>Immediate-mode GUI: the text field takes the keyboard text the host typed.</summary>
+	/// <summary>Immediate-mode GUI: the text field takes the keyboard text the host typed, as a
+	/// phone's on-screen keyboard hands back the field's whole new text.</summary>
 	public static class GUI
 	{
 		public static Matrix4x4 matrix = Matrix4x4.identity;
@@ -237,7 +238,7 @@ namespace UnityEngine
 		/// <summary>The text fields drawn in the last OnGUI pass, for the host's screen.</summary>
 		public static readonly List<KeyValuePair<Rect, string>> Fields = new List<KeyValuePair<Rect, string>>();
 
-		/// <summary>Host: keyboard text for the next text field.</summary>
+		/// <summary>Host: the keyboard's text for the next text field.</summary>
 		public static void Type(string text) { typed += text; }
 
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
@@ -245,7 +246,7 @@ namespace UnityEngine
 			changed = false;
 			if (typed.Length > 0)
 			{
-				string next = text + typed;
+				string next = typed;
 				typed = "";
 				if (next.Length > maxLength) next = next.Substring(0, maxLength);
 				changed = next != text;

@@ -40,15 +40,15 @@ public class PlayerInfoOptionTests
 	{
 		Play play = Open(GUIStatusDefine.eGUIMain).Do("tap 380 645", "frames 2");
 		Assert.Contains("field \"NONAME\"", play.Screen());
-		play.Do("tap 591 915", "frames 30", "type Bob the angler ok", "frames 2");
-		Assert.Equal("NONAMEBob the a", Player.Instance().CallName);
+		play.Do("tap 591 915", "frames 30", "type Bob the angler of the lake", "frames 2");
+		Assert.Equal("Bob the angler ", Player.Instance().CallName);
 		string screen = play.Screen();
-		Assert.Contains("text \"NONAMEBob the a\"", screen);
+		Assert.Contains("text \"Bob the angler \"", screen);
 		Assert.DoesNotContain("field", screen);
 		play.Do("tap 591 915", "frames 60");
 		Assert.Contains("image Title_Menu", play.Screen());
 		play.Restart();
-		Assert.Equal("NONAMEBob the a", Player.Instance().CallName);
+		Assert.Equal("Bob the angler ", Player.Instance().CallName);
 	}
 
 	[Fact]
