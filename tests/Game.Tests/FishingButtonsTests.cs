@@ -39,7 +39,9 @@ public class FishingButtonsTests
 	[Fact]
 	public void TheMenuOpensEachPanelBackReturnsToItAndClosingItReturnsToIdle()
 	{
-		Play play = FishingTests.Fishing().Do("frames 30", "tap 550 80", "frames 30");
+		Play play = FishingTests.Fishing();
+		Player.Instance().AddFish(1, 3.25f, 0);
+		play.Do("frames 30", "tap 550 80", "frames 30");
 		Assert.Equal(GameState._State.state_SystemMenu, State);
 		Assert.Contains("image Title_Menu", play.Screen());
 		foreach (string[] row in new[] { new[] { "730", "Title_Information" }, new[] { "580", "Title_Inventory" },
@@ -47,6 +49,7 @@ public class FishingButtonsTests
 		{
 			play.Do("tap 320 " + row[0], "frames 40");
 			Assert.Contains("image " + row[1], play.Screen());
+			if (row[0] == "280") Assert.Contains("text \"1/1\"", play.Screen());
 			play.Do("tap 591 915", "frames 40");
 			string screen = play.Screen();
 			Assert.Contains("sprite button3", screen);
@@ -64,20 +67,21 @@ public class FishingButtonsTests
 	{
 		Play play = new Play(seed: 1);
 		Player player = Player.Instance();
-		player.AddRod(15, false);
-		player.AddLine(17, false);
+		player.AddRod(1, false);
+		player.AddLine(1, false);
 		player.AddLure(3, 2);
-		FishingTests.ToSpot(play).Do("frames 30", "tap 550 80", "frames 30", "tap 320 580", "frames 40");
+		// The frame takes taps once it has slid in (about 42 frames); on each tab next, then the centre.
+		FishingTests.ToSpot(play).Do("frames 30", "tap 550 80", "frames 30", "tap 320 580", "frames 60");
 		Assert.Contains("image Title_Inventory", play.Screen());
-		player.SelectRod = 1;
-		player.SelectLine = 1;
-		player.SelectLure = 1;
+		foreach (string tab in new[] { "tap 90 750", "tap 90 575", "tap 90 400" })
+			play.Do(tab, "frames 10", "tap 600 480", "frames 30", "tap 320 480", "frames 2");
 		play.Do("tap 591 915", "frames 40");
 		GameData data = GameData.Instance();
-		Assert.Equal(100, data.PlayerPower);
-		Assert.Equal(234, data.MaxTension);
+		Assert.Equal(16, data.PlayerPower);
+		Assert.Equal(42, data.MaxTension);
 		string screen = play.Screen();
 		Assert.Contains("image LureModel3", screen);
+		Assert.Contains("image rods1(Clone)", screen);
 		Assert.DoesNotContain("image LureModel0", screen);
 	}
 
