@@ -121,7 +121,7 @@ public class GameHost
 				sb.AppendLine(string.Format("label \"{0}\" at {1}", gt.text, Pixel(new Vector3(go.transform.position.x * UnityEngine.Screen.width, go.transform.position.y * UnityEngine.Screen.height), false)));
 			SpriteText st = go.GetComponent<SpriteText>();
 			if (st != null && st.Text.Length > 0 && Seen(go) && OnScreen(go.transform.position))
-				sb.AppendLine(string.Format("text \"{0}\" at {1}", st.Text.Replace("\n", "\\n"), Pixel(go.transform.position, true)));
+				sb.AppendLine(string.Format("text \"{0}\" at {1} ({2})", st.Text.Replace("\n", "\\n"), Pixel(go.transform.position, true), go.name));
 			Renderer r = go.GetComponent<Renderer>();
 			if (r != null && r.enabled && go.GetComponent<RF_SpriteManager>() == null && Seen(go) && OnScreen(go.transform.position))
 				sb.AppendLine(string.Format("image {0} at {1}", go.name, Pixel(go.transform.position, true)));
@@ -133,12 +133,25 @@ public class GameHost
 			if (man == null) continue;
 			foreach (Sprite s in man.Sprites)
 				if (s.visible && Seen(s.client) && OnScreen(s.clientTransform.position))
-					sb.AppendLine(string.Format("sprite {0} at {1}", s.client.name, Pixel(s.clientTransform.position, true)));
+					sb.AppendLine(string.Format("sprite {0} at {1}{2}", s.client.name, Pixel(s.clientTransform.position, true), Shows(s)));
 		}
 		foreach (var f in GUI.Fields)
 			sb.AppendLine(string.Format("field \"{0}\" at {1:F0},{2:F0}", f.Value, f.Key.x + f.Key.width / 2, UnityEngine.Screen.height - f.Key.y - f.Key.height / 2));
 		if (AddMobManager.instance != null && AddMobManager.instance.IsShowing) sb.AppendLine("ad banner");
 		return sb.ToString();
+	}
+
+	/// <summary>What a number sprite draws, read from its cell on the sheet (as UIFrameObject, UIDigitObject,
+	/// UIGauge and UIPopupMessage set them): a digit, the dot, LBS, or the coin or bucks icon.</summary>
+	static string Shows(Sprite s)
+	{
+		string n = s.client.name;
+		int x = Mathf.RoundToInt(s.lowerLeftUV.x * RF_SpriteManager.defaultTextureWidth), y = Mathf.RoundToInt((1 - s.lowerLeftUV.y) * RF_SpriteManager.defaultTextureHeight);
+		if (n == "CoinIcon") return x == 740 ? " (bucks)" : " (coins)";
+		if (n.StartsWith("QuantityNum")) return " shows " + ((x - 512) / 72 + 6 * ((y - 320) / 80));
+		if (!n.StartsWith("UIFontNum") && n != "UIFontDot") return "";
+		if (y == 652) return " shows " + x / 40;
+		return x < 720 && x % 72 == 0 ? " shows " + x / 72 : x == 792 ? " shows ." : x == 820 ? " shows LBS" : "";
 	}
 
 	/// <summary>Rendered by an active camera that sees its layer.</summary>
