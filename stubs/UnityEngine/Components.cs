@@ -259,6 +259,8 @@ namespace UnityEngine
 		public static void FocusControl(string name) { }
 		public static void DrawTexture(Rect position, Texture image) { }
 		internal static void BeginFrame() { Fields.Clear(); matrix = Matrix4x4.identity; }
+		/// <summary>Text typed while no field was drawn is lost, as a phone shows no keyboard then.</summary>
+		internal static void EndFrame() { typed = ""; }
 		internal static void Reset() { BeginFrame(); typed = ""; changed = false; }
 	}
 

@@ -218,6 +218,7 @@ namespace UnityEngine
 			Call(list, "LateUpdate");
 			GUI.BeginFrame();
 			Call(list, "OnGUI");
+			GUI.EndFrame();
 			AudioSource.Tick(Time.deltaTime);
 			Animation.Tick(Time.deltaTime);
 			FlushDestroy();

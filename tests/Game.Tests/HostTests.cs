@@ -1,7 +1,7 @@
-// The host's screen: what a player reads off drawn numbers and unlabelled texts.
+// The host: what a player reads off drawn numbers and unlabelled texts, and the keyboard.
 using Xunit;
 
-public class ScreenTests
+public class HostTests
 {
 	[Fact]
 	public void PricesAndQuantitiesReadAsDigitsAndTextsSayWhatTheyAre()
@@ -14,5 +14,12 @@ public class ScreenTests
 		Assert.Contains("text \"50\" at 170,860 (Coins)", screen);
 		play.Do("tap 90 400", "frames 10", "tap 320 480", "frames 2", "tap 459 410", "frames 2");
 		Assert.Contains("sprite QuantityNum0 at 349,410 shows 2", play.Screen());
+	}
+
+	[Fact]
+	public void TextTypedWithNoFieldOpenIsLost()
+	{
+		Play play = PlayerInfoOptionTests.Open(GUIStatusDefine.eGUIMain, new Play().Do("type Oops")).Do("tap 380 645", "frames 2");
+		Assert.Contains("field \"NONAME\"", play.Screen());
 	}
 }
