@@ -88,7 +88,12 @@ public class GameHost
 			case "move": Finger(TouchPhase.Moved, n[0], n[1]); break;
 			case "up": Finger(TouchPhase.Ended, n[0], n[1]); break;
 			case "tilt": Input.acceleration = new Vector3(n[0], n[1], n[2]); break;
-			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest.Trim(), true)); Frame(); break;
+			case "key":
+				KeyCode key;
+				if (!Enum.TryParse(rest.Trim(), true, out key)) { output.WriteLine("unknown key: " + rest); break; }
+				Input.PressKey(key);
+				Frame();
+				break;
 			case "type": GUI.Type(rest); Frame(); break;
 			case "frames": Frames((int)n[0]); break;
 			case "screen": output.Write(Screen()); break;
