@@ -7,7 +7,6 @@ public class BucksShopTests
 	const string Yes = "tap 190 80", No = "tap 450 80";
 	static readonly string[] Packs = { "tap 320 730", "tap 320 570", "tap 320 410", "tap 320 250" };
 
-	static string Msg(int i) { return GlobalData.Instance().textSetup.GetString(i); }
 
 	/// <summary>A new game on the map with the store panel's first row, the bucks shop, open.</summary>
 	static Play OpenShop()
@@ -22,7 +21,7 @@ public class BucksShopTests
 		for (int i = 0; i < 4; i++)
 			Assert.Contains("sprite MenuButton0" + i + " at 3", play.Screen());
 		play.Do(Packs[2], "frames 2");
-		Assert.Contains(Msg(51), play.Screen());
+		Assert.Contains(Play.Message(51), play.Screen());
 		play.Do(No, "frames 2");
 		string screen = play.Screen();
 		Assert.DoesNotContain("popup", screen);
@@ -35,9 +34,9 @@ public class BucksShopTests
 		Play play = OpenShop();
 		int bucks = Player.Instance().Bucks;
 		play.Do(Packs[0], "frames 2", Yes);
-		Assert.Contains(Msg(32), play.Screen());
+		Assert.Contains(Play.Message(32), play.Screen());
 		play.Do("frames 3");
-		Assert.Contains(Msg(34), play.Screen());
+		Assert.Contains(Play.Message(34), play.Screen());
 		Assert.Equal(2, BillingManager.instnace.BillingResult);
 		Assert.Equal(bucks, Player.Instance().Bucks);
 		play.Do("tap 320 480", "frames 2");
@@ -52,7 +51,7 @@ public class BucksShopTests
 		BillingManager.TestPays = true;
 		try { play.Do(Packs[3], "frames 2", Yes, "frames 3"); }
 		finally { BillingManager.TestPays = false; }
-		Assert.Contains(Msg(33), play.Screen());
+		Assert.Contains(Play.Message(33), play.Screen());
 		Assert.Equal(bucks + 1600, Player.Instance().Bucks);
 		play.Restart();
 		Assert.Equal(bucks + 1600, Player.Instance().Bucks);

@@ -22,7 +22,6 @@ public class InventoryTests
 		return PlayerInfoOptionTests.Open(GUIStatusDefine.eGUIInfo, play);
 	}
 
-	static string Message(int index) { return "text \"" + GlobalData.Instance().textSetup.GetString(index) + "\""; }
 
 	[Fact]
 	public void TabsBrowseWhatIsOwnedAndGreyWhatIsAboveTheLevel()
@@ -68,16 +67,16 @@ public class InventoryTests
 	public void AGreyedEntryOffersALowerRequirementForBucksWhileTheyLast()
 	{
 		Play play = Inventory(50).Do(Next, "frames 30", Next, "frames 30", Centre, "frames 2");
-		Assert.Contains(Message(44), play.Screen());
+		Assert.Contains(Play.Message(44), play.Screen());
 		play.Do("tap 591 915", "frames 30");
-		Assert.Contains(Message(44), play.Screen());
+		Assert.Contains(Play.Message(44), play.Screen());
 		Assert.Contains("image Title_Inventory", play.Screen());
 		play.Do(Yes, "frames 60");
 		Assert.Equal(2, Player.Instance().GetRodData(2).rank);
 		Assert.Equal(8, Player.Instance().Bucks);
 		Assert.Contains("text \"8\"", play.Screen());
 		play.Do(Centre, "frames 2", Yes, "frames 2");
-		Assert.Contains(Message(28), play.Screen());
+		Assert.Contains(Play.Message(28), play.Screen());
 		Assert.Equal(2, Player.Instance().GetRodData(2).rank);
 		play.Do("tap 450 80", "frames 2");
 		Assert.DoesNotContain("popup", play.Screen());
@@ -87,7 +86,7 @@ public class InventoryTests
 	public void ThePheromoneIsForTheFishingScreenWhereItIsUsedOnceAtATime()
 	{
 		Play play = Inventory().Do("tap 90 225", "frames 10", Next, "frames 30", Centre, "frames 2");
-		Assert.Contains(Message(35), play.Screen());
+		Assert.Contains(Play.Message(35), play.Screen());
 		play.Do("tap 450 80", "frames 2", "tap 591 915", "frames 60");
 		// The fishing screen's menu opens the inventory over its spot (UIMainMapLayOut).
 		GlobalData.Instance().GameStatus = 3;
@@ -95,12 +94,12 @@ public class InventoryTests
 		GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIInfo;
 		UIFrameProcess.Instance().FrameStart();
 		play.Do("frames 60", "tap 90 225", "frames 10", Next, "frames 30", Centre, "frames 2");
-		Assert.Contains(Message(36), play.Screen());
+		Assert.Contains(Play.Message(36), play.Screen());
 		play.Do(Yes, "frames 2");
 		Assert.True(GameData.Instance().UsePeromon);
 		Assert.Contains("text \"1\"", play.Screen());
 		play.Do(Centre, "frames 2");
-		Assert.Contains(Message(37), play.Screen());
+		Assert.Contains(Play.Message(37), play.Screen());
 	}
 
 	[Fact]
@@ -110,7 +109,7 @@ public class InventoryTests
 		Player.Instance().GetRodData(0).CurDuration = 70;
 		// The rod's wear shows once its tab is drawn again.
 		play.Do("tap 90 575", "frames 10", "tap 90 750", "frames 10", "down 455 327", "up 455 327", "frames 2");
-		Assert.Contains(Message(23), play.Screen());
+		Assert.Contains(Play.Message(23), play.Screen());
 		Assert.Contains("text \"4Bucks\"", play.Screen());
 		play.Do(Yes, "frames 2");
 		Assert.Equal(100f, Player.Instance().GetRodData(0).CurDuration);

@@ -8,7 +8,6 @@ public class MapSelectTests
 	// Store 550,280 · Harbor 90,280. Menu button 550,80; panel rows at y 730, 580, 430, 280.
 	static Play Map() { return new Play().Do("frames 10", "tap 320 450", "frames 40"); }
 
-	static string Msg(int i) { return GlobalData.Instance().textSetup.GetString(i).Replace("\n", "\\n"); }
 
 	static string SavePath(Play play) { return Path.Combine(play.DataPath, "data"); }
 
@@ -46,7 +45,7 @@ public class MapSelectTests
 		Player player = Player.Instance();
 		player.RemoveLure(0, 5);
 		play.Do("tap 170 700", "frames 40", "tap 320 480", "frames 30");
-		Assert.Contains(Msg(20), play.Screen());
+		Assert.Contains(Play.Message(20), play.Screen());
 		play.Do("tap 450 80", "frames 30");
 		string screen = play.Screen();
 		Assert.DoesNotContain("popup", screen);
@@ -55,7 +54,7 @@ public class MapSelectTests
 		player.SelectLure = 0;
 		player.GetSelectRodData().CurDuration = 0.5f;
 		play.Do("tap 170 700", "frames 40", "tap 320 480", "frames 30");
-		Assert.Contains(Msg(21), play.Screen());
+		Assert.Contains(Play.Message(21), play.Screen());
 		Assert.Equal(2, Application.loadedLevel);
 	}
 
@@ -63,7 +62,7 @@ public class MapSelectTests
 	public void AGoodLaunchSpendsTheTicketSavesAndLoadsTheSpot()
 	{
 		Play play = Map().Do("tap 450 740", "frames 40", "tap 320 480", "frames 30");
-		Assert.Contains(Msg(4), play.Screen());
+		Assert.Contains(Play.Message(4), play.Screen());
 		Assert.Contains("\"Sea Boat Ticket\"", play.Screen());
 		play.Do("tap 450 80", "frames 30");
 		Player.Instance().AddItem(0, 1);

@@ -35,6 +35,22 @@ public sealed class Play : IDisposable
 		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 	}
 
+	/// <summary>How the screen prints message index: a text line.</summary>
+	public static string Message(int index)
+	{
+		return "text \"" + GlobalData.Instance().textSetup.GetString(index).Replace("\n", "\\n") + "\"";
+	}
+
+	/// <summary>The sprite drawn for the object of that name.</summary>
+	public static Sprite Sprite(string name)
+	{
+		foreach (RF_SpriteManager man in RF_SpriteManager.All)
+			if (man != null)
+				foreach (Sprite s in man.Sprites)
+					if (s.client != null && s.client.name == name) return s;
+		return null;
+	}
+
 	/// <summary>Tears the run down and boots again on the same save, as a restart would.</summary>
 	public Play Restart() { return new Play(DataPath); }
 

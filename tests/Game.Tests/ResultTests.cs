@@ -18,7 +18,6 @@ public class ResultTests
 		return play;
 	}
 
-	static string Msg(int i) { return GlobalData.Instance().textSetup.GetString(i).Replace("\n", "\\n"); }
 
 	static System.Collections.Generic.IList<Sprite> Digits()
 	{
@@ -114,14 +113,14 @@ public class ResultTests
 		Play play = Caught(FishingTests.Fishing());
 		Player.Instance().MaxFishNet = 1;
 		play.Do("tap 185 70", "frames 5");
-		Assert.Contains(Msg(40), play.Screen());
+		Assert.Contains(Play.Message(40), play.Screen());
 		Assert.Equal(1, Player.Instance().GetTotalFishCount());
 		play.Do("tap 450 80", "frames 5");
 		Assert.Equal(GameState._State.state_Idle, State);
 		Assert.DoesNotContain("popup", play.Screen());
 
 		Caught(play).Do("tap 185 70", "frames 5");
-		Assert.Contains(Msg(29), play.Screen());
+		Assert.Contains(Play.Message(29), play.Screen());
 		play.Do("tap 190 80", "frames 5");
 		Assert.Equal(GameState._State.state_Idle, State);
 		Assert.Equal(1, Player.Instance().GetTotalFishCount());
@@ -144,7 +143,7 @@ public class ResultTests
 		Caught(play);
 		Assert.Equal(2, GameData.Instance().FishLevel);
 		play.Do("tap 185 70", "frames 5");
-		Assert.Contains(Msg(41), play.Screen());
+		Assert.Contains(Play.Message(41), play.Screen());
 		Assert.Equal(0, player.GetTotalFishCount());
 	}
 
@@ -158,7 +157,7 @@ public class ResultTests
 		Assert.Equal(GameState._State.state_PopuMsg, State);
 		Assert.Equal(1, Player.Instance().Level);
 		string screen = play.Screen();
-		Assert.Contains(Msg(22), screen);
+		Assert.Contains(Play.Message(22), screen);
 		Assert.Contains("image LevelMark", screen);
 		Assert.True(GlobalData.Instance().GetQuestData(10).GetComponent<QuestData>().Enabled);
 		play.Do("tap 450 80", "frames 5");

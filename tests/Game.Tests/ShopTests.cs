@@ -20,7 +20,6 @@ public class ShopTests
 		return gui == GUIStatusDefine.eGUITrade ? play.Do(Ok, "frames 2") : play;
 	}
 
-	static string Message(int index) { return "text \"" + GlobalData.Instance().textSetup.GetString(index).Replace("\n", "\\n") + "\""; }
 
 	/// <summary>Seeds the engine's chance so that draw, repeating the game's own draws, comes true.</summary>
 	static void SeedWhere(System.Func<bool> draw)
@@ -34,7 +33,7 @@ public class ShopTests
 	public void RodsSellForCoinsOrBucksAndTheCountersCountToTheSavedBalance()
 	{
 		Play play = Store(GUIStatusDefine.eGUITrade, 5000, 200).Do(Centre, "frames 2");
-		Assert.Contains(Message(30), play.Screen());
+		Assert.Contains(Play.Message(30), play.Screen());
 		play.Do(Yes, "frames 5");
 		Assert.InRange(Player.Instance().Coins, 4901, 4999);
 		play.Do("frames 60");
@@ -85,7 +84,7 @@ public class ShopTests
 		play.Do(Centre, "frames 2", Yes, "frames 2");
 		RodData prize = Player.Instance().GetRodData(1);
 		Assert.True(prize.SClass);
-		Assert.Contains(Message(12), play.Screen());
+		Assert.Contains(Play.Message(12), play.Screen());
 		Assert.Contains("text \"" + prize.rodname + "\"", play.Screen());
 		play.Do(Ok, "frames 60", Next, "frames 30", Centre, "frames 2", Yes, "frames 2");
 		int lures = 0;
@@ -119,13 +118,13 @@ public class ShopTests
 		Assert.DoesNotContain("popup", play.Screen());
 		Player.Instance().GetRodData(1).CurDuration = 60;
 		play.Do(Next, "frames 30", Centre, "frames 2");
-		Assert.Contains(Message(31), play.Screen());
+		Assert.Contains(Play.Message(31), play.Screen());
 		play.Do(Yes, "frames 60");
 		Assert.Equal(1, Player.Instance().GetRodCount());
 		Assert.Equal((int)(250 * 0.4f * 0.5f), Player.Instance().Coins);
 		Assert.Contains("image Bamboo Rod", play.Screen());
 		play.Do("tap 90 575", "frames 10", "tap 90 400", "frames 10", Next, "frames 30", Centre, "frames 2");
-		Assert.Contains(Message(39), play.Screen());
+		Assert.Contains(Play.Message(39), play.Screen());
 		play.Do(Down, Yes, "frames 60");
 		Assert.Equal(1, Player.Instance().GetLureCount());
 		Assert.Equal(50 + 4 * 13, Player.Instance().Coins);
@@ -137,7 +136,7 @@ public class ShopTests
 	{
 		Play play = Store(GUIStatusDefine.eGUIHarborCredit, 100, 0, delegate (Player p) { p.GetRodData(0).CurDuration = 70; p.GetLineData(0).CurLength = 150; });
 		play.Do(Centre, "frames 2");
-		Assert.Contains(Message(9), play.Screen());
+		Assert.Contains(Play.Message(9), play.Screen());
 		Assert.Contains("text \"Durability 70 (100)\"", play.Screen());
 		SeedWhere(delegate { return !ExtRandom<int>.Chance(5, 100); });
 		play.Do(Yes, "frames 60");

@@ -18,7 +18,7 @@ public class TitleTests
 	public void AButtonHighlightsOnDownAndActsOnRelease()
 	{
 		Play play = new Play();
-		Sprite help = Button("MenuHelp");
+		Sprite help = Play.Sprite("MenuHelp");
 		Vector2 normal = help.lowerLeftUV;
 		play.Do("down 320 210");
 		Assert.NotEqual(normal, help.lowerLeftUV);
@@ -67,12 +67,4 @@ public class TitleTests
 		Assert.Equal("", play.Output.ToString());
 	}
 
-	static Sprite Button(string name)
-	{
-		foreach (RF_SpriteManager man in RF_SpriteManager.All)
-			if (man != null)
-				foreach (Sprite s in man.Sprites)
-					if (s.client != null && s.client.name == name) return s;
-		return null;
-	}
 }

@@ -30,7 +30,7 @@ public class TutorialTests
 		Play play = FishingTests.Fishing();
 		Player.Instance().GetSelectLineData().tension = 3;
 		Play.Find<LineManager>().SetLineType(0);
-		Sprite device = Find("Device"), spin = Find("Spin");
+		Sprite device = Play.Sprite("Device"), spin = Play.Sprite("Spin");
 		Vector2 frame = device.lowerLeftUV;
 		play.Do("frames 40");
 		Assert.NotEqual(frame, device.lowerLeftUV);
@@ -79,12 +79,4 @@ public class TutorialTests
 		Assert.DoesNotContain("popup", play.Screen());
 	}
 
-	static Sprite Find(string name)
-	{
-		foreach (RF_SpriteManager man in RF_SpriteManager.All)
-			if (man != null)
-				foreach (Sprite s in man.Sprites)
-					if (s.client != null && s.client.name == name) return s;
-		return null;
-	}
 }
