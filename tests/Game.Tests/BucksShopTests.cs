@@ -7,7 +7,6 @@ public class BucksShopTests
 	const string Yes = "tap 190 80", No = "tap 450 80";
 	static readonly string[] Packs = { "tap 320 730", "tap 320 570", "tap 320 410", "tap 320 250" };
 
-
 	/// <summary>A new game on the map with the store panel's first row, the bucks shop, open.</summary>
 	static Play OpenShop()
 	{

@@ -22,7 +22,6 @@ public class InventoryTests
 		return PlayerInfoOptionTests.Open(GUIStatusDefine.eGUIInfo, play);
 	}
 
-
 	[Fact]
 	public void TabsBrowseWhatIsOwnedAndGreyWhatIsAboveTheLevel()
 	{

@@ -8,7 +8,6 @@ public class MapSelectTests
 	// Store 550,280 · Harbor 90,280. Menu button 550,80; panel rows at y 730, 580, 430, 280.
 	static Play Map() { return new Play().Do("frames 10", "tap 320 450", "frames 40"); }
 
-
 	static string SavePath(Play play) { return Path.Combine(play.DataPath, "data"); }
 
 	[Fact]

@@ -18,7 +18,6 @@ public class ResultTests
 		return play;
 	}
 
-
 	static System.Collections.Generic.IList<Sprite> Digits()
 	{
 		foreach (RF_SpriteManager man in RF_SpriteManager.All)

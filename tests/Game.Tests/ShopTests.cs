@@ -20,7 +20,6 @@ public class ShopTests
 		return gui == GUIStatusDefine.eGUITrade ? play.Do(Ok, "frames 2") : play;
 	}
 
-
 	/// <summary>Seeds the engine's chance so that draw, repeating the game's own draws, comes true.</summary>
 	static void SeedWhere(System.Func<bool> draw)
 	{

@@ -66,5 +66,4 @@ public class TitleTests
 		Assert.Equal(before, play.Screen());
 		Assert.Equal("", play.Output.ToString());
 	}
-
 }

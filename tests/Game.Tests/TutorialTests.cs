@@ -78,5 +78,4 @@ public class TutorialTests
 		play.Do(close, "frames 5", back, "frames 60", shop, "frames 60");
 		Assert.DoesNotContain("popup", play.Screen());
 	}
-
 }
