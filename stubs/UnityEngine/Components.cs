@@ -59,7 +59,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public float fieldOfView = 60;
 		public bool orthographic;
 		public int cullingMask = -1;
 		public float depth;
@@ -77,7 +76,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		public bool mute;
 		float playedFor = -1;
 		static readonly List<AudioSource> playing = new List<AudioSource>();
 
@@ -88,9 +86,7 @@ namespace UnityEngine
 			playedFor = 0;
 			if (!playing.Contains(this)) playing.Add(this);
 		}
-		public void PlayOneShot(AudioClip c) { AudioClip was = clip; clip = c; Play(); clip = was; }
 		public void Stop() { playedFor = -1; playing.Remove(this); }
-		public void Pause() { Stop(); }
 
 		internal static void Tick(float dt)
 		{
@@ -117,14 +113,12 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		AnimationClip current;
 		float playedFor;
 		static readonly List<Animation> running = new List<Animation>();
 
 		public bool isPlaying { get { return current != null; } }
-		public bool IsPlaying(string name) { AnimationClip c; return current != null && clips.TryGetValue(name, out c) && c == current; }
 
 		public AnimationState this[string name] { get { AnimationClip c = GetClip(name); return c == null ? null : c.state; } }
 		public AnimationClip GetClip(string name) { AnimationClip c; return clips.TryGetValue(name, out c) ? c : null; }
@@ -169,8 +163,6 @@ namespace UnityEngine
 		public string text = "";
 		public Font font;
 		public Material material = new Material();
-		public Vector2 pixelOffset;
-		public int fontSize;
 	}
 
 	public class GUITexture : Behaviour
@@ -196,18 +188,11 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public Vector3 velocity;
 		public bool useGravity = true;
-		public bool isKinematic;
-		public float mass = 1;
-		public float drag;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-
-		public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
 
 		internal void Step(float dt)
 		{
-			if (isKinematic) return;
 			if (useGravity) velocity += gravity * dt;
-			if (drag > 0) velocity = velocity * Mathf.Clamp01(1 - drag * dt);
 			transform.position += velocity * dt;
 		}
 	}

@@ -14,9 +14,7 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float time { get { return now; } }
 		public static float deltaTime { get { return Step * timeScale; } }
-		public static float fixedDeltaTime { get { return Step; } }
 		public static float timeSinceLevelLoad { get { return now - levelLoad; } }
-		public static float realtimeSinceStartup { get { return Engine.FrameCount * Step; } }
 		public static int frameCount { get { return Engine.FrameCount; } }
 		internal static void Advance() { now += deltaTime; }
 		internal static void LevelLoaded() { levelLoad = now; }
@@ -58,7 +56,6 @@ namespace UnityEngine
 		public static int touchCount { get { return current.Count; } }
 		public static Touch GetTouch(int index) { return current[index]; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 
 		/// <summary>Host: a touch for the next frame.</summary>
 		public static void AddTouch(Touch t) { current.Add(t); }
@@ -72,7 +69,6 @@ namespace UnityEngine
 	{
 		public static int width = 640;
 		public static int height = 960;
-		public static int sleepTimeout;
 	}
 
 	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -83,7 +79,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1 : 0; } }
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Application
@@ -134,7 +129,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 	}
 
