@@ -25,6 +25,7 @@ public static partial class Levels
 		root.AddComponent<AddMobManager>();
 		root.AddComponent<BillingManager>();
 		root.AddComponent<GameCenter>();
+		global.logo = Image("Logo", root.transform, 0, 0);
 
 		Catalogues(global, root.transform);
 

@@ -12,6 +12,7 @@ public class TitleTests
 		foreach (string button in new[] { "MenuStart", "MenuOption", "MenuHelp", "MenuFishAlbum" })
 			Assert.Contains("sprite " + button, screen);
 		Assert.True(GlobalData.Instance().fileIO != null);
+		Assert.Null(GameObject.Find("Logo"));
 	}
 
 	[Fact]
