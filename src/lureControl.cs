@@ -62,6 +62,11 @@ public class lureControl : MonoBehaviour {
 			Follow();
 			gameState.SetParticle();
 		}
+		else if(state == GameState._State.state_Vain)
+		{
+			// The lure is in: winding from here on is not part of the next cast.
+			gameState.guiReel.enable = false;
+		}
 		else if(state == GameState._State.state_Idle)
 		{
 			transform.position = restPosition;

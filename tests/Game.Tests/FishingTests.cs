@@ -88,7 +88,7 @@ public class FishingTests
 	}
 
 	[Fact]
-	public void WindingReelsTheLureInAndAnEmptyLureGoesBackToIdle()
+	public void WindingReelsTheLureInAndAnEmptyLureGoesBackToIdleWithNothingCarriedIntoTheNextCast()
 	{
 		Play play = Fishing().Do(Lower(6)).Do("frames 100");
 		Assert.Equal(GameState._State.state_Lure, State);
@@ -101,6 +101,9 @@ public class FishingTests
 		play.Do("frames 40");
 		Assert.Equal(GameState._State.state_Idle, State);
 		Assert.DoesNotContain("image Reel", play.Screen());
+		play.Do("tilt 0 -1 0", "frames 10", "tilt 0 0 -1", "frames 100");
+		Assert.Equal(GameState._State.state_Lure, State);
+		Assert.Equal(150, GameData.Instance().Distance);
 	}
 
 	[Fact]
