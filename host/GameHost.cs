@@ -57,8 +57,8 @@ public class GameHost
 		t.deltaTime = Time.deltaTime;
 		if (phase == TouchPhase.Began)
 		{
-			// A second touch within 0.3 s counts as a double tap.
-			tapCount = Engine.FrameCount - lastTapFrame <= 9 ? tapCount + 1 : 1;
+			// A second touch within 0.3 s and 40 pixels of the last one counts as a double tap.
+			tapCount = Engine.FrameCount - lastTapFrame <= 9 && (pos - fingerPos).magnitude <= 40 ? tapCount + 1 : 1;
 			lastTapFrame = Engine.FrameCount;
 		}
 		t.tapCount = tapCount;
@@ -112,7 +112,7 @@ public class GameHost
 		return n;
 	}
 
-	/// <summary>What the screen shows now: texts, popups, visible sprites (buttons) and text fields,
+	/// <summary>What the screen shows now: texts, popups, music playing, visible sprites (buttons) and text fields,
 	/// each at the screen pixel a tap would need (origin bottom left).</summary>
 	public string Screen()
 	{
@@ -130,6 +130,9 @@ public class GameHost
 			Renderer r = go.GetComponent<Renderer>();
 			if (r != null && r.enabled && go.GetComponent<RF_SpriteManager>() == null && Seen(go) && OnScreen(go.transform.position))
 				sb.AppendLine(string.Format("image {0} at {1}", go.name, Pixel(go.transform.position, true)));
+			AudioSource music = go.GetComponent<AudioSource>();
+			if (music != null && music.loop && music.isPlaying)
+				sb.AppendLine(string.Format("music {0} at volume {1:F2}", music.clip.name, music.volume));
 			if (go.GetComponent<UIPopupMessage>() != null)
 				sb.AppendLine("popup " + go.transform.root.name);
 		}

@@ -17,7 +17,7 @@ public static partial class Levels
 
 		GameObject title = Obj("TitleControl");
 		title.tag = "TouchObject";
-		title.AddComponent<AudioSource>().clip = Clip("TitleMusic", 60);
+		Music(title, "TitleMusic");
 		TitleControl control = title.AddComponent<TitleControl>();
 		control.titleSprite = titleSprite;
 		control.titleLayOut = layout;

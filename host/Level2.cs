@@ -62,7 +62,7 @@ public static partial class Levels
 
 		GameObject full = Image("FullVersionButton", null, 0, -680);
 		GameObject music = Obj("MapMusic");
-		music.AddComponent<AudioSource>().clip = Clip("MapMusic", 60);
+		Music(music, "MapMusic");
 
 		select.cam = cam;
 		select.sceneRoot = sceneRoot;

@@ -63,6 +63,15 @@ public static partial class Levels
 		return c;
 	}
 
+	/// <summary>A level's music, looping and playing from the level's load (the scene's Play On Awake).</summary>
+	static void Music(GameObject go, string name)
+	{
+		AudioSource music = go.AddComponent<AudioSource>();
+		music.clip = Clip(name, 60);
+		music.loop = true;
+		music.Play();
+	}
+
 	public static AudioClip[] Clips(string name, int count)
 	{
 		AudioClip[] list = new AudioClip[count];

@@ -18,7 +18,7 @@ public class MapSelectTests
 		play.Do("tap 320 450", "frames 40");
 		string screen = play.Screen();
 		Assert.Contains("level 2", screen);
-		foreach (string s in new[] { "image Spot1", "image Spot5", "image Store", "image Harbor", "sprite MenuButton" })
+		foreach (string s in new[] { "image Spot1", "image Spot5", "image Store", "image Harbor", "sprite MenuButton", "music MapMusic" })
 			Assert.Contains(s, screen);
 		Assert.DoesNotContain("ad banner", screen);
 		Assert.True(File.Exists(SavePath(play)));

@@ -58,6 +58,7 @@ public class PlayerInfoOptionTests
 		GlobalData.Option option = GlobalData.Instance().option;
 		Assert.Equal(0.25f, option.musicVolume, 2);
 		Assert.Equal(0.25f, GlobalData.Instance().BackMusic.volume, 2);
+		Assert.True(GlobalData.Instance().BackMusic.isPlaying);
 		Assert.Equal(170f / 280, option.soundVolume, 3);
 		Assert.Contains("sprite MusicButton at 300,676", play.Screen());
 	}
@@ -70,7 +71,7 @@ public class PlayerInfoOptionTests
 		Assert.Contains("image UIReel at 320,288", screen);
 		Assert.Contains(GlobalData.Instance().textSetup.GetString(15), screen);
 		Assert.DoesNotContain("sprite MusicGauge", screen);
-		play.Do("frames 20", "down 320 300", "move 200 100", "up 200 100", "frames 2");
+		play.Do("down 320 300", "move 200 100", "up 200 100", "frames 2");
 		Assert.DoesNotContain("popup", play.Screen());
 		Assert.Contains("image UIReel at 200,100", play.Screen());
 		Assert.Equal(-380f, GlobalData.Instance().option.reelPosY);
