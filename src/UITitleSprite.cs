@@ -157,17 +157,7 @@ public class UITitleSprite : MonoBehaviour
 	/// </summary>
 	public bool CheckMenuButton(int index, Vector3 touchPos)
 	{
-		Vector3 buttonPos = menuButton[index].clientTransform.position;
-
-		if((buttonPos.x + 170f > touchPos.x) && (buttonPos.x - 170f < touchPos.x) &&
-		   (buttonPos.y + 50f > touchPos.y) && (buttonPos.y - 50f < touchPos.y))
-		{
-			return true;
-		}
-		else
-		{
-			return false;
-		}
+		return Hit(menuButton[index], 170f, touchPos);
 	}
 
 	public void MenuButtonState(int index, bool bPress)
@@ -184,17 +174,7 @@ public class UITitleSprite : MonoBehaviour
 
 	public bool CheckFacebook(Vector3 touchPos)
 	{
-		Vector3 buttonPos = facebook.clientTransform.position;
-
-		if((buttonPos.x + 50f > touchPos.x) && (buttonPos.x - 50f < touchPos.x) &&
-		   (buttonPos.y + 50f > touchPos.y) && (buttonPos.y - 50f < touchPos.y))
-		{
-			return true;
-		}
-		else
-		{
-			return false;
-		}
+		return Hit(facebook, 50f, touchPos);
 	}
 
 	public void FacebookState(bool bPress)
@@ -211,21 +191,21 @@ public class UITitleSprite : MonoBehaviour
 
 	public bool CheckRENMENEXZone(Vector3 touchPos)
 	{
-		Vector3 iconPos = renmenexZone.clientTransform.position;
-
-		if((iconPos.x + 50f > touchPos.x) && (iconPos.x - 50f < touchPos.x) &&
-		   (iconPos.y + 50f > touchPos.y) && (iconPos.y - 50f < touchPos.y))
-		{
-			return true;
-		}
-		else
-		{
-			return false;
-		}
+		return Hit(renmenexZone, 50f, touchPos);
 	}
 
 	public void ShowRENMENEXZoneIcon(bool bShowIcon)
 	{
 		renmenexZone.hidden = !bShowIcon;
+	}
+
+	/// <summary>
+	/// Within halfWidth either side of the sprite's centre and 50 above or below it; edges do not count.
+	/// </summary>
+	static bool Hit(Sprite sprite, float halfWidth, Vector3 touchPos)
+	{
+		Vector3 pos = sprite.clientTransform.position;
+		return (pos.x + halfWidth > touchPos.x) && (pos.x - halfWidth < touchPos.x) &&
+		       (pos.y + 50f > touchPos.y) && (pos.y - 50f < touchPos.y);
 	}
 }
