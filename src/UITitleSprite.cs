@@ -69,19 +69,7 @@ public class UITitleSprite : MonoBehaviour
 	{
 		if(bShow)
 		{
-			// A start time of zero means the slide has not begun; the first frame stamps it.
-			if(moveStartTime == 0) moveStartTime = Time.time;
-
-			for(int i = 0; i < 4; i++)
-			{
-				if(Time.time - moveStartTime < 0.1f * i)
-					break;
-
-				Vector3 tempPos = menuButton[i].clientTransform.position;
-				tempPos.x = Mathf.SmoothDamp(tempPos.x, 0f, ref velocity[i], 0.2f);
-				menuButton[i].clientTransform.position = tempPos;
-				menuButton[i].Transform();
-			}
+			Slide(0f);
 
 			// The last button starts 0.3 s late, so the others have settled when it arrives.
 			if(menuButton[3].clientTransform.position.x < 1f)
@@ -98,18 +86,7 @@ public class UITitleSprite : MonoBehaviour
 		}
 		else if(bHide)
 		{
-			if(moveStartTime == 0) moveStartTime = Time.time;
-
-			for(int i = 0; i < 4; i++)
-			{
-				if(Time.time - moveStartTime < 0.1f * i)
-					break;
-
-				Vector3 tempPos = menuButton[i].clientTransform.position;
-				tempPos.x = Mathf.SmoothDamp(tempPos.x, 640f, ref velocity[i], 0.2f);
-				menuButton[i].clientTransform.position = tempPos;
-				menuButton[i].Transform();
-			}
+			Slide(640f);
 
 			// Off screen the buttons are hidden until the next ShowMenu.
 			if(menuButton[3].clientTransform.position.x > 639f)
@@ -120,6 +97,26 @@ public class UITitleSprite : MonoBehaviour
 				}
 				bHide = false;
 			}
+		}
+	}
+
+	/// <summary>
+	/// Moves the buttons toward x, each starting 0.1 s after the one above it.
+	/// </summary>
+	void Slide(float x)
+	{
+		// A start time of zero means the slide has not begun; the first frame stamps it.
+		if(moveStartTime == 0) moveStartTime = Time.time;
+
+		for(int i = 0; i < 4; i++)
+		{
+			if(Time.time - moveStartTime < 0.1f * i)
+				break;
+
+			Vector3 tempPos = menuButton[i].clientTransform.position;
+			tempPos.x = Mathf.SmoothDamp(tempPos.x, x, ref velocity[i], 0.2f);
+			menuButton[i].clientTransform.position = tempPos;
+			menuButton[i].Transform();
 		}
 	}
 
