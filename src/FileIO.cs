@@ -39,7 +39,7 @@ public class FileIO : MonoBehaviour
 	// save and load function------------------------
 	public void FileSave(string fName, byte[] data, int size)
 	{
-		fileName = fileName + fName;
+		fileName = dataPath + fName;
 
 		FileStream saveFile = new FileStream(fileName, FileMode.Create);
 		saveFile.Write(data, 0, size);
@@ -48,7 +48,7 @@ public class FileIO : MonoBehaviour
 
 	public void FileLoad(string fName, ref byte[] data, int size)
 	{
-		fileName = fileName + fName;
+		fileName = dataPath + fName;
 		
 		FileStream loadFile = new FileStream(fileName, FileMode.Open);
 		loadFile.Read(data, 0, size);

@@ -1169,7 +1169,7 @@ public class Player : MonoBehaviour {
 					GlobalData.Instance().SetQuestEnable(i, true);
 				}
 				
-				if (GlobalData.Instance().IsQuestComplete(64) == true)
+				if (GlobalData.Instance().IsQuestComplete(62) == true)
 				{
 					GlobalData.Instance().SetQuestEnable(63, true);
 				}

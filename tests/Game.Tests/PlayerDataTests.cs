@@ -75,6 +75,12 @@ public class PlayerDataTests
 		g.fileIO.OptionSave();
 		g.fileIO.AlbumSave();
 		g.fileIO.UpdateDataSave();
+		// A raw file goes beside the others, whatever was saved before, and loads back.
+		g.fileIO.FileSave("raw", new byte[] { 1, 2, 3 }, 3);
+		byte[] raw = new byte[3];
+		g.fileIO.FileLoad("raw", ref raw, 3);
+		Assert.Equal(new byte[] { 1, 2, 3 }, raw);
+		Assert.True(File.Exists(Path.Combine(play.DataPath, "raw")));
 
 		play.Restart();
 		g = GlobalData.Instance();
