@@ -153,7 +153,7 @@ public class UIGauge : MonoBehaviour
 		gaugeFrontSprite.hidden = false;
 		// Starts with an empty tension bar and a full strength bar.
 		SetTensionGauge(0);
-		SetStrGauge(100f);
+		SetStrGauge(1.0f);
 	}
 	
 	public void HideGauge()

@@ -154,6 +154,15 @@ public class FishingTests
 		Assert.True(data.Distance > distance);
 	}
 
+	[Fact]
+	public void TheBiteShowsAFullStrengthBar()
+	{
+		Play play = Fishing().Do("tilt 0 0 -1", "frames 100");
+		for (int i = 0; i < 160 && State != GameState._State.state_Battle; i++) play.Do(Wind(1));
+		Assert.Equal(GameState._State.state_Battle, State);
+		Assert.Equal(1, Gauge("UIGaugeStr"), 3);
+	}
+
 	static float Gauge(string name)
 	{
 		foreach (RF_SpriteManager man in RF_SpriteManager.All)
