@@ -97,8 +97,8 @@ public class UIDigitObject : MonoBehaviour
 
 	public void SetDigitNumber(float num)
 	{
-		int num2 = (int)num;
-		int num3 = (int)((num - (float)num2) * 100f);
+		int num2 = Mathf.RoundToInt(num * 100f) / 100;
+		int num3 = Mathf.RoundToInt(num * 100f) % 100;
 		string text = num2.ToString();
 		char[] array = text.ToCharArray();
 		int length = text.Length;

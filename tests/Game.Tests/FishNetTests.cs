@@ -59,6 +59,13 @@ public class FishNetTests
 	}
 
 	[Fact]
+	public void ASizeStoredJustBelowItsHundredthsShowsThemWhole()
+	{
+		Open(Caught(0, 2.3f), Net);
+		Assert.Equal("2.30", Size());
+	}
+
+	[Fact]
 	public void ACentreTapLocksTheFishAndTheLockIsKeptAfterSaveAndLoad()
 	{
 		Play play = Open(Caught(0, 2.5f, 1, 3.25f), Net);
