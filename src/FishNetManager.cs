@@ -215,6 +215,7 @@ public class FishNetManager : MonoBehaviour
 	{
 		if(fingerId != touch.fingerId) return;
 		
+		bTouched = false;
 		Vector2 touchPos = touch.position;
 		MouseButtonUp(touchPos);
 	}
