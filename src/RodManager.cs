@@ -102,7 +102,7 @@ public class RodManager : MonoBehaviour {
 			{
 				// Easing off plays the mirrored part of the clip: with curAniFrame 5 and aniFrame
 				// 2 it runs frames 43 to 46.
-				rodObject.animation.AddClip(rodObject.animation.clip, "ani3", 28 - aniFrame + 20, 28 - curAniFrame + 20);
+				rodObject.animation.AddClip(rodObject.animation.clip, "ani3", 28 - curAniFrame + 20, 28 - aniFrame + 20);
 				rodObject.animation.Play("ani3");
 			}
 			
