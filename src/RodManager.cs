@@ -126,9 +126,8 @@ public class RodManager : MonoBehaviour {
 		}
 		else if(state == GameState._State.state_Idle)
 		{
-			// Returning to idle with no battle clip means the idle clip is still in place, so
-			// nothing is rebuilt.
-			if(rodObject.animation.GetClip("ani2") == null)
+			// Returning to idle with the idle clip still in place (no cast since) rebuilds nothing.
+			if(rodObject.animation.GetClip("ani") != null)
 			{
 				return;
 			}
