@@ -50,7 +50,7 @@ public class FreeBucksIcon : MonoBehaviour {
 			
 			transform.position = pos;
 
-			if(transform.position.x >= 490.0f)
+			if(transform.position.x <= -490.0f)
 			{
 				bMoveOut = false;
 			}
