@@ -188,16 +188,14 @@ public class UILayOut : MonoBehaviour
 			{
 			 	Vector3 newPos =next.clientTransform.position;
 				Vector3 newPos2 = prev.clientTransform.position;
-				// The arrows move 1 unit apart per frame until next reaches x 290, then move back
-				// until it is at 280 or less. These limits are not scaled by xRatio, so on the
-				// iPhone 5, where next starts at 315, it turns back on the first frame and drifts
-				// down to 280.
+				// The arrows move 1 unit apart per frame until next reaches 10 past its start
+				// (280 scaled by xRatio), then move back until it is at its start or less.
 				newPos.x = newPos.x + 1f;
 				newPos2.x = newPos2.x - 1f;
 				next.clientTransform.position = newPos;
 				prev.clientTransform.position = newPos2;
 				
-				if(newPos.x >= (280f + 10f))
+				if(newPos.x >= (280f * xRatio + 10f))
 				{
 					buttonDir = 1;
 				}
@@ -214,7 +212,7 @@ public class UILayOut : MonoBehaviour
 				next.clientTransform.position = newPos;
 				prev.clientTransform.position = newPos2;
 			
-				if(newPos.x <= (280f))
+				if(newPos.x <= (280f * xRatio))
 				{
 					buttonDir = 0;
 				}
