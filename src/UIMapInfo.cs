@@ -229,12 +229,12 @@ public class UIMapInfo : MonoBehaviour
 				}
 			}
 			
-			// The fish rises from -650 toward its resting y and stops 1 unit short of the aim
-			// point, so this check does not trip again.
+			// The fish rises from -650 toward 1 unit above its resting y, so it passes the check
+			// and the check does not trip again.
 			if(fishTransform.position.y < GlobalData.ConvertRatioPointY(fishPos.y))
 			{
 				Vector3 pos = fishTransform.position;
-				pos.y = Mathf.SmoothDamp(pos.y, GlobalData.ConvertRatioPointY(fishPos.y-1.0f), ref velocity07, 0.45f);
+				pos.y = Mathf.SmoothDamp(pos.y, GlobalData.ConvertRatioPointY(fishPos.y+1.0f), ref velocity07, 0.45f);
 				fishTransform.position = pos;
 			}
 		}
