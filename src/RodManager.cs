@@ -102,7 +102,7 @@ public class RodManager : MonoBehaviour {
 			{
 				// Easing off plays the mirrored part of the clip: with curAniFrame 5 and aniFrame
 				// 2 it runs frames 43 to 46.
-				rodObject.animation.AddClip(rodObject.animation.clip, "ani3", 28 - aniFrame + 20, 28 - curAniFrame + 20);
+				rodObject.animation.AddClip(rodObject.animation.clip, "ani3", 28 - curAniFrame + 20, 28 - aniFrame + 20);
 				rodObject.animation.Play("ani3");
 			}
 			
@@ -126,9 +126,8 @@ public class RodManager : MonoBehaviour {
 		}
 		else if(state == GameState._State.state_Idle)
 		{
-			// Returning to idle with no battle clip means the idle clip is still in place, so
-			// nothing is rebuilt.
-			if(rodObject.animation.GetClip("ani2") == null)
+			// Returning to idle with the idle clip still in place (no cast since) rebuilds nothing.
+			if(rodObject.animation.GetClip("ani") != null)
 			{
 				return;
 			}
