@@ -2831,10 +2831,10 @@ public class UIFrameProcess : MonoBehaviour {
 				}
 
 				// Greys out the entry when the new balance cannot afford another one. The tank is
-				// greyed when maxed or cheaper than its base price.
+				// greyed when maxed or when the balance cannot pay its next level.
 				if((newItem.id < 3 && coinTarget < newItem.coins)
 				   || (newItem.id > 3 && coinTarget < newItem.bucks)
-				   || (newItem.id == 3 && (player.fishTankLevel >= 4 || newItem.levelCost[player.fishTankLevel + 1] < newItem.bucks)))
+				   || (newItem.id == 3 && (player.fishTankLevel >= 4 || coinTarget < newItem.levelCost[player.fishTankLevel + 1])))
 				{
 					frameObject.ItemDisable(true, false);
 					bItemDisable = true;
@@ -2882,22 +2882,22 @@ public class UIFrameProcess : MonoBehaviour {
 				}
 				else
 				{
-					// At index 0 the previous slot is cleared and the next slot is filled below.
-					// When itemIndex is the last entry, the next slot wraps to entry 0.
+					// At index 0 the previous slot wraps to the last entry, and at the last entry
+					// the next slot wraps to entry 0; the other neighbour is filled below.
 					if(itemIndex == 0)
 					{
-						uiObject[2] = null;
+						SetRodObject(player.GetRodID(rodCount - 1), 2);
 					}
 					else if((itemIndex + 1) == rodCount)
 					{
 						SetRodObject(player.GetRodID(0), 1);
 					}
 					
-					if(uiObject[2] != null)
+					if(itemIndex != 0)
 					{
 						SetRodObject(player.GetRodID(itemIndex - 1), 2);
 					}
-					else if(uiObject[1] != null)
+					if((itemIndex + 1) != rodCount)
 					{
 						SetRodObject(player.GetRodID(itemIndex + 1), 1);
 					}
@@ -2945,18 +2945,18 @@ public class UIFrameProcess : MonoBehaviour {
 				{
 					if(itemIndex == 0)
 					{
-						uiObject[2] = null;
+						SetLineObject(player.GetLineID(lineCount - 1), 2);
 					}
 					else if((itemIndex + 1) == lineCount)
 					{
 						SetLineObject(player.GetLineID(0), 1);
 					}
 					
-					if(uiObject[2] != null)
+					if(itemIndex != 0)
 					{
 						SetLineObject(player.GetLineID(itemIndex - 1), 2);
 					}
-					else if(uiObject[1] != null)
+					if((itemIndex + 1) != lineCount)
 					{
 						SetLineObject(player.GetLineID(itemIndex + 1), 1);
 					}
@@ -3012,18 +3012,18 @@ public class UIFrameProcess : MonoBehaviour {
 						{
 							if(itemIndex == 0)
 							{
-								uiObject[2] = null;
+								SetLureObject(player.GetLureID(lureCount - 1), 2);
 							}
 							else if((itemIndex + 1) == lureCount)
 							{
 								SetLureObject(player.GetLureID(0), 1);
 							}
 							
-							if(uiObject[2] != null)
+							if(itemIndex != 0)
 							{
 								SetLureObject(player.GetLureID(itemIndex - 1), 2);
 							}
-							else if(uiObject[1] != null)
+							if((itemIndex + 1) != lureCount)
 							{
 								SetLureObject(player.GetLureID(itemIndex + 1), 1);
 							}

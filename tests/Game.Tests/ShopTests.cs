@@ -75,6 +75,17 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void TheTankGreysOutWhenTheRestCannotPayTheNextLevel()
+	{
+		Play play = Store(GUIStatusDefine.eGUITrade, 0, 25).Do("tap 90 225", "frames 10", Next, "frames 30", Next, "frames 30", Next, "frames 30");
+		play.Do(Centre, "frames 2", Yes, "frames 60");
+		Assert.Equal(15, Player.Instance().Bucks);
+		Assert.Contains("image Disable", play.Screen());
+		play.Do(Centre, "frames 2");
+		Assert.DoesNotContain("popup", play.Screen());
+	}
+
+	[Fact]
 	public void LotteryBoxesGiveARodTenLuresOrALineSometimesSClass()
 	{
 		Play play = Store(GUIStatusDefine.eGUITrade, 0, 100).Do("tap 90 225", "frames 10");
@@ -128,6 +139,21 @@ public class ShopTests
 		Assert.Equal(1, Player.Instance().GetLureCount());
 		Assert.Equal(50 + 4 * 13, Player.Instance().Coins);
 		Assert.Contains("image Lure 1", play.Screen());
+	}
+
+	[Fact]
+	public void AfterASaleBothNeighboursOfTheShownEntryStayReachable()
+	{
+		Play play = Store(GUIStatusDefine.eGUIHarborOption, 0, 0, delegate (Player p)
+		{
+			for (int id = 1; id < 4; id++) { p.AddRod(id, false); p.AddLine(id, false); p.AddLure(id, 1); }
+		});
+		play.Do(Next, "frames 30", Next, "frames 30", Centre, "frames 2", Yes, "frames 60", Next, "frames 30");
+		Assert.Contains("image River Rod", play.Screen());
+		play.Do("tap 90 575", "frames 10", Next, "frames 30", Centre, "frames 2", Yes, "frames 60", Prev, "frames 30");
+		Assert.Contains("image Nylon 6lb", play.Screen());
+		play.Do("tap 90 400", "frames 10", Next, "frames 30", Next, "frames 30", Centre, "frames 2", Yes, "frames 60", Next, "frames 30");
+		Assert.Contains("image Lure 4", play.Screen());
 	}
 
 	[Fact]
