@@ -48,8 +48,8 @@ public class TouchManager : MonoBehaviour {
 					if(obj == null)
 						continue;
 					
-					// The static flags keep only the last moved touch, and any ended touch clears
-					// touchMove for every finger.
+					// The static flags keep only the last moved touch, and any ended or canceled
+					// touch clears touchMove for every finger.
 					touchMove = true;
 					touchX = touch.position.x;
 					touchY = touch.position.y;
@@ -57,7 +57,7 @@ public class TouchManager : MonoBehaviour {
 				}
 				
 			}
-			else if(touch.phase == TouchPhase.Ended)
+			else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
 				foreach( GameObject obj in touchObject)
 				{
