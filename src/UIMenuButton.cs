@@ -331,12 +331,13 @@ public class UIMenuButton : MonoBehaviour
         spriteMan.gameObject.transform.position = Vector3.zero;
     }
     /// <summary>
-    /// This restarts the slide-in from wherever the buttons are now. Clearing the velocities stops
-    /// SmoothDamp carrying momentum over from an earlier slide.
+    /// This restarts the slide-in from wherever the buttons are now, and drops a slide-out still
+    /// running. Clearing the velocities stops SmoothDamp carrying momentum over from an earlier slide.
     /// </summary>
     public void MoveButton()
     {
         bMove = true;
+        bMoveOut = false;
         moveStartTime = 0;
         velocity[0] = 0;
         velocity[1] = 0;
