@@ -264,12 +264,13 @@ public class UIPopupMessage : MonoBehaviour
         Destroy(popupRoot);
         popupRoot = null;
 
-        // This removes popupSize + 1 strips, which matches what CreatePopup built for sizes 0 to
-        // 4.
+        // This removes popupSize + 1 strips and the title, which matches what CreatePopup built
+        // for sizes 0 to 4.
         for (int i = 0; i < (popupSize + 1); i++)
         {
             spriteMan.RemoveSprite(popupWindow[i]);
         }
+        spriteMan.RemoveSprite(title);
 
         // Yes-type and Accept-type buttons made only slot 0. Removing slot 1 for those types would
         // remove a stale sprite.
@@ -299,6 +300,7 @@ public class UIPopupMessage : MonoBehaviour
         bQuantity = false;
 
         spMessage.gameObject.active = false;
+        spMessage00.gameObject.active = false;
         popupCam.active = false;
         popupBack.active = false;
 
