@@ -3684,6 +3684,10 @@ public class UIFrameProcess : MonoBehaviour {
 
 	private void MouseButtonDown (Vector3 touchPos)
 	{
+		// Like SelectItem, the repair and upgrade icons wait until a running count has finished.
+		if(bCoinCount)
+			return;
+
 		// Converts screen coordinates in place into the layout space the frame's hit tests use.
 		TouchManager.TouchPoint(ref touchPos.x, ref touchPos.y, true);
 
