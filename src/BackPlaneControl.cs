@@ -35,8 +35,8 @@ public class BackPlaneControl : MonoBehaviour
 	public void SetOpacity(float op)
 	{
 		renderer.material.color = new Color(0.5f, 0.5f, 0.5f, op);
-		// Resets the easing speed so the next fade starts from rest, but alpha is left unchanged,
-		// so a running fade resumes from its old value.
+		// Resets the easing speed and alpha so the next fade starts from rest at this opacity.
+		alpha = op;
 		vel = 0.0f;
 	}
 }
