@@ -25,6 +25,7 @@ public class MenuBack : MonoBehaviour {
 					if (guiTexture.HitTest(touch.position)) {	
 						
 						Back();
+						break;
 					}
 				}
 			
