@@ -18,8 +18,8 @@ public class PopupManager : MonoBehaviour {
 
 	public	void	ShowPopup(int window, int button, int message, Vector3 pos)
 	{
-		// Each call creates a new popup instance. A popup that was still open is replaced in
-		// popupMsg without being closed.
+		// Each call creates a new popup instance. A popup that was still open is closed first.
+		ClosePopup();
 		popupPrefab = Resources.Load("UI_PopupManager") as GameObject;
 
 		GameObject temp;
