@@ -210,7 +210,7 @@ public class UIBucksShop : MonoBehaviour
 		bucksDollar[2].hidden = false;
 		bucksDollar[3].hidden = false;
 		moveStartTime = 0.0f;
-		fVelocity.Initialize();
+		Array.Clear(fVelocity, 0, fVelocity.Length);
 		bMoveIn = true;
 	}
 
@@ -220,7 +220,7 @@ public class UIBucksShop : MonoBehaviour
 			return false;
 		}
 		moveStartTime = 0.0f;
-		fVelocity.Initialize();
+		Array.Clear(fVelocity, 0, fVelocity.Length);
 		bMoveOut = true;
 		return true;
 	}
