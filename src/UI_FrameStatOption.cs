@@ -239,7 +239,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 	
 	void TouchMoved(Touch touch)
 	{
-		if(!bTouched)
+		if(!bTouched || touch.fingerId != fingerId)
 			return;
 		
 		if(!bSelectInfo)
@@ -283,7 +283,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 	
 	void TouchEnded(Touch touch)
 	{
-		if(!bTouched)
+		if(!bTouched || touch.fingerId != fingerId)
 			return;
 		
 		bTouched = false;
@@ -613,6 +613,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPHONE || GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPHONE4)
 		{
 			toggleButton.hidden = false;
+			toggleButton.lowerLeftUV = spriteMan.PixelCoordToUVCoord(GlobalData.Instance().option.vibration ? 0 : 180, 868);
 		}
 		
 		float biasedX = GlobalData.Instance().option.musicVolume*280-90;
