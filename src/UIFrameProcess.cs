@@ -3850,6 +3850,8 @@ public class UIFrameProcess : MonoBehaviour {
 					{
 						SelectRepaire();
 					}
+					else
+						bSelectRepair = false;
 
 					frameObject.SelectRepair(false);
 
@@ -3861,6 +3863,8 @@ public class UIFrameProcess : MonoBehaviour {
 					{
 						SelectUpgrade();
 					}
+					else
+						bSelectUpgrade = false;
 
 					frameObject.SelectUpgrade(false);
 

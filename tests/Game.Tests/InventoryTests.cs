@@ -130,4 +130,16 @@ public class InventoryTests
 		Assert.Equal(5, Player.Instance().GetRodData(0).UpgradeLevel);
 		Assert.Equal(51, Player.Instance().Bucks);
 	}
+
+	[Fact]
+	public void ARepairPressReleasedOffTheIconLeavesTheNextConfirmAlone()
+	{
+		Play play = Inventory();
+		Player.Instance().GetRodData(0).CurDuration = 70;
+		play.Do("tap 90 575", "frames 10", "tap 90 750", "frames 10", "down 455 327", "up 455 200", "frames 2", Prev, "frames 30", Centre, "frames 2");
+		Assert.Contains(Play.Message(44), play.Screen());
+		play.Do(Yes, "frames 60");
+		Assert.Equal(2, Player.Instance().GetRodData(2).rank);
+		Assert.Equal(100 - 42, Player.Instance().Bucks);
+	}
 }
