@@ -157,9 +157,7 @@ public class FishingTests
 	[Fact]
 	public void TheBiteShowsAFullStrengthBar()
 	{
-		Play play = Fishing().Do("tilt 0 0 -1", "frames 100");
-		for (int i = 0; i < 160 && State != GameState._State.state_Battle; i++) play.Do(Wind(1));
-		Assert.Equal(GameState._State.state_Battle, State);
+		Hooked(Fishing());
 		Assert.Equal(1, Gauge("UIGaugeStr"), 3);
 	}
 
