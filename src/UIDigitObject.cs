@@ -106,7 +106,7 @@ public class UIDigitObject : MonoBehaviour
 			if (i >= length) {
 				digitNum[i].lowerLeftUV = spriteMan.PixelCoordToUVCoord(720, 608);
 			} else {
-				int digit = (int)(digits[length - 1 - i] - '0');
+				int digit = digits[length - 1 - i] - '0';
 				digitNum[i].lowerLeftUV = spriteMan.PixelCoordToUVCoord(72 * digit, 608);
 			}
 		}
