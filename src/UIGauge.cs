@@ -38,7 +38,7 @@ public class UIGauge : MonoBehaviour
 		digitRoot.transform.position = Vector3.zero;
 		digitRoot.transform.rotation = Quaternion.identity;
 		digitRoot.transform.parent = transform; // this should be in ui camera space
-		digitRoot.layer = 8;
+		digitRoot.layer = GlobalData.Layer.UI;
 	}
 	
 	// Use this for initialization
@@ -51,7 +51,7 @@ public class UIGauge : MonoBehaviour
 		temp.transform.position = new Vector3(67f,halfScreenHeight - 60f, 0f);
 		temp.transform.rotation = Quaternion.identity;
 		temp.transform.parent = transform; // this should be in ui camera space
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		tensionGauge = spriteMan.AddSprite(temp, 500f, 80f, 380, 300, 500, 80, false);
 
 		temp = new GameObject();
@@ -59,7 +59,7 @@ public class UIGauge : MonoBehaviour
 		temp.transform.position = new Vector3(70f,halfScreenHeight - 120f, 0f);
 		temp.transform.rotation = Quaternion.identity;
 		temp.transform.parent = transform; // this should be in ui camera space
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		strGauge = spriteMan.AddSprite(temp, 500f, 80f, 380, 380, 500, 80, false);
 		
 		temp = new GameObject();
@@ -67,20 +67,20 @@ public class UIGauge : MonoBehaviour
 		temp.transform.position = new Vector3(0f, halfScreenHeight - 90f, 0f);
 		temp.transform.rotation = Quaternion.identity;
 		temp.transform.parent = transform; // this should be in ui camera space
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		gaugeFrontSprite = spriteMan.AddSprite(temp, 644f, 220f, 380, 220, 644, 220, false);
 		
 		temp = new GameObject();
 		temp.name = "UIFt";
 		temp.transform.position = new Vector3(0f,halfScreenHeight - 42f, 5f);
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		spFt = spriteMan.AddSprite(temp, 320f, 84f, 690, 464, 320, 84, false);
 		
 		temp = new GameObject();
 		temp.name = "UIFontNum0";
 		temp.transform.position = new Vector3(-277f, (halfScreenHeight - 95f), 0f);
 		temp.transform.rotation = Quaternion.identity;
-		temp.layer = 8; // set to UI layer
+		temp.layer = GlobalData.Layer.UI; // set to UI layer
 		temp.transform.parent = digitRoot.transform; // this should be in ui camera space
 		// The leftmost sprite holds digitNum2, the hundreds digit; all three start on the glyph at
 		// pixel x 0.
@@ -90,7 +90,7 @@ public class UIGauge : MonoBehaviour
 		temp.name = "UIFontNum1";
 		temp.transform.position = new Vector3(-248f, (halfScreenHeight - 95f), 0f);
 		temp.transform.rotation = Quaternion.identity;
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		temp.transform.parent = digitRoot.transform; // this should be in ui camera space
 		digitNum1 = spritePopupMan.AddSprite(temp, 40, 44, 0, 652, 40, 44, false);		
 		
@@ -98,7 +98,7 @@ public class UIGauge : MonoBehaviour
 		temp.name = "UIFontNum2";
 		temp.transform.position = new Vector3(-219f, (halfScreenHeight - 95f), 0f);
 		temp.transform.rotation = Quaternion.identity;
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		temp.transform.parent = digitRoot.transform; // this should be in ui camera space
 		digitNum0 = spritePopupMan.AddSprite(temp, 40, 44, 0, 652, 40, 44, false);
 		
