@@ -66,7 +66,7 @@ public class UILayOut : MonoBehaviour
 		GameObject temp = new GameObject("TitleBar");
 		temp.transform.position = new Vector3(0f, halfScreeHeight - 50f, 0f);
 		temp.transform.parent = transform;
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		titleBar = spriteMan.AddSprite(temp, 640 * xRatio, 112, 0, 776, 640, 112, false);	
 		
 		Vector3 titlePos = menuName.transform.position;
@@ -87,20 +87,20 @@ public class UILayOut : MonoBehaviour
 		temp = new GameObject("BackButton");
 		temp.transform.position = new Vector3(271f * xRatio, halfScreeHeight - 45f, 0f);
 		temp.transform.parent = transform;
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		backButton = spriteMan.AddSprite(temp, 100, 100, 773, 528, 100, 100, false);	
 		
 		// button
 		temp = new GameObject("MenuButton");
 		temp.transform.position = new Vector3(230f * xRatio, -(halfScreeHeight - 80f), 0f);
 		temp.transform.parent = transform;
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		menuButton = spriteMan.AddSprite(temp, 130, 130, 512, 528, 130, 130, false);		
 		
 		temp = new GameObject("PeromonButton");
 		temp.transform.position = new Vector3(-230f * xRatio, -(halfScreeHeight - 80f), 0f);
 		temp.transform.parent = transform;
-		temp.layer = 8;
+		temp.layer = GlobalData.Layer.UI;
 		peromon = spriteMan.AddSprite(temp, 116, 116, 908, 912, 116, 116, false);	
 		peromon.hidden = true;
 		
@@ -111,7 +111,7 @@ public class UILayOut : MonoBehaviour
 		tempgo.transform.position = new Vector3(280f * xRatio, 0f, 0f);
 		tempgo.transform.rotation = Quaternion.identity;
 		tempgo.transform.parent = spriteMan.gameObject.transform; // this should be in ui camera space
-		tempgo.layer = 8;
+		tempgo.layer = GlobalData.Layer.UI;
 		next = spriteMan.AddSprite(tempgo, 80f, 140f, 430, 380, 80, 140, false);
 		
 		//////////////////// PREVIOUS BUTTON ///////////////////////////////////
@@ -121,7 +121,7 @@ public class UILayOut : MonoBehaviour
 		tempgo.transform.position = new Vector3(-280f * xRatio, 0f, 0f);
 		tempgo.transform.rotation = Quaternion.identity;
 		tempgo.transform.parent = spriteMan.gameObject.transform; // this should be in ui camera space
-		tempgo.layer = 8;
+		tempgo.layer = GlobalData.Layer.UI;
 		prev = spriteMan.AddSprite(tempgo, 80f, 140f, 350, 380, 80, 140, false);
 		
 		
