@@ -110,7 +110,7 @@ public class TutorialManager : MonoBehaviour
 		GameObject obj;
 		obj = new GameObject("MessageBox00");
 		obj.transform.position = new Vector3(-660.0f, 196.7f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[0] = spriteMan.AddSprite(obj, 426, 136,
 			0, 136, 426, 136, false);
@@ -118,7 +118,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("MessageBox01");
 		obj.transform.position = new Vector3(-660.0f, 160.58f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[1] = spriteMan.AddSprite(obj, 418, 186,
 			426, 977, 418, 186, false);
@@ -126,7 +126,7 @@ public class TutorialManager : MonoBehaviour
 
 		obj = new GameObject("MessageBox02");
 		obj.transform.position = new Vector3(750.0f, -253.0f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[2] = spriteMan.AddSprite(obj, 426, 186,
 			0, 977, 426, 186, false);
@@ -134,7 +134,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("MessageBox03");
 		obj.transform.position = new Vector3(750.0f, -253.0f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[3] = spriteMan.AddSprite(obj, 418, 193,
 			426, 626, 418, 193, false);
@@ -142,7 +142,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("MessageBox04");
 		obj.transform.position = new Vector3(-660.0f, 190.97f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[4] = spriteMan.AddSprite(obj, 426, 165,
 			0, 791, 426, 165, false);
@@ -150,7 +150,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("MessageBox05");
 		obj.transform.position = new Vector3(-660.0f, 134.52f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[5] = spriteMan.AddSprite(obj, 418, 162,
 			426, 433, 418, 162, false);
@@ -158,7 +158,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("MessageBox06");
 		obj.transform.position = new Vector3(-660.0f, 134.52f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[6] = spriteMan.AddSprite(obj, 426, 135,
 			0, 271, 426, 135, false);
@@ -166,7 +166,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("MessageBox07");
 		obj.transform.position = new Vector3(-660.0f, 360.24f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[7] = spriteMan.AddSprite(obj, 426, 162,
 			0, 433, 426, 162, false);
@@ -174,7 +174,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("MessageBox08");
 		obj.transform.position = new Vector3(-660.0f, -43.24f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[8] = spriteMan.AddSprite(obj, 418, 165,
 			426, 791, 418, 165, false);
@@ -182,7 +182,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("MessageBox09");
 		obj.transform.position = new Vector3(-660.0f, 71.50f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[9] = spriteMan.AddSprite(obj, 426, 193,
 			0, 626, 426, 193, false);
@@ -190,7 +190,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("MessageBox10");
 		obj.transform.position = new Vector3(-660.0f, 71.50f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		messageBox[10] = spriteMan.AddSprite(obj, 418, 271,
 			426, 271, 418, 271, false);
@@ -199,7 +199,7 @@ public class TutorialManager : MonoBehaviour
 		obj = new GameObject("Spin");
 		obj.transform.position = new Vector3(GlobalData.Instance().option.reelPosX, GlobalData.Instance().option.reelPosY, 0.0f);
 		obj.transform.localScale = Vector3.one * 1.5f;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		spinMark = spriteMan.AddSprite(obj, 180, 180,
 			844, 180, 180, 180, false);
@@ -211,7 +211,7 @@ public class TutorialManager : MonoBehaviour
 		
 		obj = new GameObject("Device");
 		obj.transform.position = new Vector3(0.0f, -284.0f, 0.0f);
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		obj.transform.parent = transform;
 		deviceMark = spriteDevice.AddSprite(obj, 292, 341,
 			0, 341, 292, 341, false);
