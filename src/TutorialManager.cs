@@ -230,9 +230,9 @@ public class TutorialManager : MonoBehaviour
 		messageBox[index].hidden = false;
 		
 		// Hint 8 also shows the device animation and hint 9 the reel spin mark.
-		if(index == 8)
+		if(index == TutorialData.eTutorialID.TUTORIAL_ID_CAST)
 			ShowDevice();
-		else if(index == 9) // Button Spin
+		else if(index == TutorialData.eTutorialID.TUTORIAL_ID_PULLLURE) // Button Spin
 			ShowSpin();
 	}
 	
@@ -245,9 +245,9 @@ public class TutorialManager : MonoBehaviour
 			{
 				messageBox[i].hidden = true;
 				moveIn[i] = false;
-				if(i==8) HideDevice();
+				if(i==TutorialData.eTutorialID.TUTORIAL_ID_CAST) HideDevice();
 				// The spin mark is also cleared for hint 10, though only hint 9 shows it.
-				if(i==10 || i==9) // Button Spin
+				if(i==TutorialData.eTutorialID.TUTORIAL_ID_BATTLE || i==TutorialData.eTutorialID.TUTORIAL_ID_PULLLURE) // Button Spin
 				{
 					bSpinShow = false;
 					spinMark.hidden = true;
