@@ -26,7 +26,7 @@ public class TutorialManager : MonoBehaviour
 	/// Resting positions the hint boxes slide to, one per index; the length must match the eleven
 	/// boxes built in CreateTutorial.
 	/// </summary>
-	Vector3[] pos = {new Vector3(-47.75f, 196.7f, 0.0f),
+	Vector3[] restPos = {new Vector3(-47.75f, 196.7f, 0.0f),
 		new Vector3(46.3f, 160.58f, 0.0f),
 		new Vector3(120.0f, -253.0f, 0.0f),
 		new Vector3(120.0f, -253.0f, 0.0f),
@@ -51,11 +51,11 @@ public class TutorialManager : MonoBehaviour
 		/// <summary>
 		/// Number of equipment help popups shown so far; ShowEquipHelp stops after three.
 		/// </summary>
-		int helpEquipReduce;
+		int helpEquipCount;
 		public int HelpEquipCount
 		{
-			get { return helpEquipReduce;}
-			set	{ helpEquipReduce = value; }
+			get { return helpEquipCount;}
+			set	{ helpEquipCount = value; }
 		}
 	
 
@@ -92,7 +92,7 @@ public class TutorialManager : MonoBehaviour
 				Vector3 pos = messageBox[i].clientTransform.position;
 				
 				// Only x is eased; boxes start at x -660 or 750 off screen and keep their y.
-				pos.x = Mathf.SmoothDamp(pos.x, this.pos[i].x, ref velocity[i], 0.3f);
+				pos.x = Mathf.SmoothDamp(pos.x, restPos[i].x, ref velocity[i], 0.3f);
 				messageBox[i].clientTransform.position = pos;
 			}
 		}
@@ -342,10 +342,10 @@ public class TutorialManager : MonoBehaviour
 	
 	public bool ShowEquipHelp()
 	{
-		if(helpEquipReduce >= 3)
+		if(helpEquipCount >= 3)
 			return false;
 		
-		helpEquipReduce++;
+		helpEquipCount++;
 		
 		// A new PopupManager is made on each call; CloseEquipHelp and CheckButton need one to
 		// exist first.
