@@ -208,7 +208,7 @@ public class GameState : MonoBehaviour {
 			// also continue. With no lure left, save and leave to level 2.
 			if(Time.timeSinceLevelLoad-curTime > 1.0f && CheckTouch()){
 				if(Player.Instance().SelectLure< 0 || Player.Instance().GetLureCount() == 0){
-					GlobalData.Instance().GameStatus = 1;
+					GlobalData.Instance().GameStatus = GameStatusDefine.eGameIdlle;
 					Application.LoadLevel(2);
 					GlobalData.Instance().fileIO.DataSave();
 				}else{

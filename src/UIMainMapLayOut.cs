@@ -129,7 +129,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 			// Set by Back(); polled every frame until the menu buttons have finished sliding out.
 			if(checkMenuBack)
 			{
-				if(GlobalData.Instance().GameStatus == 3)
+				if(GlobalData.Instance().GameStatus == GameStatusDefine.eGameBoat)
 				{
 					// Fades the dim backdrop by 0.01 alpha per frame while the menu slides out;
 					// the reset to 0.8 below restores it for the next time the menu opens.
@@ -141,7 +141,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 				{
 					checkMenuBack = false;
 					
-					if(GlobalData.Instance().GameStatus == 3)
+					if(GlobalData.Instance().GameStatus == GameStatusDefine.eGameBoat)
 					{
 						interfaceBack.active = false;
 						Color color = interfaceBack.renderer.material.color;
@@ -409,7 +409,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 	private void CheckTouchMenu(Touch touch)
 	{
 		// GameStatus 2 means a menu panel is already open, so row input is ignored.
-		if(GlobalData.Instance().GameStatus == 2)
+		if(GlobalData.Instance().GameStatus == GameStatusDefine.eGameUI)
 		{
 			return;
 		}
@@ -470,7 +470,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 					    // 0, 6, 1, 2) and startUI before calling Back(), which then slides the
 					    // menu out and opens that panel.
 					    menuSystem.ButtonSelect(0, false);
-					    GlobalData.Instance().GameStatus = 2;
+					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 					    GlobalData.Instance().GuiStatus = 0;
 					    startUI = true;
 					    Back();
@@ -484,7 +484,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 						}
 					    menuSystem.ButtonSelect(1, false);
 						startUI = true;
-					    GlobalData.Instance().GameStatus = 2;
+					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 					    GlobalData.Instance().GuiStatus = 6;
 					    Back();
 				    }
@@ -497,7 +497,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 						}
 					    menuSystem.ButtonSelect(2, false);
 						startUI = true;
-					    GlobalData.Instance().GameStatus = 2;
+					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 					    GlobalData.Instance().GuiStatus = 1;
 					    Back();
 				    }
@@ -509,7 +509,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 							return;
 						}
 					    menuSystem.ButtonSelect(3, false);
-					    GlobalData.Instance().GameStatus = 2;
+					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 					    GlobalData.Instance().GuiStatus = 2;
 						startUI = true;
 					    Back();
@@ -584,7 +584,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 				}				
 			}
 		}
-		else if(GlobalData.Instance().GameStatus == 2)
+		else if(GlobalData.Instance().GameStatus == GameStatusDefine.eGameUI)
 		{
 			if(GlobalData.Instance().GuiStatus == 2)
 			{
@@ -639,7 +639,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 	private void BackToSelect()
 	{
 
-		GlobalData.Instance().GameStatus = 1;
+		GlobalData.Instance().GameStatus = GameStatusDefine.eGameIdlle;
   	    // Roots tagged SceneRoot are destroyed by hand so they are not carried into the next
   	    // scene.
   	    GameObject[] sceneRoot = GameObject.FindGameObjectsWithTag("SceneRoot");
@@ -665,7 +665,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 	/// </summary>
 	private void CheckTouchMenu(Vector3 touchPos, bool bDown)
 	{
-		if(GlobalData.Instance().GameStatus == 2)
+		if(GlobalData.Instance().GameStatus == GameStatusDefine.eGameUI)
 		{
 			return;
 		}
@@ -712,7 +712,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 							return;
 						}
 					    menuSystem.ButtonSelect(0, false);
-					    GlobalData.Instance().GameStatus = 2;
+					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 					    GlobalData.Instance().GuiStatus = 0;
 					    startUI = true;
 					    Back();
@@ -726,7 +726,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 						}
 					    menuSystem.ButtonSelect(1, false);
 						startUI = true;
-					    GlobalData.Instance().GameStatus = 2;
+					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 					    GlobalData.Instance().GuiStatus = 6;
 					    Back();
 				    }
@@ -739,7 +739,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 						}
 					    menuSystem.ButtonSelect(2, false);
 						startUI = true;
-					    GlobalData.Instance().GameStatus = 2;
+					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 					    GlobalData.Instance().GuiStatus = 1;
 					    Back();
 				    }
@@ -751,7 +751,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 							return;
 						}
 					    menuSystem.ButtonSelect(3, false);
-					    GlobalData.Instance().GameStatus = 2;
+					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 					    GlobalData.Instance().GuiStatus = 2;
 						startUI = true;
 					    Back();
