@@ -160,12 +160,12 @@ public class UIMainMapLayOut : MonoBehaviour {
 						startUI = false;
 						// GuiStatus 6 hides both scene cameras while its panel is open; Back()
 						// turns them on again.
-						if(GlobalData.Instance().GuiStatus == 6)
+						if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIInfo)
 						{
 							mainCamera.active = false;
 							interfaceCamera.active = false;        
 						}
-						else if(GlobalData.Instance().GuiStatus == 2)
+						else if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIFishTank)
 						{
 							Application.LoadLevelAdditive(11);
 						}
@@ -471,7 +471,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 					    // menu out and opens that panel.
 					    menuSystem.ButtonSelect(0, false);
 					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-					    GlobalData.Instance().GuiStatus = 0;
+					    GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIMain;
 					    startUI = true;
 					    Back();
 				    }
@@ -485,7 +485,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 					    menuSystem.ButtonSelect(1, false);
 						startUI = true;
 					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-					    GlobalData.Instance().GuiStatus = 6;
+					    GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIInfo;
 					    Back();
 				    }
 				    else if(touchPos.y > -100.0f && touchPos.y < 0.0f)
@@ -498,7 +498,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 					    menuSystem.ButtonSelect(2, false);
 						startUI = true;
 					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-					    GlobalData.Instance().GuiStatus = 1;
+					    GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIOption;
 					    Back();
 				    }
 				    else if(touchPos.y > -250.0f && touchPos.y < -150.0f)
@@ -510,7 +510,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 						}
 					    menuSystem.ButtonSelect(3, false);
 					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-					    GlobalData.Instance().GuiStatus = 2;
+					    GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIFishTank;
 						startUI = true;
 					    Back();
 				    }
@@ -543,22 +543,22 @@ public class UIMainMapLayOut : MonoBehaviour {
 				checkMenuBack = true;
 				// GuiStatus 2 opens its panel by additive scene load in Update, not through
 				// UIFrameProcess, so only the title is hidden here.
-				if(GlobalData.Instance().GuiStatus == 2)
+				if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIFishTank)
 				{
 					layOut.HideTitle();
 				}
 				else
 				{
 					UIFrameProcess.Instance().FrameStart();
-	  	            if(GlobalData.Instance().GuiStatus == 0)
+	  	            if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIMain)
 	  	            {
 		  	            layOut.SetTitleText(2);	
 	  	            }
-		  	        else if(GlobalData.Instance().GuiStatus == 6)
+		  	        else if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIInfo)
 		  	        {
 			  	        layOut.SetTitleText(3);	  
 		  	        }
-					else if(GlobalData.Instance().GuiStatus == 1)
+					else if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIOption)
 					{
 						layOut.SetTitleText(5);
 					}	
@@ -586,7 +586,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 		}
 		else if(GlobalData.Instance().GameStatus == GameStatusDefine.eGameUI)
 		{
-			if(GlobalData.Instance().GuiStatus == 2)
+			if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIFishTank)
 			{
 				FishNetManager fishNetManager = FindObjectOfType(typeof(FishNetManager)) as FishNetManager;
 				Destroy(fishNetManager.gameObject);
@@ -608,7 +608,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 			}
 		    // After the GuiStatus 6 panel closes, the selected rod, lure and line are reapplied to
 		    // the scene objects.
-		    if(GlobalData.Instance().GuiStatus == 6)
+		    if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIInfo)
 		    {
 			    rodManager.ChangeRod(Player.Instance().GetSelectRodID());
 	    	    lureControl.ChangeLure(Player.Instance().GetSelectLureID());
@@ -713,7 +713,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 						}
 					    menuSystem.ButtonSelect(0, false);
 					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-					    GlobalData.Instance().GuiStatus = 0;
+					    GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIMain;
 					    startUI = true;
 					    Back();
 				    }
@@ -727,7 +727,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 					    menuSystem.ButtonSelect(1, false);
 						startUI = true;
 					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-					    GlobalData.Instance().GuiStatus = 6;
+					    GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIInfo;
 					    Back();
 				    }
 				    else if(touchPos.y > -100.0f && touchPos.y < 0.0f)
@@ -740,7 +740,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 					    menuSystem.ButtonSelect(2, false);
 						startUI = true;
 					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-					    GlobalData.Instance().GuiStatus = 1;
+					    GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIOption;
 					    Back();
 				    }
 				    else if(touchPos.y > -250.0f && touchPos.y < -150.0f)
@@ -752,7 +752,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 						}
 					    menuSystem.ButtonSelect(3, false);
 					    GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
-					    GlobalData.Instance().GuiStatus = 2;
+					    GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIFishTank;
 						startUI = true;
 					    Back();
 				    }
