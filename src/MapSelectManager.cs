@@ -853,21 +853,21 @@ public class MapSelectManager : MonoBehaviour
 					
 					if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIMain)
 					{
-						layOut.SetTitleText(2);
+						layOut.SetTitleText(UILayOut.INFOMATION);
 					}
 					else if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIInfo)
 					{
-						layOut.SetTitleText(3);
+						layOut.SetTitleText(UILayOut.INVENTORY);
 					}
 					else if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIOption) // option
 					{
-						layOut.SetTitleText(5);
+						layOut.SetTitleText(UILayOut.SETTING);
 					}
 				}
 			}
 			else
 			{
-				layOut.SetTitleText(0);
+				layOut.SetTitleText(UILayOut.SELECTMAP);
 				layOut.ShowMenuButton();
 				
 				if(GlobalData.freeVersion)
@@ -891,17 +891,17 @@ public class MapSelectManager : MonoBehaviour
 				
 				if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIStore)
 				{
-					layOut.SetTitleText(8);
+					layOut.SetTitleText(UILayOut.BUCKSSHOP);
 				}
 				else
 				{
-					layOut.SetTitleText(4);
+					layOut.SetTitleText(UILayOut.FISHINGSTORE);
 				}
 			}
 			else
 			{
 				mapPointer[5].AnimReset();
-				layOut.SetTitleText(0);
+				layOut.SetTitleText(UILayOut.SELECTMAP);
 				layOut.ShowMenuButton();
 				
 				if(GlobalData.freeVersion)
@@ -928,13 +928,13 @@ public class MapSelectManager : MonoBehaviour
 				else
 				{
 					Application.LoadLevelAdditiveAsync(12);
-					layOut.SetTitleText(7);
+					layOut.SetTitleText(UILayOut.QUEST);
 				}
 			}
 			else
 			{
 				mapPointer[6].AnimReset();
-				layOut.SetTitleText(0);
+				layOut.SetTitleText(UILayOut.SELECTMAP);
 				layOut.ShowMenuButton();
 				
 				if(GlobalData.freeVersion)
@@ -1016,7 +1016,7 @@ public class MapSelectManager : MonoBehaviour
 		menuButton.CreateButton(0);
 		menuButton.MoveButton();
 		
-		layOut.SetTitleText(1);
+		layOut.SetTitleText(UILayOut.SELECTMENU);
 		layOut.HideMenuButton();
 		
 		if(GlobalData.freeVersion)
@@ -1041,7 +1041,7 @@ public class MapSelectManager : MonoBehaviour
 		menuButton.CreateButton(1);
 		menuButton.MoveButton();
 		
-		layOut.SetTitleText(4);
+		layOut.SetTitleText(UILayOut.FISHINGSTORE);
 		layOut.HideMenuButton();
 		
 		if(GlobalData.freeVersion)
@@ -1066,7 +1066,7 @@ public class MapSelectManager : MonoBehaviour
 		menuButton.CreateButton(2);
 		menuButton.MoveButton();
 		
-		layOut.SetTitleText(6);
+		layOut.SetTitleText(UILayOut.HARBOR);
 		layOut.HideMenuButton();
 		
 		if(GlobalData.freeVersion)

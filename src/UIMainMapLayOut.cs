@@ -387,7 +387,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 			menuSystem.CreateButton(0);
 			menuSystem.MoveButton();
 			
-			layOut.SetTitleText(1);
+			layOut.SetTitleText(UILayOut.SELECTMENU);
 			layOut.ShowTitle();
 		    layOut.HideMenuButton();			
 			layOut.HidePeromon();
@@ -552,15 +552,15 @@ public class UIMainMapLayOut : MonoBehaviour {
 					UIFrameProcess.Instance().FrameStart();
 	  	            if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIMain)
 	  	            {
-		  	            layOut.SetTitleText(2);	
+		  	            layOut.SetTitleText(UILayOut.INFOMATION);	
 	  	            }
 		  	        else if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIInfo)
 		  	        {
-			  	        layOut.SetTitleText(3);	  
+			  	        layOut.SetTitleText(UILayOut.INVENTORY);	  
 		  	        }
 					else if(GlobalData.Instance().GuiStatus == GUIStatusDefine.eGUIOption)
 					{
-						layOut.SetTitleText(5);
+						layOut.SetTitleText(UILayOut.SETTING);
 					}	
 				}
 			}
@@ -621,7 +621,7 @@ public class UIMainMapLayOut : MonoBehaviour {
 		    menuSystem.CreateButton(0);
 		    menuSystem.MoveButton();
 		    bMenu = true;
-		    layOut.SetTitleText(1);
+		    layOut.SetTitleText(UILayOut.SELECTMENU);
 	        // Restores the status saved before the panel opened, leaving GameStatus 2.
 	        GlobalData.Instance().GameStatus = GlobalData.Instance().PreGameStatus;
 			if(GlobalData.freeVersion)
