@@ -959,9 +959,9 @@ public class GameState : MonoBehaviour {
 	{
 		GameObject PopupMsgObject = Instantiate(popupPrefab) as GameObject;
 		popupMsg = PopupMsgObject.transform.GetChild(0).GetComponent(typeof(UIPopupMessage)) as UIPopupMessage;
-		popupMsg.CreatePopup(2);
+		popupMsg.CreatePopup(UIPopupMessage.eType.eTP_OKPopup);
 		popupMsg.PopupMessage(type, new Vector3(0, -33.5f, -20));
-		popupMsg.PopupButton(4);
+		popupMsg.PopupButton(UIPopupMessage.eBTType.eBT_OK);
 		bPopupMsg = true;
 	}
 	
@@ -969,10 +969,10 @@ public class GameState : MonoBehaviour {
 	{
 		GameObject PopupMsgObject = Instantiate(popupPrefab) as GameObject;
 		popupMsg = PopupMsgObject.transform.GetChild(0).GetComponent(typeof(UIPopupMessage)) as UIPopupMessage;
-		popupMsg.CreatePopup(2);
+		popupMsg.CreatePopup(UIPopupMessage.eType.eTP_OKPopup);
 		popupMsg.PopupMessage(22, new Vector3(0, -132.0f, -20));
 		popupMsg.ShowLevelMark(rank);
-		popupMsg.PopupButton(4);
+		popupMsg.PopupButton(UIPopupMessage.eBTType.eBT_OK);
 		bPopupMsg = true;
 		
 		this.audio.clip = soundEffct[(int)_EffectSound.snd_Rankup];
