@@ -5,8 +5,8 @@ public class SetObjectCamera : MonoBehaviour {
 	// Use this for initialization
 	void Awake () 
 	{
-		// Model 3 gets a smaller, offset viewport.
-		if(GlobalData.Instance().DeviceModel == 3)
+		// The iPad gets a smaller, offset viewport.
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPAD)
 		{
 			camera.rect = new Rect(0.22f, 0.31f, 0.65f ,0.46f);
 		}
