@@ -523,8 +523,6 @@ public class InterfaceObject : MonoBehaviour {
 	int CheckTouch (Vector3 pos){
 		
 		TouchManager.TouchPoint(ref pos.x, ref pos.y, true);
-
-		float half_height = GlobalData.Instance().HalfCamerHeight;
 		
 		Vector3 posButton = popup.getButton1Pos();
 		if(posButton.x -120 < pos.x &&  

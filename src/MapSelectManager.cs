@@ -457,9 +457,6 @@ public class MapSelectManager : MonoBehaviour
 	{
 		Vector3 pos = t.position;
 		
-		float widthWorld = Screen.width * 0.5f;
-		float heightWorld = Screen.height * 0.5f;
-		
 		TouchManager.TouchPoint(ref pos.x, ref pos.y, true);
 		
 		if( t.phase == TouchPhase.Began )
@@ -1126,9 +1123,6 @@ public class MapSelectManager : MonoBehaviour
 	/// </summary>
 	void CheckClickMenu(Vector3 touchPos, bool bDown)
 	{
-		float widthWorld = Screen.width * 0.5f;
-		float heightWorld = Screen.height * 0.5f;
-		
 		TouchManager.TouchPoint(ref touchPos.x, ref touchPos.y, true);
 		
 		if(bDown)
