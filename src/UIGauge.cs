@@ -167,30 +167,30 @@ public class UIGauge : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Takes a fraction from 0 to 1 despite the parameter name: 0.5 moves the right edge to half of
+	/// Takes a fraction from 0 to 1: 0.5 moves the right edge to half of
 	/// gaugeXPos and shows 250 of the 500 texture pixels.
 	/// </summary>
-	public void SetStrGauge(float percent)
+	public void SetStrGauge(float ratio)
 	{
 		// The texture crop scales with the bar, so the fill is cut off instead of stretched.
-		float percentWidth = gaugeWidth * percent;
+		float fillWidth = gaugeWidth * ratio;
 		Vector3 currentPos = strGauge.v1;
-		float xPos = currentPos.x + (gaugeXPos * percent);
+		float xPos = currentPos.x + (gaugeXPos * ratio);
 		strGauge.v3.x = xPos;
 		strGauge.v4.x = xPos;
 		strGauge.Transform();
-		strGauge.uvDimensions = spriteMan.PixelSpaceToUVSpace((int)percentWidth, 80);
+		strGauge.uvDimensions = spriteMan.PixelSpaceToUVSpace((int)fillWidth, 80);
 	}
 	
-	public void SetTensionGauge(float percent)
+	public void SetTensionGauge(float ratio)
 	{
-		float percentWidth = gaugeWidth * percent;
+		float fillWidth = gaugeWidth * ratio;
 		Vector3 currentPos = tensionGauge.v1;
-		float xPos = currentPos.x + (gaugeXPos * percent);
+		float xPos = currentPos.x + (gaugeXPos * ratio);
 		tensionGauge.v3.x = xPos;
 		tensionGauge.v4.x = xPos;
 		tensionGauge.Transform();
-		tensionGauge.uvDimensions = spriteMan.PixelSpaceToUVSpace((int)percentWidth, 80);
+		tensionGauge.uvDimensions = spriteMan.PixelSpaceToUVSpace((int)fillWidth, 80);
 	}
 	
 	
