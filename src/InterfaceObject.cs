@@ -409,7 +409,7 @@ public class InterfaceObject : MonoBehaviour {
 			}
 			else if(questData.id >= 50)
 			{
-				if(GlobalData.Instance().Language == 0)
+				if(GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.ENGLISH)
 				{
 					spFishInfo.Text = "Over " + questData.targetWeight + "lbs (" + 
 										questData.CurCount + "/" + questData.targetCount + ")";
@@ -428,7 +428,7 @@ public class InterfaceObject : MonoBehaviour {
 			
 			if( questData.CurCount >= questData.targetCount )
 			{
-				if(GlobalData.Instance().Language == 0 )
+				if(GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.ENGLISH )
 				{
 					 spInfoText.Text += "Quest Completed.\n";
 				}
@@ -458,7 +458,7 @@ public class InterfaceObject : MonoBehaviour {
 		
 		if(gold > 0)
 		{
-			if(GlobalData.Instance().Language == 0)
+			if(GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.ENGLISH)
 			{
 				spInfoText.Text += "You've got 1 Bucks.";
 			}
@@ -470,7 +470,7 @@ public class InterfaceObject : MonoBehaviour {
 		
 		
 		spFishCount.Text = Player.Instance().GetTotalFishCount() + "/" + Player.Instance().MaxFishNet;
-		if(GlobalData.Instance().Language == 0)
+		if(GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.ENGLISH)
 		{
 			spFishCount.Text += "(Restriction Grade ";
 		}
