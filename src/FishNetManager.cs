@@ -117,7 +117,7 @@ public class FishNetManager : MonoBehaviour
 		int childCount = tempObject.transform.GetChildCount();
 		for(int i=0; i < childCount; i++)
 		{
-			tempObject.transform.GetChild(i).gameObject.layer = 8;
+			tempObject.transform.GetChild(i).gameObject.layer = GlobalData.Layer.UI;
 			// In the catalogue, fish not yet in fishAlbum are tinted black as silhouettes; only
 			// two levels of children are walked.
 			if(GlobalData.Instance().GuiStatus == 10 &&
@@ -129,16 +129,16 @@ public class FishNetManager : MonoBehaviour
 			int subCount = trans.GetChildCount();
 			for(int j=0; j<subCount; j++)
 			{
-				trans.GetChild(j).gameObject.layer = 8;
+				trans.GetChild(j).gameObject.layer = GlobalData.Layer.UI;
 				if(GlobalData.Instance().GuiStatus == 10 &&
 					!GlobalData.Instance().fishAlbum[index] &&
 					trans.GetChild(j).gameObject.renderer != null)
 					trans.GetChild(j).gameObject.renderer.material.color = new Color(0, 0, 0, 1);
 			}
-			trans.gameObject.layer = 8;
+			trans.gameObject.layer = GlobalData.Layer.UI;
 		}
 		
-		tempObject.layer = 8;
+		tempObject.layer = GlobalData.Layer.UI;
 		tempObject.transform.position = fishPos[posIndex].position;
 		tempObject.transform.rotation = fishPos[posIndex].rotation;
 		tempObject.transform.localScale = fishPos[posIndex].localScale;
