@@ -33,7 +33,7 @@ public class PopupDisplay : MonoBehaviour {
 		go.transform.position = new Vector3( -135f, -410, 0 );
 		go.transform.rotation = Quaternion.identity;
 		// All sprites sit on layer 8, so the camera that draws that layer shows them.
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		button1 =  spritePopupMan.AddSprite(go, 262, 120, 0, 360, 262, 120);
 		
 		
@@ -41,7 +41,7 @@ public class PopupDisplay : MonoBehaviour {
 		go.name = "UI_Button02";
 		go.transform.position = new Vector3( 135, -410, 0 );
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		button2 =  spritePopupMan.AddSprite(go, 262, 120, 0, 360, 262, 120);
 		
 		
@@ -53,7 +53,7 @@ public class PopupDisplay : MonoBehaviour {
 		// Icons and labels are children of their button, so scaling the button in SetButtonState
 		// scales them too.
 		go.transform.parent = button1.clientTransform; 
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		icon1 =  spritePopupMan.AddSprite(go, 88, 88, 264, 448, 88, 88);
 		
 		
@@ -62,7 +62,7 @@ public class PopupDisplay : MonoBehaviour {
 		go.transform.position = new Vector3( 55f, -412, 0 );
 		go.transform.rotation = Quaternion.identity;
 		go.transform.parent = button2.clientTransform; 
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		icon2 =  spritePopupMan.AddSprite(go, 88, 88, 352, 448, 88, 88);
 		
 		
@@ -71,7 +71,7 @@ public class PopupDisplay : MonoBehaviour {
 		go.transform.position = new Vector3( -115, -425, 0 );
 		go.transform.rotation = Quaternion.identity;
 		go.transform.parent = button1.clientTransform; 
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		text_catch =  spritePopupMan.AddSprite(go, 140, 28, 722, 28, 140, 28);
 		
 		
@@ -80,7 +80,7 @@ public class PopupDisplay : MonoBehaviour {
 		go.transform.position = new Vector3( 165f, -425, 0 );
 		go.transform.rotation = Quaternion.identity;
 		go.transform.parent = button2.clientTransform; 
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		text_release =  spritePopupMan.AddSprite(go, 140, 28, 722, 56, 140, 28);
 		
 		
@@ -88,7 +88,7 @@ public class PopupDisplay : MonoBehaviour {
 		go.name = "UI_InfoBack";
 		go.transform.position = new Vector3( 0, -225f, 0 );
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		infoBack =  spritePopupMan.AddSprite(go, 490, 240, 0, 240, 490, 240);
 		
 		
@@ -96,7 +96,7 @@ public class PopupDisplay : MonoBehaviour {
 		go.name = "UI_FishInfo";
 		go.transform.position = new Vector3( -120, -140, 0 );
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		text_FishInfo =  spritePopupMan.AddSprite(go, 210, 48, 512, 48, 210, 48);
 		
 		
@@ -105,7 +105,7 @@ public class PopupDisplay : MonoBehaviour {
 						
 		// Placed from the top of the screen, so it moves with the camera height.
 		go.transform.position = new Vector3(-278.3f , GlobalData.Instance().HalfCamerHeight - 38.7f, 0);		
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = transform;
 					
 		fishMark =  spriteMan.AddSprite(go, 80, 80, 940, 608, 80, 80);
