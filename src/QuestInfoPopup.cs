@@ -84,25 +84,25 @@ public class QuestInfoPopup : MonoBehaviour {
 	{
 		GameObject go = new GameObject("PopupBack00");
 		go.transform.position = new Vector3(0,120,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = infoBlock[0].transform;
 		popupWindowInfo[0] = spriteMan.AddSprite(go, 492, 160, 0, 160, 492, 160, false);
 
 		go = new GameObject("PopupBack01");
 		go.transform.position = new Vector3(0,0,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = infoBlock[0].transform;
 		popupWindowInfo[1] = spriteMan.AddSprite(go, 492, 80, 0, 160, 492, 80, false);
 
 		go = new GameObject("PopupBack02");
 		go.transform.position = new Vector3(0,-120,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = infoBlock[0].transform;
 		popupWindowInfo[2] = spriteMan.AddSprite(go, 492, 160, 0, 240, 492, 160, false);
 
 		go = new GameObject("PopupTitle00");
 		go.transform.position = new Vector3(-115,155,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = infoBlock[0].transform;	
 		title[0] = spriteMan.AddSprite(go, 210, 48, 512, 96, 210, 48, false);
 
@@ -111,13 +111,13 @@ public class QuestInfoPopup : MonoBehaviour {
 
 		go = new GameObject("PopupBack03");
 		go.transform.position = new Vector3(0,0,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = infoBlock[1].transform;
 		popupWindowInfo[3] = spriteMan.AddSprite(go, 492, 240, 0, 240, 492, 240, false);
 
 		go = new GameObject("PopupTitle01");
 		go.transform.position = new Vector3(-115,75,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = infoBlock[1].transform;	
 		title[1] = spriteMan.AddSprite(go, 210, 48, 512, 192, 210, 48, false);
 
@@ -126,13 +126,13 @@ public class QuestInfoPopup : MonoBehaviour {
 
 		go = new GameObject("PopupBack04");
 		go.transform.position = new Vector3(0,0,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = infoBlock[2].transform;
 		popupWindowInfo[4] = spriteMan.AddSprite(go, 492, 240, 0, 240, 492, 240, false);
 
 		go = new GameObject("PopupTitle02");
 		go.transform.position = new Vector3(-115,75,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = infoBlock[2].transform;	
 		title[2] = spriteMan.AddSprite(go, 210, 48, 512, 240, 210, 48, false);
 
@@ -144,20 +144,20 @@ public class QuestInfoPopup : MonoBehaviour {
 
 		go = new GameObject("button00");
 		go.transform.position = new Vector3(-60,-548,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = transform;
 		// Both buttons share one atlas region; only their icons and labels differ.
 		button[0] = spriteMan.AddSprite(go, 232*1, 120*1, 260, 360, 232, 120, false);
 
 		go = new GameObject("button01");
 		go.transform.position = new Vector3(171,-548,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = transform;
 		button[1] = spriteMan.AddSprite(go, 232*1, 120*1, 260, 360, 232, 120, false);
 
 		go = new GameObject("buttonIcon00");
 		go.transform.position = new Vector3(-119,-550,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		// Icons and labels are children of the button transforms so SetButtonState scales them
 		// together with the button.
 		go.transform.parent = button[0].clientTransform;
@@ -165,19 +165,19 @@ public class QuestInfoPopup : MonoBehaviour {
 
 		go = new GameObject("buttonIcon01");
 		go.transform.position = new Vector3(111,-550,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = button[1].clientTransform;
 		buttonIcon[1] = spriteMan.AddSprite(go, 88, 88, 88, 448, 88, 88, false);
 	
 		go = new GameObject("buttonText00");
 		go.transform.position = new Vector3(-32,-570,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = button[0].clientTransform;
 		buttonText[0] = spriteMan.AddSprite(go, 140, 28, 722, 84, 140, 28, false);
 
 		go = new GameObject("buttonText01");
 		go.transform.position = new Vector3(185,-570,0);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = button[1].clientTransform;
 		buttonText[1] = spriteMan.AddSprite(go, 140, 28, 722, 168, 140, 28, false);
 		
