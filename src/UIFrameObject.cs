@@ -298,7 +298,7 @@ public class UIFrameObject : MonoBehaviour {
 		GameObject go = new GameObject("SideButton00");
 		go.transform.position = new Vector3(-250f, 270f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 
 		sideButton[0] = spriteMan.AddSprite(go, 110f, 180f, 555, 840, 110, 180, false);
@@ -307,7 +307,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("SideButton01");
 		go.transform.position = new Vector3(-215f, 95f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 		
 		sideButton[1] = spriteMan.AddSprite(go, 110f, 180f, 665, 1020, 110, 180, false);
@@ -316,7 +316,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("SideButton02");
 		go.transform.position = new Vector3(-215f, -80f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 		
 		sideButton[2] = spriteMan.AddSprite(go, 110f, 180f, 775, 1020, 110, 180, false);
@@ -325,7 +325,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("SideButton03");
 		go.transform.position = new Vector3(-215f, -255f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 		
 		sideButton[3] = spriteMan.AddSprite(go, 110f, 180f, 885, 1020, 110, 180, false);
@@ -334,7 +334,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("FrameBack");
 		go.transform.position = new Vector3(40f, -40f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 
 		frameBack = spriteMan.AddSprite(go, 530, 840, 0, 840, 530, 840, false);
@@ -343,7 +343,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("CoinArea");
 		go.transform.position = new Vector3(30f, -376f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 
 		coinArea = spriteMan.AddSprite(go, 470, 80, 554, 660, 470, 80, false);
@@ -352,7 +352,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("InfoFrame");
 		go.transform.position = new Vector3(30f, -286f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 		
 		infoFrame = spriteMan.AddSprite(go, 470, 110, 554, 470, 470, 110, false);
@@ -361,7 +361,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("FrameBar");
 		go.transform.position = new Vector3(32f, 295f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 		
 		frameBar1 = spriteMan.AddSprite(go, 480, 56, 0, 896, 480, 56, false);
@@ -370,7 +370,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("FrameBar2");
 		go.transform.position = new Vector3(32f, -210f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 		
 		frameBar2 = spriteMan.AddSprite(go, 480, 48, 0, 944, 480, 48, false);
@@ -379,7 +379,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("textTitle0");
 		go.transform.position = new Vector3(-80, -210f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 
 		textTitle00 = spriteMan.AddSprite(go, 180, 32, 0, 976, 180, 32, false);
@@ -387,7 +387,7 @@ public class UIFrameObject : MonoBehaviour {
 
 		go = new GameObject("textTitle1");
 		go.transform.position = new Vector3(-88, -250f, 0f);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 
 		textTitle01 = spriteMan.AddSprite(go, 180, 32, 0, 976, 180, 32, false);
@@ -395,7 +395,7 @@ public class UIFrameObject : MonoBehaviour {
 
 		go = new GameObject("textTitle2");
 		go.transform.position = new Vector3(152.66f, -250, 0f);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 
 		textTitle02 = spriteMan.AddSprite(go, 180, 32, 0, 976, 180, 32, false);
@@ -412,7 +412,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("nextButton");
 		go.transform.position = new Vector3(230f, 0f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 
 		nextButton = spriteManICon.AddSprite(go, 80, 140, 300, 160, 80, 140, false);
@@ -421,7 +421,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("prevButton");
 		go.transform.position = new Vector3(-160f, 0f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 
 		prevButton = spriteManICon.AddSprite(go, 80, 140, 220, 160, 80, 140, false);
@@ -441,7 +441,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("FrameTitle");
 		go.transform.position = new Vector3(-115f, 350f, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 		
 		frameTitle = spriteManICon.AddSprite(go, 220, 64, 0, 84, 220, 64, false);
@@ -516,7 +516,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("RepairIcon");
 		go.transform.position = new Vector3(135, -153, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 
 		repairIcon = spriteManICon.AddSprite(go, 80, 80, 296, 484, 80, 80, false);
@@ -525,7 +525,7 @@ public class UIFrameObject : MonoBehaviour {
 		go = new GameObject("UpgradeIcon");
 		go.transform.position = new Vector3(215, -153, 0f);
 		go.transform.rotation = Quaternion.identity;
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		go.transform.parent = frameRoot.transform;
 		
 		upgradeIcon = spriteManICon.AddSprite(go, 80, 80, 376, 484, 80, 80, false);
