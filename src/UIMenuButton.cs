@@ -202,25 +202,25 @@ public class UIMenuButton : MonoBehaviour
             temp = new GameObject("button0");
             temp.transform.position = new Vector3(640, 250, 0);
             temp.transform.parent = transform;
-            temp.layer = 8;
+            temp.layer = GlobalData.Layer.UI;
             buttonBack[0] = spriteMan.AddSprite(temp, 363, 126, 519, 398, 363, 126, false);
 
             temp = new GameObject("button1");
             temp.transform.position = new Vector3(640, 100, 0);
             temp.transform.parent = transform;
-            temp.layer = 8;
+            temp.layer = GlobalData.Layer.UI;
             buttonBack[1] = spriteMan.AddSprite(temp, 363, 126, 519, 398, 363, 126, false);
 
             temp = new GameObject("button2");
             temp.transform.position = new Vector3(640, -50, 0);
             temp.transform.parent = transform;
-            temp.layer = 8;
+            temp.layer = GlobalData.Layer.UI;
             buttonBack[2] = spriteMan.AddSprite(temp, 363, 126, 519, 398, 363, 126, false);
 
             temp = new GameObject("button3");
             temp.transform.position = new Vector3(640, -200, 0);
             temp.transform.parent = transform;
-            temp.layer = 8;
+            temp.layer = GlobalData.Layer.UI;
             buttonBack[3] = spriteMan.AddSprite(temp, 363, 126, 519, 398, 363, 126, false);
 
             // Type 2 still builds all four backs the first time, so a later switch to four buttons
@@ -240,25 +240,25 @@ public class UIMenuButton : MonoBehaviour
             temp = new GameObject("buttonText0");
             temp.transform.position = new Vector3(640, 250, -10);
             temp.transform.parent = buttonBack[0].clientTransform;
-            temp.layer = 8;
+            temp.layer = GlobalData.Layer.UI;
             buttonText[0] = spriteMan.AddSprite(temp, 166, 42, 0, 1020, 166, 42, false);
 
             temp = new GameObject("buttonText1");
             temp.transform.position = new Vector3(640, 100, -10);
             temp.transform.parent = buttonBack[1].clientTransform;
-            temp.layer = 8;
+            temp.layer = GlobalData.Layer.UI;
             buttonText[1] = spriteMan.AddSprite(temp, 236, 42, 169, 1020, 236, 42, false);
 
             temp = new GameObject("buttonText2");
             temp.transform.position = new Vector3(640, -50, -10);
             temp.transform.parent = buttonBack[2].clientTransform;
-            temp.layer = 8;
+            temp.layer = GlobalData.Layer.UI;
             buttonText[2] = spriteMan.AddSprite(temp, 197, 42, 409, 1020, 197, 42, false);
 
             temp = new GameObject("buttonText3");
             temp.transform.position = new Vector3(640, -200, -10);
             temp.transform.parent = buttonBack[3].clientTransform;
-            temp.layer = 8;
+            temp.layer = GlobalData.Layer.UI;
             buttonText[3] = spriteMan.AddSprite(temp, 290, 42, 614, 1020, 290, 42, false);
         }
         else if (buttonType == 1)
@@ -268,25 +268,25 @@ public class UIMenuButton : MonoBehaviour
 			temp = new GameObject("buttonText0");
 			temp.transform.position = new Vector3(640, 250, 0);
 			temp.transform.parent = buttonBack[0].clientTransform;
-			temp.layer = 8;
+			temp.layer = GlobalData.Layer.UI;
 			buttonText[0] = spriteMan.AddSprite(temp, 280, 44, 512, 844, 280, 44, false);
 			
 			temp = new GameObject("buttonText1");
 			temp.transform.position = new Vector3(640, 100, 0);
 			temp.transform.parent = buttonBack[1].clientTransform;
-			temp.layer = 8;
+			temp.layer = GlobalData.Layer.UI;
 			buttonText[1] = spriteMan.AddSprite(temp, 103, 50, 906, 1025, 103, 50, false);
 			
 			temp = new GameObject("buttonText2");
 			temp.transform.position = new Vector3(640, -50, 0);
 			temp.transform.parent = buttonBack[2].clientTransform;
-			temp.layer = 8;
+			temp.layer = GlobalData.Layer.UI;
 			buttonText[2] = spriteMan.AddSprite(temp, 102, 50, 0, 527, 102, 50, false);
 			
 			temp = new GameObject("buttonText3");
 			temp.transform.position = new Vector3(640, -200, 0);
 			temp.transform.parent = buttonBack[3].clientTransform;
-			temp.layer = 8;
+			temp.layer = GlobalData.Layer.UI;
 			buttonText[3] = spriteMan.AddSprite(temp, 149, 50, 102, 527, 149, 50, false);
         }
         else
@@ -296,13 +296,13 @@ public class UIMenuButton : MonoBehaviour
             temp = new GameObject("buttonText0");
 			temp.transform.position = new Vector3(640, 250, 0);
 			temp.transform.parent = buttonBack[0].clientTransform;
-			temp.layer = 8;
+			temp.layer = GlobalData.Layer.UI;
 			buttonText[0] = spriteMan.AddSprite(temp, 240, 40, 0, 108, 240, 40, false);
 			
 			temp = new GameObject("buttonText1");
 			temp.transform.position = new Vector3(640, 100, 0);
 			temp.transform.parent = buttonBack[1].clientTransform;
-			temp.layer = 8;
+			temp.layer = GlobalData.Layer.UI;
 			buttonText[1] = spriteMan.AddSprite(temp, 140, 40, 240, 108, 140, 40, false);
         }
 
