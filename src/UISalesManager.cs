@@ -39,7 +39,7 @@ public class UISalesManager : MonoBehaviour {
 		GameObject go = new GameObject("SellButton");
 		go.transform.parent = transform;
 		go.transform.localPosition = new Vector3(0f, -200f, 0f);
-		go.layer = 8;
+		go.layer = GlobalData.Layer.UI;
 		sellButton = spriteMan.AddSprite(go, 232f, 120f, 260, 360, 232, 120, false);
 	}
 
