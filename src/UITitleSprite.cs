@@ -44,7 +44,7 @@ public class UITitleSprite : MonoBehaviour
 			GameObject temp = new GameObject(buttonName[i]);
 			temp.transform.position = new Vector3(640f, -(halfScreenHeight - 90f) + (3 - i) * 120f, 0f);
 			temp.transform.parent = transform;
-			temp.layer = 8;
+			temp.layer = GlobalData.Layer.UI;
 			menuButton[i] = spriteMan.AddSprite(temp, 360, 110, 0, 110 * (i + 1), 360, 110, false);
 		}
 
@@ -52,14 +52,14 @@ public class UITitleSprite : MonoBehaviour
 		GameObject obj = new GameObject("Facebook");
 		obj.transform.position = new Vector3(-250f, halfScreenHeight - 60f, 0f);
 		obj.transform.parent = transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		facebook = spriteMan.AddSprite(obj, 100, 100, 720, 100, 100, 100, false);
 
 		// promotion zone icon, upper right
 		obj = new GameObject("RENMENEXZone");
 		obj.transform.position = new Vector3(250f, halfScreenHeight - 60f, 0f);
 		obj.transform.parent = transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		renmenexZone = spriteMan.AddSprite(obj, 100, 100, 720, 200, 100, 100, false);
 
 		ShowMenu();
