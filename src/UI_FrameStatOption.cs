@@ -69,7 +69,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 	{
 		rootObject = new GameObject("InfoRootObject");
 		rootObject.transform.parent = transform;
-		rootObject.layer = 8;
+		rootObject.layer = GlobalData.Layer.UI;
 		
 		spPlayerName.gameObject.active = false;
 		spCoins.gameObject.active = false;
@@ -358,7 +358,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		GameObject obj = new GameObject("InfoFrame");
 		obj.transform.position = new Vector3(0, 0, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		infoFrameBack = spriteMan.AddSprite(obj, 512, 612, 512, 612, 512, 612);
 		infoFrameBack.hidden = true;
@@ -367,7 +367,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		obj = new GameObject("PlayerNameFrame");
 		obj.transform.position = new Vector3(60, 165, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		playerNameFrame = spriteMan.AddSprite(obj, 370, 120, 0, 768, 370, 120);
 		playerNameFrame.hidden = true;
@@ -377,7 +377,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		obj = new GameObject("PlayerLevelGauge");
 		obj.transform.position = new Vector3(60, 87, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		playerLevelgauge = spriteMan.AddSprite(obj, 324, 32, 0, 1012, 324, 32);
 		playerLevelgauge.hidden = true;
@@ -385,7 +385,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		obj = new GameObject("PlayerLevelIcon");
 		obj.transform.position = new Vector3(-170, 145, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		playerLevelIcon = levelIconMan.AddSprite(obj, 120, 152, 0, 152, 120, 152);
 		playerLevelIcon.hidden = true;
@@ -405,7 +405,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 			obj = new GameObject("OptionFrame2");
 			obj.transform.position = new Vector3(0, -185, 0);
 			obj.transform.parent = rootObject.transform;
-			obj.layer = 8;
+			obj.layer = GlobalData.Layer.UI;
 			
 			optionFrameBack2 = spriteMan.AddSprite(obj, 512, 160, 0, 648, 512, 160);
 			optionFrameBack2.hidden = true;
@@ -415,7 +415,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 			obj = new GameObject("OptionFrame2");
 			obj.transform.position = new Vector3(0, -132, 0);
 			obj.transform.parent = rootObject.transform;
-			obj.layer = 8;
+			obj.layer = GlobalData.Layer.UI;
 			
 			optionFrameBack2 = spriteMan.AddSprite(obj, 512, 56, 0, 488, 512, 56);
 			optionFrameBack2.hidden = true;
@@ -425,7 +425,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		obj = new GameObject("OptionFrame");
 		obj.transform.position = new Vector3(0, 100, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		optionFrameBack1 = spriteMan.AddSprite(obj, 512, 432, 0, 432, 512, 432);
 		optionFrameBack1.hidden = true;
@@ -436,7 +436,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		// Each gauge and its button share a y value, so a button drag stays on its track.
 		obj.transform.position = new Vector3(58, 98, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		soundGauge = spriteMan.AddSprite(obj, 280, 32, 0, 980, 280, 32);
 		soundGauge.hidden = true;
@@ -444,7 +444,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		obj = new GameObject("SoundButton");
 		obj.transform.position = new Vector3(182, 98, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		soundButton = spriteMan.AddSprite(obj, 60, 60, 370, 708, 60, 60);
 		soundButton.hidden = true;
@@ -452,7 +452,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		obj = new GameObject("MusicGauge");
 		obj.transform.position = new Vector3(58, 196.5f, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		musicGauge = spriteMan.AddSprite(obj, 280, 32, 0, 980, 280, 32);
 		musicGauge.hidden = true;
@@ -460,7 +460,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		obj = new GameObject("MusicButton");
 		obj.transform.position = new Vector3(182, 196.5f, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		musicButton = spriteMan.AddSprite(obj, 60, 60, 370, 708, 60, 60);
 		musicButton.hidden = true;
@@ -469,7 +469,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		obj.transform.position = new Vector3(64, -77, 0);
 		obj.transform.parent = rootObject.transform;
 		obj.transform.localScale = Vector3.one * 0.9f;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		modifyButton = spriteMan.AddSprite(obj, 370, 128, 0, 768, 370, 128);
 		modifyButton.hidden = true;
@@ -477,7 +477,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 		obj = new GameObject("ModifyText");
 		obj.transform.position = new Vector3(64, -79, 0);
 		obj.transform.parent = rootObject.transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		modifyText = spriteMan.AddSprite(obj, 324, 40, 0, 948, 324, 40);
 		modifyText.hidden = true;
@@ -487,7 +487,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 			obj = new GameObject("ToggleButton");
 			obj.transform.position = new Vector3(135, -192, 0);
 			obj.transform.parent = rootObject.transform;
-			obj.layer = 8;
+			obj.layer = GlobalData.Layer.UI;
 			
 			toggleButton = spriteMan.AddSprite(obj, 180, 100, 0, 868, 180, 100);
 			toggleButton.hidden = true;
