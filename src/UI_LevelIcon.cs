@@ -13,7 +13,7 @@ public class UI_LevelIcon : MonoBehaviour {
 		GameObject obj = new GameObject("PlayerLevelIcon");
 		obj.transform.position = new Vector3(0, 0, 0);
 		obj.transform.parent = transform;
-		obj.layer = 8;
+		obj.layer = GlobalData.Layer.UI;
 		
 		playerLevelIcon = spriteMan.AddSprite(obj, 120, 152, 0, 152, 120, 152);
 	}
