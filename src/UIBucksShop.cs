@@ -71,27 +71,27 @@ public class UIBucksShop : MonoBehaviour
 			{
 				moveStartTime = Time.time;
 			}
-			Vector3 position2;
+			Vector3 position;
 			if (Time.time - moveStartTime > 0.1f)
 			{
-				position2 = menuButton[1].clientTransform.position;
-				position2.x = Mathf.SmoothDamp(position2.x, 700f, ref fVelocity[1], 0.2f);
-				menuButton[1].clientTransform.position = position2;
+				position = menuButton[1].clientTransform.position;
+				position.x = Mathf.SmoothDamp(position.x, 700f, ref fVelocity[1], 0.2f);
+				menuButton[1].clientTransform.position = position;
 			}
-			position2 = menuButton[0].clientTransform.position;
-			position2.x = Mathf.SmoothDamp(position2.x, 700f, ref fVelocity[0], 0.2f);
-			menuButton[0].clientTransform.position = position2;
+			position = menuButton[0].clientTransform.position;
+			position.x = Mathf.SmoothDamp(position.x, 700f, ref fVelocity[0], 0.2f);
+			menuButton[0].clientTransform.position = position;
 			if (Time.time - moveStartTime > 0.2f)
 			{
-				position2 = menuButton[2].clientTransform.position;
-				position2.x = Mathf.SmoothDamp(position2.x, 700f, ref fVelocity[2], 0.2f);
-				menuButton[2].clientTransform.position = position2;
+				position = menuButton[2].clientTransform.position;
+				position.x = Mathf.SmoothDamp(position.x, 700f, ref fVelocity[2], 0.2f);
+				menuButton[2].clientTransform.position = position;
 			}
 			if (Time.time - moveStartTime > 0.3f)
 			{
-				position2 = menuButton[3].clientTransform.position;
-				position2.x = Mathf.SmoothDamp(position2.x, 700f, ref fVelocity[3], 0.2f);
-				menuButton[3].clientTransform.position = position2;
+				position = menuButton[3].clientTransform.position;
+				position.x = Mathf.SmoothDamp(position.x, 700f, ref fVelocity[3], 0.2f);
+				menuButton[3].clientTransform.position = position;
 			}
 			if (menuButton[3].clientTransform.position.x > 699f)
 			{
