@@ -135,21 +135,21 @@ public class TitleControl : MonoBehaviour {
 				{
 					UIFrameProcess uiProcess = (UIFrameProcess)FindObjectOfType(typeof(UIFrameProcess));
 					
-					UI_FrameStatOption frameWagerOption = uiProcess.frameStatOption;
+					UI_FrameStatOption frameStatOption = uiProcess.frameStatOption;
 					
 					
 					// While the reel is being edited, back closes its popup or ends editing before
 					// leaving the page.
-					if(frameWagerOption.IsModifyReel)
+					if(frameStatOption.IsModifyReel)
 					{
 						
-						if(frameWagerOption.IsPopup)
+						if(frameStatOption.IsPopup)
 						{
-							frameWagerOption.destoryPopup();
+							frameStatOption.destoryPopup();
 						}
 						else
 						{
-							frameWagerOption.ModifyReelEnd();
+							frameStatOption.ModifyReelEnd();
 						}
 						
 					}
