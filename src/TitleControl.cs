@@ -475,7 +475,7 @@ public class TitleControl : MonoBehaviour {
 						break;
 					case 1:
 						titleSprite.HideMenu();
-						GlobalData.Instance().GuiStatus = 1;
+						GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIOption;
 						UIFrameProcess.Instance().FrameStart();
 						titleLayOut.ShowTitle();
 						titleLayOut.ShowBack();
