@@ -154,7 +154,7 @@ public class FishNetManager : MonoBehaviour
 		FishData fd = fishList[index];
 		
 		// Grade letters indexed by fd.level, so level must lie in 0 to 6.
-		string[] alpha = {"E",
+		string[] grade = {"E",
 			"D", "C", "B", "A", "S", "SS"};
 		
 		string name = fd.Fishname;
@@ -176,7 +176,7 @@ public class FishNetManager : MonoBehaviour
 		float size = Player.Instance().GetMaxSize(fd.id) * 100.0f;
 		size = (int)size;
 		float cutSize = 0.01f*size;
-		string info = "Grade : "+alpha[fd.level] + "\n\nBest : " + string.Format("{0:F2}", cutSize) + " LBS";
+		string info = "Grade : "+grade[fd.level] + "\n\nBest : " + string.Format("{0:F2}", cutSize) + " LBS";
 		spFishInfo.Text = info;
 		
 		if(GlobalData.Instance().GuiStatus != 10)
@@ -372,14 +372,14 @@ public class FishNetManager : MonoBehaviour
 		
 		if(fishList.Count == 0) return;
 		FishData fishData = fishList[fishIndex];
-		bool b = fishData.Lock;
+		bool wasLocked = fishData.Lock;
 		// The player is told to toggle the lock and the local copy is flipped to match; the lock
 		// icon flashes only when locking.
 		Player.Instance().SetLockFish(fishIndex);
 		
-		fishData.Lock = !b;
+		fishData.Lock = !wasLocked;
 		SetFishInfo(fishIndex);
-		if(!b)
+		if(!wasLocked)
 		{
 			fishLock.gameObject.active = true;
 			bLocked = true;
