@@ -267,14 +267,14 @@ public class UI_FrameStatOption : MonoBehaviour {
 			
 			// A drag within ±200 x and ±30 y of a gauge's centre moves that slider. Index 0 is
 			// music and index 1 is sound.
-			Vector3 musicPos = musicGauge.clientTransform.position;
-			if(pos.x > musicPos.x-200 && pos.x < musicPos.x+200 && pos.y > musicPos.y-30 && pos.y < musicPos.y+30)
+			Vector3 gaugePos = musicGauge.clientTransform.position;
+			if(pos.x > gaugePos.x-200 && pos.x < gaugePos.x+200 && pos.y > gaugePos.y-30 && pos.y < gaugePos.y+30)
 			{
 				SetSoundSlide(0, pos.x);
 			}
 			
-			musicPos = soundGauge.clientTransform.position;
-			if(pos.x > musicPos.x-200 && pos.x < musicPos.x+200 && pos.y > musicPos.y-30 && pos.y < musicPos.y+30)
+			gaugePos = soundGauge.clientTransform.position;
+			if(pos.x > gaugePos.x-200 && pos.x < gaugePos.x+200 && pos.y > gaugePos.y-30 && pos.y < gaugePos.y+30)
 			{
 				SetSoundSlide(1, pos.x);
 			}
@@ -316,11 +316,11 @@ public class UI_FrameStatOption : MonoBehaviour {
 			}
 			
 			Vector3 pos = modifyButton.clientTransform.position;
-			Vector2 pos2 = touch.position;
+			Vector2 touchPos = touch.position;
 			
-			TouchManager.TouchPoint(ref pos2.x, ref pos2.y, true);
+			TouchManager.TouchPoint(ref touchPos.x, ref touchPos.y, true);
 			
-			if(pos2.x > pos.x-150 && pos2.x < pos.x+150 && pos2.y > pos.y-60 && pos2.y < pos.y+60)
+			if(touchPos.x > pos.x-150 && touchPos.x < pos.x+150 && touchPos.y > pos.y-60 && touchPos.y < pos.y+60)
 			{
 				ModifyReelPos();
 			}
@@ -330,7 +330,7 @@ public class UI_FrameStatOption : MonoBehaviour {
 			if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPHONE || GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPHONE4)
 			{
 				pos = toggleButton.clientTransform.position;
-				if(pos2.x > pos.x-90 && pos2.x < pos.x+90 && pos2.y > pos.y-50 && pos2.y < pos.y+50)
+				if(touchPos.x > pos.x-90 && touchPos.x < pos.x+90 && touchPos.y > pos.y-50 && touchPos.y < pos.y+50)
 				{
 					GlobalData.Instance().option.vibration = !GlobalData.Instance().option.vibration;
 					if(GlobalData.Instance().option.vibration)
