@@ -584,7 +584,6 @@ public class UI_FrameStatOption : MonoBehaviour {
 		bSelectInfo = true;
 		
 		// reset UIGauge
-		Vector3 pos = playerLevelgauge.v1;
 		float width = (playerLevelgauge.v1.x + 324);
 		playerLevelgauge.v3.x = width;
 		playerLevelgauge.v4.x = width;
