@@ -263,7 +263,6 @@ public class QuestBoardProcess : MonoBehaviour {
 		for(int i=0;i<3;++i)
 		{
 			Vector3 bpos = board[i].transform.position;
-			Vector2 bsize = Vector2.zero;
 			// Hit box is 200 wide and from 100 below to 130 above the board centre; the first
 			// board that matches wins, and -1 means none.
 			if(pos.x < bpos.x + 100 && pos.x > bpos.x - 100 && pos.y < bpos.y + 130 && pos.y > bpos.y - 100)
