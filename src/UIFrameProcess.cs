@@ -1738,13 +1738,13 @@ public class UIFrameProcess : MonoBehaviour {
 		// Builds a grade range from E up to the last grade before the first non-positive entry of
 		// fishLevelPercent. Example: {5,3,0,…} gives "E-D". A one-entry array gives "E-E".
 		string		subinfo = string.Empty;
-		int[]		fish = lureData.fishLevelPercent;
+		int[]		levelPercent = lureData.fishLevelPercent;
 
 		subinfo += rank[0];
 		int		end = 1;
-		for(; end < fish.Length; end++)
+		for(; end < levelPercent.Length; end++)
 		{
-			if(fish[end] <= 0)
+			if(levelPercent[end] <= 0)
 				break;
 		}
 		subinfo += "-" + rank[end - 1];
