@@ -1875,25 +1875,25 @@ public class UIFrameProcess : MonoBehaviour {
 				levelValue = tankLevel + 1;
 			}
 			
-			string		levelvalue = "Lv " + levelValue;
+			string		levelText = "Lv " + levelValue;
 
-			if(levelvalue == "Lv 1")
+			if(levelText == "Lv 1")
 			{
 				subinfo = "10 " + subinfo;
 			}
-			else if(levelvalue == "Lv 2")
+			else if(levelText == "Lv 2")
 			{
 				subinfo = "15 " + subinfo;
 			}
-			else if(levelvalue == "Lv 3")
+			else if(levelText == "Lv 3")
 			{
 				subinfo = "20 " + subinfo;
 			}
-			else if(levelvalue == "Lv 4")
+			else if(levelText == "Lv 4")
 			{
 				subinfo = "25 " + subinfo;
 			}
-			else if(levelvalue == "Lv 5")
+			else if(levelText == "Lv 5")
 			{
 				subinfo = "30 " + subinfo;
 			}
@@ -1907,7 +1907,7 @@ public class UIFrameProcess : MonoBehaviour {
 			subinfo += rank[levelValue - 1];
 			
 			frameObject.SetTextIndex(-1, 2);
-			frameObject.SetItemInfo(itemData.itemname, null, levelvalue, subinfo, showCost, -1, false);
+			frameObject.SetItemInfo(itemData.itemname, null, levelText, subinfo, showCost, -1, false);
 
 			if(frameType == 7)
 			{
