@@ -117,7 +117,7 @@ public class FishNetManager : MonoBehaviour
 		int childCount = tempObject.transform.GetChildCount();
 		for(int i=0; i < childCount; i++)
 		{
-			tempObject.transform.GetChild(i).gameObject.layer = 8;
+			tempObject.transform.GetChild(i).gameObject.layer = GlobalData.Layer.UI;
 			// In the catalogue, fish not yet in fishAlbum are tinted black as silhouettes; only
 			// two levels of children are walked.
 			if(GlobalData.Instance().GuiStatus == 10 &&
@@ -129,16 +129,16 @@ public class FishNetManager : MonoBehaviour
 			int subCount = trans.GetChildCount();
 			for(int j=0; j<subCount; j++)
 			{
-				trans.GetChild(j).gameObject.layer = 8;
+				trans.GetChild(j).gameObject.layer = GlobalData.Layer.UI;
 				if(GlobalData.Instance().GuiStatus == 10 &&
 					!GlobalData.Instance().fishAlbum[index] &&
 					trans.GetChild(j).gameObject.renderer != null)
 					trans.GetChild(j).gameObject.renderer.material.color = new Color(0, 0, 0, 1);
 			}
-			trans.gameObject.layer = 8;
+			trans.gameObject.layer = GlobalData.Layer.UI;
 		}
 		
-		tempObject.layer = 8;
+		tempObject.layer = GlobalData.Layer.UI;
 		tempObject.transform.position = fishPos[posIndex].position;
 		tempObject.transform.rotation = fishPos[posIndex].rotation;
 		tempObject.transform.localScale = fishPos[posIndex].localScale;
@@ -154,7 +154,7 @@ public class FishNetManager : MonoBehaviour
 		FishData fd = fishList[index];
 		
 		// Grade letters indexed by fd.level, so level must lie in 0 to 6.
-		string[] alpha = {"E",
+		string[] grade = {"E",
 			"D", "C", "B", "A", "S", "SS"};
 		
 		string name = fd.Fishname;
@@ -176,7 +176,7 @@ public class FishNetManager : MonoBehaviour
 		float size = Player.Instance().GetMaxSize(fd.id) * 100.0f;
 		size = (int)size;
 		float cutSize = 0.01f*size;
-		string info = "Grade : "+alpha[fd.level] + "\n\nBest : " + string.Format("{0:F2}", cutSize) + " LBS";
+		string info = "Grade : "+grade[fd.level] + "\n\nBest : " + string.Format("{0:F2}", cutSize) + " LBS";
 		spFishInfo.Text = info;
 		
 		if(GlobalData.Instance().GuiStatus != 10)
@@ -372,14 +372,14 @@ public class FishNetManager : MonoBehaviour
 		
 		if(fishList.Count == 0) return;
 		FishData fishData = fishList[fishIndex];
-		bool b = fishData.Lock;
+		bool wasLocked = fishData.Lock;
 		// The player is told to toggle the lock and the local copy is flipped to match; the lock
 		// icon flashes only when locking.
 		Player.Instance().SetLockFish(fishIndex);
 		
-		fishData.Lock = !b;
+		fishData.Lock = !wasLocked;
 		SetFishInfo(fishIndex);
-		if(!b)
+		if(!wasLocked)
 		{
 			fishLock.gameObject.active = true;
 			bLocked = true;

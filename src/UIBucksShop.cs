@@ -71,27 +71,27 @@ public class UIBucksShop : MonoBehaviour
 			{
 				moveStartTime = Time.time;
 			}
-			Vector3 position2;
+			Vector3 position;
 			if (Time.time - moveStartTime > 0.1f)
 			{
-				position2 = menuButton[1].clientTransform.position;
-				position2.x = Mathf.SmoothDamp(position2.x, 700f, ref fVelocity[1], 0.2f);
-				menuButton[1].clientTransform.position = position2;
+				position = menuButton[1].clientTransform.position;
+				position.x = Mathf.SmoothDamp(position.x, 700f, ref fVelocity[1], 0.2f);
+				menuButton[1].clientTransform.position = position;
 			}
-			position2 = menuButton[0].clientTransform.position;
-			position2.x = Mathf.SmoothDamp(position2.x, 700f, ref fVelocity[0], 0.2f);
-			menuButton[0].clientTransform.position = position2;
+			position = menuButton[0].clientTransform.position;
+			position.x = Mathf.SmoothDamp(position.x, 700f, ref fVelocity[0], 0.2f);
+			menuButton[0].clientTransform.position = position;
 			if (Time.time - moveStartTime > 0.2f)
 			{
-				position2 = menuButton[2].clientTransform.position;
-				position2.x = Mathf.SmoothDamp(position2.x, 700f, ref fVelocity[2], 0.2f);
-				menuButton[2].clientTransform.position = position2;
+				position = menuButton[2].clientTransform.position;
+				position.x = Mathf.SmoothDamp(position.x, 700f, ref fVelocity[2], 0.2f);
+				menuButton[2].clientTransform.position = position;
 			}
 			if (Time.time - moveStartTime > 0.3f)
 			{
-				position2 = menuButton[3].clientTransform.position;
-				position2.x = Mathf.SmoothDamp(position2.x, 700f, ref fVelocity[3], 0.2f);
-				menuButton[3].clientTransform.position = position2;
+				position = menuButton[3].clientTransform.position;
+				position.x = Mathf.SmoothDamp(position.x, 700f, ref fVelocity[3], 0.2f);
+				menuButton[3].clientTransform.position = position;
 			}
 			if (menuButton[3].clientTransform.position.x > 699f)
 			{
@@ -116,81 +116,81 @@ public class UIBucksShop : MonoBehaviour
 
 	private void CreateMenu()
 	{
-		GameObject gameObject = new GameObject("MenuButton00");
-		gameObject.transform.position = new Vector3(700f, 250f, 0f);
-		gameObject.transform.localScale = Vector3.one * 1.2f;
-		gameObject.transform.parent = transform;
-		gameObject.layer = 8;
-		menuButton[0] = spMan.AddSprite(gameObject, 374f, 130f, 510, 398, 374, 130, false);
+		GameObject go = new GameObject("MenuButton00");
+		go.transform.position = new Vector3(700f, 250f, 0f);
+		go.transform.localScale = Vector3.one * 1.2f;
+		go.transform.parent = transform;
+		go.layer = GlobalData.Layer.UI;
+		menuButton[0] = spMan.AddSprite(go, 374f, 130f, 510, 398, 374, 130, false);
 		menuButton[0].hidden = true;
-		gameObject = new GameObject("BucksIcon00");
-		gameObject.transform.position = new Vector3(610f, 250f, 0f);
-		gameObject.transform.parent = menuButton[0].clientTransform;
-		gameObject.layer = 8;
-		bucksIcon[0] = spMan.AddSprite(gameObject, 148f, 112f, 512, 112, 148, 112, false);
+		go = new GameObject("BucksIcon00");
+		go.transform.position = new Vector3(610f, 250f, 0f);
+		go.transform.parent = menuButton[0].clientTransform;
+		go.layer = GlobalData.Layer.UI;
+		bucksIcon[0] = spMan.AddSprite(go, 148f, 112f, 512, 112, 148, 112, false);
 		bucksIcon[0].hidden = true;
-		gameObject = new GameObject("BucksDolla00");
-		gameObject.transform.position = new Vector3(768f, 250f, 0f);
-		gameObject.transform.parent = menuButton[0].clientTransform;
-		gameObject.layer = 8;
-		bucksDollar[0] = spMan.AddSprite(gameObject, 160f, 48f, 808, 48, 160, 48, false);
+		go = new GameObject("BucksDolla00");
+		go.transform.position = new Vector3(768f, 250f, 0f);
+		go.transform.parent = menuButton[0].clientTransform;
+		go.layer = GlobalData.Layer.UI;
+		bucksDollar[0] = spMan.AddSprite(go, 160f, 48f, 808, 48, 160, 48, false);
 		bucksDollar[0].hidden = true;
-		gameObject = new GameObject("MenuButton01");
-		gameObject.transform.position = new Vector3(700f, 90f, 0f);
-		gameObject.transform.localScale = Vector3.one * 1.2f;
-		gameObject.transform.parent = transform;
-		gameObject.layer = 8;
-		menuButton[1] = spMan.AddSprite(gameObject, 374f, 130f, 510, 398, 374, 130, false);
+		go = new GameObject("MenuButton01");
+		go.transform.position = new Vector3(700f, 90f, 0f);
+		go.transform.localScale = Vector3.one * 1.2f;
+		go.transform.parent = transform;
+		go.layer = GlobalData.Layer.UI;
+		menuButton[1] = spMan.AddSprite(go, 374f, 130f, 510, 398, 374, 130, false);
 		menuButton[1].hidden = true;
-		gameObject = new GameObject("BucksIcon01");
-		gameObject.transform.position = new Vector3(610f, 90f, 0f);
-		gameObject.transform.parent = menuButton[1].clientTransform;
-		gameObject.layer = 8;
-		bucksIcon[1] = spMan.AddSprite(gameObject, 148f, 112f, 660, 112, 148, 112, false);
+		go = new GameObject("BucksIcon01");
+		go.transform.position = new Vector3(610f, 90f, 0f);
+		go.transform.parent = menuButton[1].clientTransform;
+		go.layer = GlobalData.Layer.UI;
+		bucksIcon[1] = spMan.AddSprite(go, 148f, 112f, 660, 112, 148, 112, false);
 		bucksIcon[1].hidden = true;
-		gameObject = new GameObject("BucksDolla01");
-		gameObject.transform.position = new Vector3(768f, 90f, 0f);
-		gameObject.transform.parent = menuButton[1].clientTransform;
-		gameObject.layer = 8;
-		bucksDollar[1] = spMan.AddSprite(gameObject, 160f, 48f, 808, 96, 160, 48, false);
+		go = new GameObject("BucksDolla01");
+		go.transform.position = new Vector3(768f, 90f, 0f);
+		go.transform.parent = menuButton[1].clientTransform;
+		go.layer = GlobalData.Layer.UI;
+		bucksDollar[1] = spMan.AddSprite(go, 160f, 48f, 808, 96, 160, 48, false);
 		bucksDollar[1].hidden = true;
-		gameObject = new GameObject("MenuButton02");
-		gameObject.transform.position = new Vector3(700f, -70f, 0f);
-		gameObject.transform.localScale = Vector3.one * 1.2f;
-		gameObject.transform.parent = transform;
-		gameObject.layer = 8;
-		menuButton[2] = spMan.AddSprite(gameObject, 374f, 130f, 510, 398, 374, 130, false);
+		go = new GameObject("MenuButton02");
+		go.transform.position = new Vector3(700f, -70f, 0f);
+		go.transform.localScale = Vector3.one * 1.2f;
+		go.transform.parent = transform;
+		go.layer = GlobalData.Layer.UI;
+		menuButton[2] = spMan.AddSprite(go, 374f, 130f, 510, 398, 374, 130, false);
 		menuButton[2].hidden = true;
-		gameObject = new GameObject("BucksIcon02");
-		gameObject.transform.position = new Vector3(610f, -70f, 0f);
-		gameObject.transform.parent = menuButton[2].clientTransform;
-		gameObject.layer = 8;
-		bucksIcon[2] = spMan.AddSprite(gameObject, 148f, 112f, 512, 224, 148, 112, false);
+		go = new GameObject("BucksIcon02");
+		go.transform.position = new Vector3(610f, -70f, 0f);
+		go.transform.parent = menuButton[2].clientTransform;
+		go.layer = GlobalData.Layer.UI;
+		bucksIcon[2] = spMan.AddSprite(go, 148f, 112f, 512, 224, 148, 112, false);
 		bucksIcon[2].hidden = true;
-		gameObject = new GameObject("BucksDolla02");
-		gameObject.transform.position = new Vector3(768f, -70f, 0f);
-		gameObject.transform.parent = menuButton[2].clientTransform;
-		gameObject.layer = 8;
-		bucksDollar[2] = spMan.AddSprite(gameObject, 160f, 48f, 808, 144, 160, 48, false);
+		go = new GameObject("BucksDolla02");
+		go.transform.position = new Vector3(768f, -70f, 0f);
+		go.transform.parent = menuButton[2].clientTransform;
+		go.layer = GlobalData.Layer.UI;
+		bucksDollar[2] = spMan.AddSprite(go, 160f, 48f, 808, 144, 160, 48, false);
 		bucksDollar[2].hidden = true;
-		gameObject = new GameObject("MenuButton03");
-		gameObject.transform.position = new Vector3(700f, -230f, 0f);
-		gameObject.transform.localScale = Vector3.one * 1.2f;
-		gameObject.transform.parent = transform;
-		gameObject.layer = 8;
-		menuButton[3] = spMan.AddSprite(gameObject, 374f, 130f, 510, 398, 374, 130, false);
+		go = new GameObject("MenuButton03");
+		go.transform.position = new Vector3(700f, -230f, 0f);
+		go.transform.localScale = Vector3.one * 1.2f;
+		go.transform.parent = transform;
+		go.layer = GlobalData.Layer.UI;
+		menuButton[3] = spMan.AddSprite(go, 374f, 130f, 510, 398, 374, 130, false);
 		menuButton[3].hidden = true;
-		gameObject = new GameObject("BucksIcon03");
-		gameObject.transform.position = new Vector3(610f, -230f, 0f);
-		gameObject.transform.parent = menuButton[3].clientTransform;
-		gameObject.layer = 8;
-		bucksIcon[3] = spMan.AddSprite(gameObject, 148f, 112f, 660, 224, 148, 112, false);
+		go = new GameObject("BucksIcon03");
+		go.transform.position = new Vector3(610f, -230f, 0f);
+		go.transform.parent = menuButton[3].clientTransform;
+		go.layer = GlobalData.Layer.UI;
+		bucksIcon[3] = spMan.AddSprite(go, 148f, 112f, 660, 224, 148, 112, false);
 		bucksIcon[3].hidden = true;
-		gameObject = new GameObject("BucksDolla03");
-		gameObject.transform.position = new Vector3(768f, -230f, 0f);
-		gameObject.transform.parent = menuButton[3].clientTransform;
-		gameObject.layer = 8;
-		bucksDollar[3] = spMan.AddSprite(gameObject, 160f, 48f, 808, 192, 160, 48, false);
+		go = new GameObject("BucksDolla03");
+		go.transform.position = new Vector3(768f, -230f, 0f);
+		go.transform.parent = menuButton[3].clientTransform;
+		go.layer = GlobalData.Layer.UI;
+		bucksDollar[3] = spMan.AddSprite(go, 160f, 48f, 808, 192, 160, 48, false);
 		bucksDollar[3].hidden = true;
 	}
 

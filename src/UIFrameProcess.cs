@@ -1738,13 +1738,13 @@ public class UIFrameProcess : MonoBehaviour {
 		// Builds a grade range from E up to the last grade before the first non-positive entry of
 		// fishLevelPercent. Example: {5,3,0,…} gives "E-D". A one-entry array gives "E-E".
 		string		subinfo = string.Empty;
-		int[]		fish = lureData.fishLevelPercent;
+		int[]		levelPercent = lureData.fishLevelPercent;
 
 		subinfo += rank[0];
 		int		end = 1;
-		for(; end < fish.Length; end++)
+		for(; end < levelPercent.Length; end++)
 		{
-			if(fish[end] <= 0)
+			if(levelPercent[end] <= 0)
 				break;
 		}
 		subinfo += "-" + rank[end - 1];
@@ -1875,25 +1875,25 @@ public class UIFrameProcess : MonoBehaviour {
 				levelValue = tankLevel + 1;
 			}
 			
-			string		levelvalue = "Lv " + levelValue;
+			string		levelText = "Lv " + levelValue;
 
-			if(levelvalue == "Lv 1")
+			if(levelText == "Lv 1")
 			{
 				subinfo = "10 " + subinfo;
 			}
-			else if(levelvalue == "Lv 2")
+			else if(levelText == "Lv 2")
 			{
 				subinfo = "15 " + subinfo;
 			}
-			else if(levelvalue == "Lv 3")
+			else if(levelText == "Lv 3")
 			{
 				subinfo = "20 " + subinfo;
 			}
-			else if(levelvalue == "Lv 4")
+			else if(levelText == "Lv 4")
 			{
 				subinfo = "25 " + subinfo;
 			}
-			else if(levelvalue == "Lv 5")
+			else if(levelText == "Lv 5")
 			{
 				subinfo = "30 " + subinfo;
 			}
@@ -1907,7 +1907,7 @@ public class UIFrameProcess : MonoBehaviour {
 			subinfo += rank[levelValue - 1];
 			
 			frameObject.SetTextIndex(-1, 2);
-			frameObject.SetItemInfo(itemData.itemname, null, levelvalue, subinfo, showCost, -1, false);
+			frameObject.SetItemInfo(itemData.itemname, null, levelText, subinfo, showCost, -1, false);
 
 			if(frameType == 7)
 			{
