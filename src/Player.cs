@@ -978,9 +978,9 @@ public class Player : MonoBehaviour {
 		// Capacity per tank level 0..4. Because the level is raised first, the new capacity is
 		// read at the new index, e.g. level 1 -> 2 sets maxFishNet to 20. The InitPlayer formula
 		// (maxFishNet - 10) / 5 must match this table.
-		int[] upgradePrice = new int[5] {10, 15, 20, 25, 30};
+		int[] capacity = new int[5] {10, 15, 20, 25, 30};
 		fishTankLevel ++;
-		maxFishNet = upgradePrice[fishTankLevel];
+		maxFishNet = capacity[fishTankLevel];
 	}
 
 	public void AddQuest(int questId)
