@@ -507,20 +507,20 @@ public class Player : MonoBehaviour {
 
 	public float GetFishSize(int id, int index)
 	{
-		List<_FishInfo> temp = fishNets[id];
-		if (index >= temp.Count)
+		List<_FishInfo> fishes = fishNets[id];
+		if (index >= fishes.Count)
 		{
-			index = temp.Count - 1;
+			index = fishes.Count - 1;
 		}
 		
-		return temp[index].size;
+		return fishes[index].size;
 	}
 
 	public int GetFishCount(int id)
 	{
-		List<_FishInfo> temp = fishNets[id];
+		List<_FishInfo> fishes = fishNets[id];
 		
-		return temp.Count;
+		return fishes.Count;
 	}
 
 	public float GetMaxSize(int id)
@@ -558,17 +558,17 @@ public class Player : MonoBehaviour {
 		while (keys.MoveNext())
 		{
 			int fishID = keys.Current;
-			List<_FishInfo> temp2 = fishNets[fishID];
-			foreach(_FishInfo idx in temp2)
+			List<_FishInfo> fishes = fishNets[fishID];
+			foreach(_FishInfo info in fishes)
 			{
-				if (idx.bLock == false)
+				if (info.bLock == false)
 				{
 					count ++;
 					// A fish object is created only to read its price ratio and is destroyed
 					// straight away.
 					GameObject	fish = GlobalData.Instance().fishObject.GetObject(fishID);
-					FishData	f = fish.GetComponent<FishData>();
-					coins += (int)(idx.size * f.priceRatio);
+					FishData	fishData = fish.GetComponent<FishData>();
+					coins += (int)(info.size * fishData.priceRatio);
 					Destroy(fish);
 				}			
 			}
@@ -870,12 +870,12 @@ public class Player : MonoBehaviour {
 		while (keys.MoveNext())
 		{
 			int fishID = keys.Current;
-			List<_FishInfo> temp2 = fishNets[fishID];
+			List<_FishInfo> fishes = fishNets[fishID];
 			// Removing shifts later entries down, so i is stepped back to re-test the same slot.
 			// Locked fish keep their place.
-			for (int i = 0; i < temp2.Count; ++i)
+			for (int i = 0; i < fishes.Count; ++i)
 			{
-				if (temp2[i].bLock == true)
+				if (fishes[i].bLock == true)
 				{
 					continue;
 				}
@@ -892,13 +892,13 @@ public class Player : MonoBehaviour {
 		while (keys.MoveNext())
 		{
 			int fishID = keys.Current;
-			List<_FishInfo> temp2 = fishNets[fishID];
-			foreach(_FishInfo idx in temp2)
+			List<_FishInfo> fishes = fishNets[fishID];
+			foreach(_FishInfo info in fishes)
 			{
 				GameObject fishObject = GlobalData.Instance().fishObject.GetObject(fishID);
 				// These objects are returned live for display, and their physics body is dropped.
 				Destroy(fishObject.rigidbody);
-				fishObject.GetComponent<FishData>().Size = idx.size;
+				fishObject.GetComponent<FishData>().Size = info.size;
 				fishList.Add(fishObject);
 			}	
 		}
@@ -913,15 +913,15 @@ public class Player : MonoBehaviour {
 		while (keys.MoveNext())
 		{
 			int fishID = keys.Current;
-			List<_FishInfo> temp2 = fishNets[fishID];
-			foreach(_FishInfo idx in temp2)
+			List<_FishInfo> fishes = fishNets[fishID];
+			foreach(_FishInfo info in fishes)
 			{
 				// The FishData belongs to an object that is destroyed at the end of this frame, so
 				// callers should read its values at once.
 				GameObject fishObject = GlobalData.Instance().fishObject.GetObject(fishID);
 				FishData fishData = fishObject.GetComponent<FishData>();
-				fishData.Size = idx.size;
-				fishData.Lock = idx.bLock;
+				fishData.Size = info.size;
+				fishData.Lock = info.bLock;
 				fishList.Add(fishData);
 				Destroy(fishObject);
 			}	
@@ -942,22 +942,22 @@ public class Player : MonoBehaviour {
 		while (keys.MoveNext())
 		{
 			int fishID = keys.Current;
-			List<_FishInfo> temp2 = fishNets[fishID];
-			for (int j = 0; j < temp2.Count; ++j)
+			List<_FishInfo> fishes = fishNets[fishID];
+			for (int j = 0; j < fishes.Count; ++j)
 			{
 				if (idx == index)
 				{
-					_FishInfo temp3 = temp2[j];
-					if (temp3.bLock == true)
+					_FishInfo info = fishes[j];
+					if (info.bLock == true)
 					{
-						temp3.bLock = false;
+						info.bLock = false;
 					}
 					else
 					{
-						temp3.bLock = true;
+						info.bLock = true;
 					}
 
-					fishNets.Replace(fishID, j, temp3);
+					fishNets.Replace(fishID, j, info);
 					return;
 				}
 				
