@@ -593,10 +593,10 @@ public class Player : MonoBehaviour {
 		{
 			rodData.SClass = true;
 		}
-		GameObject item = rodData.NewCopyData();
+		GameObject newRod = rodData.NewCopyData();
 		Destroy(temp);
-		item.transform.parent = this.transform;
-		rod.Add(item);
+		newRod.transform.parent = this.transform;
+		rod.Add(newRod);
 	}
 
 	public void RemoveRod(int index)
@@ -630,10 +630,10 @@ public class Player : MonoBehaviour {
 		{
 			lineData.SClass = true;
 		}
-		GameObject item = lineData.NewCopyData();
+		GameObject newLine = lineData.NewCopyData();
 		Destroy(temp);
-		item.transform.parent = this.transform;
-		wire.Add(item);
+		newLine.transform.parent = this.transform;
+		wire.Add(newLine);
 	}
 
 	public void RemoveLine(int index)
@@ -673,11 +673,11 @@ public class Player : MonoBehaviour {
 			return;
 		}
 		
-		GameObject item = temp.GetComponent<LureData>().NewCopyData();
+		GameObject newLure = temp.GetComponent<LureData>().NewCopyData();
 		Destroy(temp);
-		item.GetComponent<LureData>().Quantity = quantity;
-		item.transform.parent = this.transform;
-		lure.Add(item);
+		newLure.GetComponent<LureData>().Quantity = quantity;
+		newLure.transform.parent = this.transform;
+		lure.Add(newLure);
 	}
 
 	public int RemoveLure(int index, int quantity)
