@@ -221,12 +221,12 @@ public class FileIO : MonoBehaviour
 
 
 		// fish
-		List<FishData> obj = player.GetAllFishData();
-		BitConverter.GetBytes(obj.Count).CopyTo(data, index);
+		List<FishData> fishList = player.GetAllFishData();
+		BitConverter.GetBytes(fishList.Count).CopyTo(data, index);
 		index += 4;
-		for(int i = 0; i < obj.Count; ++i)
+		for(int i = 0; i < fishList.Count; ++i)
 		{
-			FishData fish = obj[i];
+			FishData fish = fishList[i];
 			BitConverter.GetBytes(fish.id).CopyTo(data, index);
 			index += 4;
 			BitConverter.GetBytes(fish.Size).CopyTo(data, index);
@@ -352,10 +352,10 @@ public class FileIO : MonoBehaviour
 			return false;
 		}
 
-		byte[] d1 = new byte[4];
-		loadFile.Read(d1, 0, 4);
+		byte[] sizeData = new byte[4];
+		loadFile.Read(sizeData, 0, 4);
 
-		int dataSize = BitConverter.ToInt32(d1, 0);
+		int dataSize = BitConverter.ToInt32(sizeData, 0);
 
 		byte[] loadData = new byte[dataSize+1024];
 		loadFile.Read(loadData, 0, dataSize);
@@ -367,9 +367,9 @@ public class FileIO : MonoBehaviour
 		int index = BitConverter.ToInt32(data, 0);
 		if(index > 80)
 			index = 80;
-		byte[] chatData = new byte[index];
-		Array.ConstrainedCopy(loadData, 4, chatData, 0, index);
-		player.CallName = System.Text.Encoding.UTF8.GetString(chatData);
+		byte[] nameData = new byte[index];
+		Array.ConstrainedCopy(loadData, 4, nameData, 0, index);
+		player.CallName = System.Text.Encoding.UTF8.GetString(nameData);
 		index = 84;
 		player.Level = BitConverter.ToInt32(loadData, index);
 		index += 4;
@@ -496,20 +496,20 @@ public class FileIO : MonoBehaviour
 		index += 4;
 		for(int i = 0; i < count; ++i)
 		{
-			int quest = BitConverter.ToInt32(loadData, index);
+			int questIndex = BitConverter.ToInt32(loadData, index);
 			index += 4;
-			player.AddQuest(quest);
-			QuestData obj = player.GetQuestData(i);
+			player.AddQuest(questIndex);
+			QuestData quest = player.GetQuestData(i);
 
-			obj.Enabled = BitConverter.ToBoolean(loadData, index);
+			quest.Enabled = BitConverter.ToBoolean(loadData, index);
 			index += 1;
-			obj.NewQuest = BitConverter.ToBoolean(loadData, index);
+			quest.NewQuest = BitConverter.ToBoolean(loadData, index);
 			index += 1;
-			obj.Progressed = BitConverter.ToBoolean(loadData, index);
+			quest.Progressed = BitConverter.ToBoolean(loadData, index);
 			index += 1;
-			obj.Completed = BitConverter.ToBoolean(loadData, index);
+			quest.Completed = BitConverter.ToBoolean(loadData, index);
 			index += 1;
-			obj.CurCount = BitConverter.ToInt32(loadData, index);
+			quest.CurCount = BitConverter.ToInt32(loadData, index);
 			index += 4;
 		}
 		for(int i = 0; i < GlobalData.Instance().questObject.ObjectCount; ++i)
