@@ -361,10 +361,9 @@ public class FileIO : MonoBehaviour
 		loadFile.Read(loadData, 0, dataSize);
 		loadFile.Close();
 
-		byte[] data = DecryptFile(loadData, dataSize, sSecretKey);
-		loadData = data;
+		loadData = DecryptFile(loadData, dataSize, sSecretKey);
 
-		int index = BitConverter.ToInt32(data, 0);
+		int index = BitConverter.ToInt32(loadData, 0);
 		if(index > 80)
 			index = 80;
 		byte[] nameData = new byte[index];
