@@ -22,7 +22,7 @@ public class QuestData : MonoBehaviour {
 		get
 		{
 			// Language 1 picks the Korean title; any other value falls back to title.
-			if (GlobalData.Instance().Language == 1)
+			if (GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.KOREA)
 			{
 				return titleKR;
 			}
