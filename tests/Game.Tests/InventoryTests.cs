@@ -1,4 +1,4 @@
-// Issue 9: the inventory frame (UIFrameProcess type 6): browse, equip, lower a requirement, the
+// The inventory frame (UIFrameProcess type 6): browse, equip, lower a requirement, the
 // pheromone, repair and upgrade for bucks.
 using UnityEngine;
 using Xunit;

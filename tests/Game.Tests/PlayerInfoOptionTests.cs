@@ -1,4 +1,4 @@
-// Issue 8: the player info and options frames (UIFrameProcess types 0 and 1).
+// The player info and options frames (UIFrameProcess types 0 and 1).
 using UnityEngine;
 using Xunit;
 

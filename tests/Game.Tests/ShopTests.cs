@@ -1,4 +1,4 @@
-// Issue 10: the equipment shop (UIFrameProcess type 7), gear sales (8) and coin repair (9), opened
+// The equipment shop (UIFrameProcess type 7), gear sales (8) and coin repair (9), opened
 // from the map's store panel.
 using UnityEngine;
 using Xunit;
