@@ -88,8 +88,8 @@ public class InventoryTests
 		Assert.Contains(Play.Message(35), play.Screen());
 		play.Do("tap 450 80", "frames 2", "tap 591 915", "frames 60");
 		// The fishing screen's menu opens the inventory over its spot (UIMainMapLayOut).
-		GlobalData.Instance().GameStatus = 3;
-		GlobalData.Instance().GameStatus = 2;
+		GlobalData.Instance().GameStatus = GameStatusDefine.eGameBoat;
+		GlobalData.Instance().GameStatus = GameStatusDefine.eGameUI;
 		GlobalData.Instance().GuiStatus = GUIStatusDefine.eGUIInfo;
 		UIFrameProcess.Instance().FrameStart();
 		play.Do("frames 60", "tap 90 225", "frames 10", Next, "frames 30", Centre, "frames 2");
