@@ -8,7 +8,7 @@ public static partial class Levels
 {
 	// Layers the cameras render: 8 the menus, 9 the frame's objects, 11 the popups, 12 the frame's
 	// marks over its objects (price, rank, equipped).
-	public const int UI = 8, Objects = 9, Popup = 11, Marks = 12;
+	public const int UI = GlobalData.Layer.UI, Objects = 9, Popup = 11, Marks = 12;
 
 	static void Level0()
 	{
