@@ -183,7 +183,7 @@ public class UIFrameProcess : MonoBehaviour {
 		}
 
 		// Screens below 6 have no 3D carousel, so nothing below applies to them.
-		if(frameType < 6)
+		if(frameType < GUIStatusDefine.eGUIInfo)
 			return;
 
 		if(bCoinCount)
@@ -222,7 +222,7 @@ public class UIFrameProcess : MonoBehaviour {
 			fingerId = touch.fingerId;
 			bTouched = true;
 
-			if(frameType == 6)
+			if(frameType == GUIStatusDefine.eGUIInfo)
 			{
 				if(selectTab < 2)
 				{
@@ -272,22 +272,22 @@ public class UIFrameProcess : MonoBehaviour {
 	/// </summary>
 	private void	FrameShowUpdate ()
 	{
-		if(frameType == 0 || frameType == 1)
+		if(frameType == GUIStatusDefine.eGUIMain || frameType == GUIStatusDefine.eGUIOption)
 		{
 			if(frameStatOption.MoveInEnd)
 				frameShow = true;
 		}
-		else if(frameType == 5)
+		else if(frameType == GUIStatusDefine.eGUIHarbor)
 		{
 			if(frameSalesFish.IsMoveInEnd)
 				frameShow = true;
 		}
-		else if(frameType == 3)
+		else if(frameType == GUIStatusDefine.eGUIStore)
 		{
 			if(bucksShop.MoveInEnd)
 				frameShow = true;
 		}
-		else if(frameType >= 6)
+		else if(frameType >= GUIStatusDefine.eGUIInfo)
 		{
 			if(frameObject.MoveEnd)
 			{
@@ -312,7 +312,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 				// The shop always has several models, so its arrows are always shown. Inventory
 				// arrows need at least two owned rods.
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					SetShopRodList(false);
 					frameObject.ShowNextButton(true);
@@ -342,7 +342,7 @@ public class UIFrameProcess : MonoBehaviour {
 	/// </summary>
 	private void	FrameHideUpdate ()
 	{
-		if(frameType == 0 || frameType == 1)
+		if(frameType == GUIStatusDefine.eGUIMain || frameType == GUIStatusDefine.eGUIOption)
 		{
 			if(frameStatOption.Destroyed)
 			{
@@ -356,7 +356,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 		// This is a separate if, not else if, so types 0 and 1 still reach the chain below. None
 		// of those branches match them.
-		if(frameType == 5)
+		if(frameType == GUIStatusDefine.eGUIHarbor)
 		{
 			if(frameSalesFish.IsMoveOutEnd)
 			{
@@ -368,7 +368,7 @@ public class UIFrameProcess : MonoBehaviour {
 				frameSalesFish.gameObject.SetActive(false);
 			}
 		}
-		else if(frameType == 3)
+		else if(frameType == GUIStatusDefine.eGUIStore)
 		{
 			if(bucksShop.MoveOutEnd)
 			{
@@ -379,7 +379,7 @@ public class UIFrameProcess : MonoBehaviour {
 				frameShow = false;
 			}
 		}
-		else if(frameType >= 6)
+		else if(frameType >= GUIStatusDefine.eGUIInfo)
 		{
 			if(frameObject.MoveBackEnd)
 			{
@@ -428,7 +428,7 @@ public class UIFrameProcess : MonoBehaviour {
 			{
 				SetNextObjectReset(true);
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex + 1) < GlobalData.Instance().rodObject.ObjectCount)
 						SetRodObject(itemIndex + 1, 1);
@@ -462,7 +462,7 @@ public class UIFrameProcess : MonoBehaviour {
 			{
 				SetNextObjectReset(true);
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex + 1) < lineObject.ObjectCount)
 						SetLineObject(itemIndex + 1, 1);
@@ -496,7 +496,7 @@ public class UIFrameProcess : MonoBehaviour {
 			{
 				SetNextObjectReset(true);
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex + 1) < GlobalData.Instance().lureObject.ObjectCount)
 						SetLureObject(itemIndex + 1, 1);
@@ -534,7 +534,7 @@ public class UIFrameProcess : MonoBehaviour {
 				itemRot[2] = uiObject[2].transform.rotation;
 				itemRot[0] = uiObject[0].transform.rotation;
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex + 1) < itemObject.ObjectCount)
 						SetItemObject(itemIndex + 1, 1);
@@ -578,7 +578,7 @@ public class UIFrameProcess : MonoBehaviour {
 			{
 				SetPrevObjectReset(true);
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex - 1) >= 0)
 						SetRodObject(itemIndex - 1, 2);
@@ -611,7 +611,7 @@ public class UIFrameProcess : MonoBehaviour {
 			{
 				SetPrevObjectReset(true);
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex - 1) >= 0)
 						SetLineObject(itemIndex - 1, 2);
@@ -644,7 +644,7 @@ public class UIFrameProcess : MonoBehaviour {
 			{
 				SetPrevObjectReset(true);
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex - 1) >= 0)
 						SetLureObject(itemIndex - 1, 2);
@@ -680,7 +680,7 @@ public class UIFrameProcess : MonoBehaviour {
 				itemRot[1] = uiObject[1].transform.rotation;
 				itemRot[0] = uiObject[0].transform.rotation;
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex - 1) >= 0)
 						SetItemObject(itemIndex - 1, 2);
@@ -713,8 +713,8 @@ public class UIFrameProcess : MonoBehaviour {
 		if(moveNext || movePrev)
 			return false;
 
-		if((tab > 1 && frameType == 9)
-		   || (tab == 3 && frameType == 8))
+		if((tab > 1 && frameType == GUIStatusDefine.eGUIHarborCredit)
+		   || (tab == 3 && frameType == GUIStatusDefine.eGUIHarborOption))
 			return false;
 
 		// A running coin animation is finished at once, so the balance is correct before the
@@ -748,7 +748,7 @@ public class UIFrameProcess : MonoBehaviour {
 		switch(tab)
 		{
 		case 0:
-			if(frameType != 7)
+			if(frameType != GUIStatusDefine.eGUITrade)
 			{
 				SetInventoryRodList(false);
 				if(Player.Instance().GetRodCount() > 1)
@@ -771,7 +771,7 @@ public class UIFrameProcess : MonoBehaviour {
 			break;
 
 		case 1:
-			if(frameType != 7)
+			if(frameType != GUIStatusDefine.eGUITrade)
 			{
 				SetInventoryLineList();
 				if(Player.Instance().GetLineCount() > 1)
@@ -794,7 +794,7 @@ public class UIFrameProcess : MonoBehaviour {
 			break;
 			
 		case 2:
-			if(frameType != 7)
+			if(frameType != GUIStatusDefine.eGUITrade)
 			{
 				SetInventoryLureList();
 				if(Player.Instance().GetLureCount() > 1)
@@ -817,7 +817,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 			// Repair and upgrade apply only to rods and lines, so their icons are hidden on the
 			// lure and item tabs.
-			if(frameType == 6)
+			if(frameType == GUIStatusDefine.eGUIInfo)
 			{
 				frameObject.ShowRepairIcon(false);
 				frameObject.ShowUpgradeIcon(false);
@@ -825,7 +825,7 @@ public class UIFrameProcess : MonoBehaviour {
 			break;
 
 		case 3:
-			if(frameType != 7)
+			if(frameType != GUIStatusDefine.eGUITrade)
 			{
 				SetInventoryItemList();
 				if(Player.Instance().GetItemCount() > 1)
@@ -845,7 +845,7 @@ public class UIFrameProcess : MonoBehaviour {
 			}
 			frameObject.SetTextPos(2);
 			SetItemData(itemIndex);
-			if(frameType == 6)
+			if(frameType == GUIStatusDefine.eGUIInfo)
 			{
 				frameObject.ShowRepairIcon(false);
 				frameObject.ShowUpgradeIcon(false);
@@ -962,7 +962,7 @@ public class UIFrameProcess : MonoBehaviour {
 		// In the shop the text layout depends on the catalogue entry at itemIndex, not on index.
 		// Here itemIndex still holds the current selection when a neighbour is being loaded. The
 		// temporary copy is destroyed after its data is read.
-		if(frameType == 7)
+		if(frameType == GUIStatusDefine.eGUITrade)
 		{
 			var	staticitem = GlobalData.Instance().itemObject.GetObject(itemIndex);
 			var	itemData = staticitem.GetComponent<ItemData>();
@@ -989,7 +989,7 @@ public class UIFrameProcess : MonoBehaviour {
 	{
 		frameType = type;
 		
-		if(type == 0)  // Player info
+		if(type == GUIStatusDefine.eGUIMain)  // Player info
 		{
 			frameRoot.SetActive(false);
 			frameStatOption.gameObject.SetActive(true);
@@ -997,7 +997,7 @@ public class UIFrameProcess : MonoBehaviour {
 			SetPlayerStat();
 			frameStatOption.MoveIn();
 		}
-		else if(type == 6) // Inventory
+		else if(type == GUIStatusDefine.eGUIInfo) // Inventory
 		{
 			frameRoot.SetActive(true);
 			itemName.AllDisable();
@@ -1021,14 +1021,14 @@ public class UIFrameProcess : MonoBehaviour {
 				frameObject.ShowPrevButton(false);
 			}
 		}
-		else if(type == 1) // Setting
+		else if(type == GUIStatusDefine.eGUIOption) // Setting
 		{
 			frameRoot.SetActive(false);
 			frameStatOption.gameObject.active = true;
 			frameStatOption.ShowOptionFrame();
 			frameStatOption.MoveIn();
 		}
-		else if(type == 5) // Sales
+		else if(type == GUIStatusDefine.eGUIHarbor) // Sales
 		{
 			frameRoot.SetActive(false);
 			frameSalesFish.gameObject.SetActive(true);
@@ -1036,13 +1036,13 @@ public class UIFrameProcess : MonoBehaviour {
 
 			bStart			= true;
 		}
-		else if(type == 3) // Shop
+		else if(type == GUIStatusDefine.eGUIStore) // Shop
 		{
 			frameRoot.SetActive(false);
 			bucksShop.gameObject.SetActive(true);
 			bucksShop.ShowMenu();
 		}
-		else if(type == 7) // Equipment Shop
+		else if(type == GUIStatusDefine.eGUITrade) // Equipment Shop
 		{
 			frameRoot.SetActive(true);
 			itemName.AllDisable();
@@ -1061,7 +1061,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 			bEquipHelp = GlobalData.Instance().tutorial.ShowEquipHelp();
 		}
-		else if(type == 8) // Sales
+		else if(type == GUIStatusDefine.eGUIHarborOption) // Sales
 		{
 			frameRoot.SetActive(true);
 			itemName.AllDisable();
@@ -1085,7 +1085,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 			UpdateCoinBucks();
 		}
-		else if(type == 9) // Repair
+		else if(type == GUIStatusDefine.eGUIHarborCredit) // Repair
 		{
 			frameRoot.SetActive(true);
 			itemName.AllDisable();
@@ -1132,7 +1132,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 		}
 
-		if(frameType >= 6)
+		if(frameType >= GUIStatusDefine.eGUIInfo)
 		{
 			frameObject.FrameEnd();
 			itemName.AllDisable();
@@ -1147,7 +1147,7 @@ public class UIFrameProcess : MonoBehaviour {
 			backPlane.bShow = false;
 			backPlane.bHide = true;
 		}
-		else if(frameType == 0 || frameType == 1)
+		else if(frameType == GUIStatusDefine.eGUIMain || frameType == GUIStatusDefine.eGUIOption)
 		{
 			if(frameStatOption.ShowTextField)
 				return false;
@@ -1160,12 +1160,12 @@ public class UIFrameProcess : MonoBehaviour {
 
 			frameStatOption.MoveOut();
 		}
-		else if(frameType == 5)
+		else if(frameType == GUIStatusDefine.eGUIHarbor)
 		{
 			if(!frameSalesFish.HideSalesUI())
 				return false;
 		}
-		else if(frameType == 3)
+		else if(frameType == GUIStatusDefine.eGUIStore)
 		{
 			if(!bucksShop.HideMenu())
 				return false;
@@ -1357,7 +1357,7 @@ public class UIFrameProcess : MonoBehaviour {
 		int			showCost = -1;
 		bool		bMyEquip = false;
 		
-		if(frameType == 7)
+		if(frameType == GUIStatusDefine.eGUITrade)
 		{
 			var	tmpRod = GlobalData.Instance().rodObject.GetObject(index);
 			rodData = tmpRod.GetComponent<RodData>();
@@ -1413,7 +1413,7 @@ public class UIFrameProcess : MonoBehaviour {
 		{
 			rodData = Player.Instance().GetRodData(index);
 
-			if(frameType == 8)
+			if(frameType == GUIStatusDefine.eGUIHarborOption)
 			{
 				// Sale price is 40% of the coin price, scaled by the current share of durability,
 				// with a minimum of 1. Example: 1000 coins at 60/100 durability gives 1000 × 0.4 ×
@@ -1434,7 +1434,7 @@ public class UIFrameProcess : MonoBehaviour {
 					bItemDisable = false;
 				}
 			}
-			else if(frameType == 9)
+			else if(frameType == GUIStatusDefine.eGUIHarborCredit)
 			{
 				// Repair price is 2% of the coin price (integer division) plus 20% scaled by the
 				// lost share of durability. Example: 1000 coins, max 100, current 50, base 100
@@ -1460,7 +1460,7 @@ public class UIFrameProcess : MonoBehaviour {
 					bItemDisable = false;
 				}
 			}
-			else if(frameType == 6)
+			else if(frameType == GUIStatusDefine.eGUIInfo)
 			{
 				// Rods above the player's level are greyed out, and repair and upgrade icons are
 				// offered only for usable rods. Upgrade is capped at level 5.
@@ -1510,7 +1510,7 @@ public class UIFrameProcess : MonoBehaviour {
 		int			showCost = -1;
 		bool		bMyEquip = false;
 		
-		if(frameType == 7)
+		if(frameType == GUIStatusDefine.eGUITrade)
 		{
 			var	tmpLine = GlobalData.Instance().lineObject.GetObject(index);
 			lineData = tmpLine.GetComponent<LineData>();
@@ -1552,7 +1552,7 @@ public class UIFrameProcess : MonoBehaviour {
 		{
 			lineData = Player.Instance().GetLineData(index);
 
-			if(frameType == 8)
+			if(frameType == GUIStatusDefine.eGUIHarborOption)
 			{
 				// Same sale rule as rods, using length instead of durability.
 				showCost = (int)(lineData.coins * 0.4f * (lineData.CurLength / lineData.CurMaxLength));
@@ -1570,7 +1570,7 @@ public class UIFrameProcess : MonoBehaviour {
 					bItemDisable = false;
 				}
 			}
-			else if(frameType == 9)
+			else if(frameType == GUIStatusDefine.eGUIHarborCredit)
 			{
 				// Line repair is 1/30 of the coin price plus 10% scaled by the lost length. Ids
 				// above 14 and full lines are excluded.
@@ -1593,7 +1593,7 @@ public class UIFrameProcess : MonoBehaviour {
 					bItemDisable = false;
 				}
 			}
-			else if(frameType == 6)
+			else if(frameType == GUIStatusDefine.eGUIInfo)
 			{
 				if(Player.Instance().Level < lineData.rank)
 				{
@@ -1642,7 +1642,7 @@ public class UIFrameProcess : MonoBehaviour {
 		int				showCost = -1;
 		bool			bMyEquip = false;
 
-		if(frameType == 7)
+		if(frameType == GUIStatusDefine.eGUITrade)
 		{
 			var	tmpLure = GlobalData.Instance().lureObject.GetObject(index);
 			lureData = tmpLure.GetComponent<LureData>();
@@ -1697,7 +1697,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 			lureData = Player.Instance().GetLureData(index);
 
-			if(frameType == 8)
+			if(frameType == GUIStatusDefine.eGUIHarborOption)
 			{
 				showCost = (int)(lureData.coins * 0.4f);
 
@@ -1715,7 +1715,7 @@ public class UIFrameProcess : MonoBehaviour {
 					bItemDisable = false;
 				}
 			}
-			else if(frameType == 6)
+			else if(frameType == GUIStatusDefine.eGUIInfo)
 			{
 				if(Player.Instance().Level < lureData.level)
 				{
@@ -1763,7 +1763,7 @@ public class UIFrameProcess : MonoBehaviour {
 		ItemData	itemData;
 		int			showCost = -1;
 
-		if(frameType == 7)
+		if(frameType == GUIStatusDefine.eGUITrade)
 		{
 			var		tmpItem = GlobalData.Instance().itemObject.GetObject(index);
 			itemData = tmpItem.GetComponent<ItemData>();
@@ -1863,7 +1863,7 @@ public class UIFrameProcess : MonoBehaviour {
 			// In the shop the tank shows the level you would buy, which is current + 2 and capped
 			// at current + 1 when already at 4. The inventory shows the owned level. Example: tank
 			// level 1 shows "Lv 3" in the shop and "Lv 2" in the inventory.
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 			{
 				if(tankLevel < 4)
 					levelValue = tankLevel + 2;
@@ -1909,7 +1909,7 @@ public class UIFrameProcess : MonoBehaviour {
 			frameObject.SetTextIndex(-1, 2);
 			frameObject.SetItemInfo(itemData.itemname, null, levelText, subinfo, showCost, -1, false);
 
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 			{
 				if(tankLevel < 4)
 					itemName.SetActiveName(3, (14 + tankLevel));
@@ -1929,7 +1929,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 		else if(itemData.id > 10)
 		{
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 			{
 				int [] lotteryCount = new int[] {30, 50, 100};
 
@@ -1977,7 +1977,7 @@ public class UIFrameProcess : MonoBehaviour {
 		if(selectTab == 0)
 		{
 			int			rodCount;
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 				rodCount = GlobalData.Instance().rodObject.ObjectCount;
 			else 
 				rodCount = Player.Instance().GetRodCount();
@@ -1994,7 +1994,7 @@ public class UIFrameProcess : MonoBehaviour {
 		else if(selectTab == 1)
 		{
 			int			itemCount;
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 				itemCount = GlobalData.Instance().lineObject.ObjectCount;
 			else 
 				itemCount = Player.Instance().GetLineCount();
@@ -2009,7 +2009,7 @@ public class UIFrameProcess : MonoBehaviour {
 		else if(selectTab == 2)
 		{
 			int			lureCount;
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 				lureCount = GlobalData.Instance().lureObject.ObjectCount;
 			else 
 				lureCount = Player.Instance().GetLureCount();
@@ -2026,7 +2026,7 @@ public class UIFrameProcess : MonoBehaviour {
 		else if(selectTab == 3)
 		{
 			int			itemCount;
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 				itemCount = GlobalData.Instance().itemObject.ObjectCount;
 			else 
 				itemCount = Player.Instance().GetItemCount();
@@ -2073,7 +2073,7 @@ public class UIFrameProcess : MonoBehaviour {
 		if(selectTab == 0)
 		{
 			int			rodCount;
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 				rodCount = GlobalData.Instance().rodObject.ObjectCount;
 			else 
 				rodCount = Player.Instance().GetRodCount();
@@ -2088,7 +2088,7 @@ public class UIFrameProcess : MonoBehaviour {
 		else if(selectTab == 1)
 		{
 			int			itemCount;
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 				itemCount = GlobalData.Instance().lineObject.ObjectCount;
 			else 
 				itemCount = Player.Instance().GetLineCount();
@@ -2103,7 +2103,7 @@ public class UIFrameProcess : MonoBehaviour {
 		else if(selectTab == 2)
 		{
 			int			lureCount;
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 				lureCount = GlobalData.Instance().lureObject.ObjectCount;
 			else 
 				lureCount = Player.Instance().GetLureCount();
@@ -2119,7 +2119,7 @@ public class UIFrameProcess : MonoBehaviour {
 		else if(selectTab == 3)
 		{
 			int			itemCount;
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 				itemCount = GlobalData.Instance().itemObject.ObjectCount;
 			else 
 				itemCount = Player.Instance().GetItemCount();
@@ -2161,7 +2161,7 @@ public class UIFrameProcess : MonoBehaviour {
 				uiObject[0] = uiObject[1];
 				uiObject[0].transform.parent = objRoot;
 				
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex + 1) < GlobalData.Instance().rodObject.ObjectCount)
 						SetRodObject(itemIndex + 1, 1);
@@ -2185,7 +2185,7 @@ public class UIFrameProcess : MonoBehaviour {
 				uiObject[0] = uiObject[1];
 				uiObject[0].transform.parent = objRoot;
 				
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex + 1) < lineObject.ObjectCount)
 						SetLineObject(itemIndex + 1, 1);
@@ -2209,7 +2209,7 @@ public class UIFrameProcess : MonoBehaviour {
 				uiObject[0] = uiObject[1];
 				uiObject[0].transform.parent = objRoot;
 				
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex + 1) < GlobalData.Instance().lureObject.ObjectCount)
 						SetLureObject(itemIndex + 1, 1);
@@ -2237,7 +2237,7 @@ public class UIFrameProcess : MonoBehaviour {
 				itemRot[2] = uiObject[2].transform.rotation;
 				itemRot[0] = uiObject[0].transform.rotation;
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex + 1) < itemObject.ObjectCount)
 						SetItemObject(itemIndex + 1, 1);
@@ -2265,7 +2265,7 @@ public class UIFrameProcess : MonoBehaviour {
 				uiObject[0] = uiObject[2];
 				uiObject[0].transform.parent = objRoot;
 				
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex - 1) >= 0)
 						SetRodObject(itemIndex - 1, 2);
@@ -2289,7 +2289,7 @@ public class UIFrameProcess : MonoBehaviour {
 				uiObject[0] = uiObject[2];
 				uiObject[0].transform.parent = objRoot;
 				
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex - 1) >= 0)
 						SetLineObject(itemIndex - 1, 2);
@@ -2313,7 +2313,7 @@ public class UIFrameProcess : MonoBehaviour {
 				uiObject[0] = uiObject[2];
 				uiObject[0].transform.parent = objRoot;
 				
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex - 1) >= 0)
 						SetLureObject(itemIndex - 1, 2);
@@ -2340,7 +2340,7 @@ public class UIFrameProcess : MonoBehaviour {
 				itemRot[1] = uiObject[1].transform.rotation;
 				itemRot[0] = uiObject[0].transform.rotation;
 
-				if(frameType == 7)
+				if(frameType == GUIStatusDefine.eGUITrade)
 				{
 					if((itemIndex - 1) >= 0)
 						SetItemObject(itemIndex - 1, 2);
@@ -2371,7 +2371,7 @@ public class UIFrameProcess : MonoBehaviour {
 		if(bCoinCount)
 			return;
 
-		if(frameType <= 6)
+		if(frameType <= GUIStatusDefine.eGUIInfo)
 		{
 			if(bItemDisable)
 			{
@@ -2452,7 +2452,7 @@ public class UIFrameProcess : MonoBehaviour {
 			if(bItemDisable)
 				return;
 
-			if(frameType == 8)
+			if(frameType == GUIStatusDefine.eGUIHarborOption)
 			{
 				if(bCoinCount)
 					return;
@@ -2468,7 +2468,7 @@ public class UIFrameProcess : MonoBehaviour {
 						return;
 				}
 			}
-			else if(frameType == 9)
+			else if(frameType == GUIStatusDefine.eGUIHarborCredit)
 			{
 				if(bCoinCount)
 					return;
@@ -2498,7 +2498,7 @@ public class UIFrameProcess : MonoBehaviour {
 			GameObject	popupObject = Instantiate(popupPrefab) as GameObject;
 			popupMsg = popupObject.transform.GetChild(0).GetComponent<UIPopupMessage>();
 
-			if(frameType == 7)
+			if(frameType == GUIStatusDefine.eGUITrade)
 			{
 				if(selectTab == 2 || selectTab == 3)
 				{
@@ -2526,7 +2526,7 @@ public class UIFrameProcess : MonoBehaviour {
 				}
 				popupMsg.PopupButton (1);
 			}
-			else if(frameType == 8)
+			else if(frameType == GUIStatusDefine.eGUIHarborOption)
 			{
 				if(selectTab == 2)
 				{
@@ -2545,7 +2545,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 				popupMsg.PopupButton (1);
 			}
-			else if(frameType == 9)
+			else if(frameType == GUIStatusDefine.eGUIHarborCredit)
 			{
 				popupMsg.CreatePopup(0);
 				popupMsg.PopupMessage (9, new Vector3 (0.0f, -56.48f, -10.0f));
@@ -2633,7 +2633,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 		bucksCount = false;
 		Player	player = Player.Instance();
-		if(frameType == 7)
+		if(frameType == GUIStatusDefine.eGUITrade)
 		{
 			if(selectTab == 0)
 			{
@@ -2850,7 +2850,7 @@ public class UIFrameProcess : MonoBehaviour {
 			audio.volume = GlobalData.Instance().option.soundVolume;
 			audio.Play ();
 		}
-		else if(frameType == 8)
+		else if(frameType == GUIStatusDefine.eGUIHarborOption)
 		{
 			if(selectTab == 0)
 			{
@@ -3062,7 +3062,7 @@ public class UIFrameProcess : MonoBehaviour {
 			audio.volume = GlobalData.Instance().option.soundVolume;
 			audio.Play ();
 		}
-		else if(frameType == 9)
+		else if(frameType == GUIStatusDefine.eGUIHarborCredit)
 		{
 			if(selectTab == 0)
 			{
@@ -3107,7 +3107,7 @@ public class UIFrameProcess : MonoBehaviour {
 			audio.volume = GlobalData.Instance().option.soundVolume;
 			audio.Play ();
 		}
-		else if(frameType == 6)
+		else if(frameType == GUIStatusDefine.eGUIInfo)
 		{
 			if(selectTab == 3)
 			{
@@ -3734,7 +3734,7 @@ public class UIFrameProcess : MonoBehaviour {
 
 		if(bPopup)
 		{
-			if(frameType != 6)
+			if(frameType != GUIStatusDefine.eGUIInfo)
 			{
 				// The quantity stepper only applies where SelectItem created one. The maximum is
 				// what the balance can buy in the shop or what is owned when selling, capped at
@@ -3743,7 +3743,7 @@ public class UIFrameProcess : MonoBehaviour {
 				{
 					int	returnValue = popupMsg.CheckArrowTouch(touchPos);
 					int	maxValue = 99;
-					if(frameType == 7)
+					if(frameType == GUIStatusDefine.eGUITrade)
 					{
 						int		myCoin;
 
@@ -3766,7 +3766,7 @@ public class UIFrameProcess : MonoBehaviour {
 						if(maxValue > 99)
 							maxValue = 99;
 					}
-					else if(frameType == 8)
+					else if(frameType == GUIStatusDefine.eGUIHarborOption)
 					{
 						maxValue = Player.Instance().GetLureData(itemIndex).Quantity;
 						if(maxValue > 99)
@@ -3840,7 +3840,7 @@ public class UIFrameProcess : MonoBehaviour {
 		}
 
 
-		if(frameType == 6)
+		if(frameType == GUIStatusDefine.eGUIInfo)
 		{
 			if(selectTab < 2)
 			{
