@@ -20,7 +20,7 @@ public class TextSetup : MonoBehaviour {
 		print("getString index = " + index);
 		// Korean is used only when an entry exists at that index, and otherwise it falls back to
 		// the default list.
-		if(GlobalData.Instance().Language == 1 && textListKR.Length > index)
+		if(GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.KOREA && textListKR.Length > index)
 		{
 			return textListKR[index].text;
 		}

@@ -1844,7 +1844,7 @@ public class UIFrameProcess : MonoBehaviour {
 		string		subinfo = itemData.ItemInfo;
 		// Long descriptions are wrapped by inserting one line break. Language 0 breaks after 19
 		// characters and others after 15. Only the second branch checks for null.
-		if(GlobalData.Instance().Language == 0)
+		if(GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.ENGLISH)
 		{
 			if(subinfo.Length > 20)
 				subinfo = subinfo.Insert(19, "\n");
@@ -1898,7 +1898,7 @@ public class UIFrameProcess : MonoBehaviour {
 				subinfo = "30 " + subinfo;
 			}
 			
-			if(GlobalData.Instance().Language == 0)
+			if(GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.ENGLISH)
 				subinfo += "\nRestriction Grade ";
 			else 
 				subinfo += "\n제한등급 ";
@@ -1933,7 +1933,7 @@ public class UIFrameProcess : MonoBehaviour {
 			{
 				int [] lotteryCount = new int[] {30, 50, 100};
 
-				if(GlobalData.Instance().Language == 0)
+				if(GlobalData.Instance().Language == (int)GlobalData.LANGUAGE.ENGLISH)
 					subinfo += "\n" + lotteryCount[itemData.id - 11] + " times can use";
 				else
 					subinfo += "\n" + lotteryCount[itemData.id - 11] + "회 이용 가능";
