@@ -27,21 +27,21 @@ public class FollowCamera : MonoBehaviour {
 		thisTransform = transform;
 		Camera camera = thisTransform.GetChild(0).camera;
 		
-		if(GameData.Instance().mapIndex == 0)
+		if(GameData.Instance().mapIndex == GlobalData.MAP_1_PERCH)
 		{
 			camera.backgroundColor = new Color(0.149f, 0.5804f, 0.9333f);
 		}
-		else if(GameData.Instance().mapIndex == 1)
+		else if(GameData.Instance().mapIndex == GlobalData.MAP_2_SALMON)
 		{
 			camera.backgroundColor = new Color(0.0f, 0.4588f, 0.7058f);
 		}
-		else if(GameData.Instance().mapIndex == 2)
+		else if(GameData.Instance().mapIndex == GlobalData.MAP_3_KING)
 		{
 			camera.backgroundColor = new Color(0.2784f, 0.3215f, 0.5803f);
-		}else if(GameData.Instance().mapIndex == 3)
+		}else if(GameData.Instance().mapIndex == GlobalData.MAP_4_GULA)
 		{
 			camera.backgroundColor = new Color(0.047f, 0.1058f, 0.2078f);
-		}else if(GameData.Instance().mapIndex == 4)
+		}else if(GameData.Instance().mapIndex == GlobalData.MAP_5_OTHERS)
 		{
 			camera.backgroundColor = new Color(0.3529f, 0.4078f, 0.4980f);
 		}
