@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Chooses font size once at startup; device model 2 takes the middle font before generation is
+/// Chooses font size once at startup; the iPhone 4 takes the middle font before generation is
 /// checked.
 /// </summary>
 public class FontSelect : MonoBehaviour {
@@ -16,7 +16,7 @@ public class FontSelect : MonoBehaviour {
 	
 	void Awake()
 	{
-		if(GlobalData.Instance().DeviceModel == 2)
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPHONE4)
 		{
 			
 			guiText.font = fontMiddle;

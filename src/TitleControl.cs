@@ -272,10 +272,10 @@ public class TitleControl : MonoBehaviour {
 	{
 		Vector3 pos = howTo.position;
 		
-		// Pages are one screen width apart, 640 or 720 on model 3, with four pages in all.
+		// Pages are one screen width apart, 640, or 720 on the iPad, with four pages in all.
 		int howToScreenWidth = 640;
 		
-		if(GlobalData.Instance().DeviceModel == 3)
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPAD)
 		{
 			howToScreenWidth = 720;
 		}
@@ -376,7 +376,7 @@ public class TitleControl : MonoBehaviour {
 			// Three page widths, which is the offset of the last page.
 			int howToMaxLength = 1920;
 			
-			if(GlobalData.Instance().DeviceModel == 3)
+			if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPAD)
 			{
 				howToMaxLength = 2160;
 			}

@@ -146,7 +146,7 @@ public class UIFrameProcess : MonoBehaviour {
 		// Survives scene loads, so the frame state and uiObject references carry over between
 		// scenes.
 		DontDestroyOnLoad(this.gameObject);
-		if(GlobalData.Instance().DeviceModel == 3)
+		if(GlobalData.Instance().DeviceModel == (int)GlobalData.DeviceModelEnum.iPAD)
 			xRatio = 0.889f;
 	}
 
