@@ -120,7 +120,7 @@ public class TitleControl : MonoBehaviour {
 			{
 				// Back on the main menu asks before quitting.
 				popupMan = new PopupManager();
-				popupMan.ShowPopup(0,1,48, new Vector3(0, -25, -10));
+				popupMan.ShowPopup(0,UIPopupMessage.btnYesNo,48, new Vector3(0, -25, -10));
 				
 				bPopup = true;
 				

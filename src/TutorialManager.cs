@@ -350,7 +350,7 @@ public class TutorialManager : MonoBehaviour
 		// A new PopupManager is made on each call; CloseEquipHelp and CheckButton need one to
 		// exist first.
 		popupMan = new PopupManager();
-		popupMan.ShowPopup(3, 4, 45, new Vector3(0.0f, -25.0f, -10.0f));
+		popupMan.ShowPopup(3, UIPopupMessage.btnYes, 45, new Vector3(0.0f, -25.0f, -10.0f));
 		
 		return true;
 	}

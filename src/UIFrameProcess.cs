@@ -2423,7 +2423,7 @@ public class UIFrameProcess : MonoBehaviour {
 				{
 					popupMsg.CreatePopup(1);
 					popupMsg.PopupMessage(35, new Vector3(0.0f, 0.0f, -10.0f));
-					popupMsg.PopupButton(4);
+					popupMsg.PopupButton(UIPopupMessage.btnYes);
 					bPopup = true;
 				}
 				else
@@ -2432,12 +2432,12 @@ public class UIFrameProcess : MonoBehaviour {
 					if(GameData.Instance().UsePeromon)
 					{
 						popupMsg.PopupMessage(37, new Vector3(0.0f, 0.0f, -10.0f));
-						popupMsg.PopupButton(4);
+						popupMsg.PopupButton(UIPopupMessage.btnYes);
 					}
 					else
 					{
 						popupMsg.PopupMessage(36, new Vector3(0.0f, 0.0f, -10.0f));
-						popupMsg.PopupButton(1);
+						popupMsg.PopupButton(UIPopupMessage.btnYesNo);
 					}
 					bPopup = true;
 				}
