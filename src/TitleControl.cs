@@ -479,7 +479,7 @@ public class TitleControl : MonoBehaviour {
 						UIFrameProcess.Instance().FrameStart();
 						titleLayOut.ShowTitle();
 						titleLayOut.ShowBack();
-						titleLayOut.SetTitleText(5);
+						titleLayOut.SetTitleText(UILayOut.SETTING);
 						
 						mainCam.gameObject.SetActive(false);
 						break;
